@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Interop.Common;
-using C13NApplication;
+using static BelriRio.C13NApplication;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AECC.Interop.Roadway;
 

@@ -1958,6 +1958,66 @@ namespace BelriRio.Properties {
             }
         }
         
+        internal static string str_EarthWorkConstructionPlanUI_Cut {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_Cut", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_Fill {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_Fill", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_GenerateVolSurfaceError {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_GenerateVolSurfaceError", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PointCutFillHeight {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PointCutFillHeight", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PointExistElevation {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PointExistElevation", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PointFinishElevation {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PointFinishElevation", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PointSymbol {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PointSymbol", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PointSymbolTable {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PointSymbolTable", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_Standard {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_Standard", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_Surface {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_Surface", resourceCulture);
+            }
+        }
+        
         internal static string str_ExportPavementTable_StationValid {
             get {
                 return ResourceManager.GetString("str_ExportPavementTable_StationValid", resourceCulture);
