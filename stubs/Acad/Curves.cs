@@ -67,3 +67,29 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 }
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public abstract partial class Curve
+    {
+        /// <summary>Makes the curve run the other way.</summary>
+        public virtual void ReverseCurve() { var s = StartPoint; StartPoint = EndPoint; EndPoint = s; }
+    }
+    public partial class Polyline
+    {
+        public override void ReverseCurve()
+        {
+            int n = vertices.Count;
+            if (n < 2) return;
+            var old = vertices.ToList();
+            int segs = closed ? n : n - 1;
+            for (int i = 0; i < n; i++)
+            {
+                var v = old[n - 1 - i];
+                int segIndex = closed ? ((n - 2 - i) % n + n) % n : n - 2 - i;
+                v.Bulge = segIndex >= 0 && segIndex < segs ? -old[segIndex].Bulge : 0;
+                vertices[i] = v;
+            }
+        }
+    }
+}

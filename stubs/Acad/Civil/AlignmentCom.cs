@@ -219,3 +219,26 @@ namespace Autodesk.Civil.DatabaseServices
         AeccAlignments IAeccSite.Alignments { get { return new AlignmentsCom(() => Database.Objects.OfType<Alignment>().Where(a => a.SiteId == ObjectId)); } }
     }
 }
+
+namespace Autodesk.Civil.DatabaseServices
+{
+    public partial class Alignment
+    {
+        /// <summary>Explodes to its lines and arcs, in order along the alignment.</summary>
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            foreach (var e in elements)
+            {
+                Autodesk.AutoCAD.DatabaseServices.Entity piece;
+                if (!e.IsArc) piece = new Line(new Point3d(e.Start.X, e.Start.Y, 0), new Point3d(e.End.X, e.End.Y, 0));
+                else
+                {
+                    double a0 = Math.Atan2(e.Start.Y - e.Center.Y, e.Start.X - e.Center.X), a1 = Math.Atan2(e.End.Y - e.Center.Y, e.End.X - e.Center.X);
+                    piece = e.Clockwise ? new Arc(new Point3d(e.Center.X, e.Center.Y, 0), e.Radius, a1, a0) : new Arc(new Point3d(e.Center.X, e.Center.Y, 0), e.Radius, a0, a1);
+                }
+                piece.Layer = Layer;
+                entitySet.Add(piece);
+            }
+        }
+    }
+}
