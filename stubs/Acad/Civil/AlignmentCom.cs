@@ -50,7 +50,7 @@ namespace Autodesk.Civil.DatabaseServices
         static double Norm(double a) { while (a < 0) a += 2 * Math.PI; while (a >= 2 * Math.PI) a -= 2 * Math.PI; return a; }
     }
 
-    class AlignmentEntitiesCom : AeccAlignmentEntities
+    partial class AlignmentEntitiesCom : AeccAlignmentEntities
     {
         readonly Alignment owner;
         public AlignmentEntitiesCom(Alignment owner) { this.owner = owner; }
@@ -180,7 +180,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
 namespace Autodesk.AutoCAD.Interop
 {
-    class AlignmentsCom : AeccAlignments
+    partial class AlignmentsCom : AeccAlignments
     {
         readonly Func<IEnumerable<Autodesk.Civil.DatabaseServices.Alignment>> items;
         public AlignmentsCom(Func<IEnumerable<Autodesk.Civil.DatabaseServices.Alignment>> items) { this.items = items; }
@@ -206,7 +206,7 @@ namespace Autodesk.AutoCAD.Interop
     {
         public AeccSettingsRoot Settings { get { return Db.CivilSettings; } }
         IEnumerable<Autodesk.Civil.DatabaseServices.Alignment> Alignments { get { return Db.Objects.OfType<Autodesk.Civil.DatabaseServices.Alignment>(); } }
-        public AeccAlignments AlignmentsSiteless { get { return new AlignmentsCom(() => Alignments.Where(a => a.SiteId.IsNull)); } }
+        public AeccAlignments AlignmentsSiteless { get { return new AlignmentsCom(() => Alignments.Where(a => a.SiteId.IsNull), Db, ObjectId.Null); } }
         public AeccSites Sites { get { return new SitesCom(Db); } }
     }
 }
@@ -216,7 +216,7 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class Site : AeccSite
     {
         string IAeccSite.Name { get { return Name; } set { Name = value; } }
-        AeccAlignments IAeccSite.Alignments { get { return new AlignmentsCom(() => Database.Objects.OfType<Alignment>().Where(a => a.SiteId == ObjectId)); } }
+        AeccAlignments IAeccSite.Alignments { get { return new AlignmentsCom(() => Database.Objects.OfType<Alignment>().Where(a => a.SiteId == ObjectId), Database, ObjectId); } }
     }
 }
 
