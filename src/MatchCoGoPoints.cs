@@ -389,6 +389,10 @@ namespace BelriRio
                 m_positionArray.Clear();
                 m_positionTexts.Clear();
                 m_positionNearestDis.Clear();
+                // The link lines of the last match are erased before their ids are dropped.
+                foreach (ObjectId plineId in m_positionPlineId.Values)
+                    if (!plineId.IsNull && !plineId.IsErased)
+                        trans.GetObject(plineId, OpenMode.ForWrite).Erase();
                 m_positionPlineId.Clear();
                 m_positionMatched.Clear();
 
@@ -572,6 +576,7 @@ namespace BelriRio
 
                 acedCommandS(RTSTR, "_.zoom", RTSTR, "_p", RTNONE);   //zoom previous
                 Autodesk.AutoCAD.ApplicationServices.Core.Application.SetSystemVariable("CMDECHO", cmdVal);
+                trans.Commit();
             }
         }
 

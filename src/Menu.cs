@@ -18,6 +18,8 @@ namespace BelriRio
         private static readonly string[,] menuItems =
         {
             { "Open Help Document", "CHNOPENHELPDOCUMENT" },
+            { "Convert Texts to COGO Points", "CHNCONVERTCOGOPOINTS" },
+            { "Match Points with Elevation Texts", "CHNDOCOVPOINTS" },
         };
 
         /// <summary>
@@ -41,6 +43,27 @@ namespace BelriRio
             // Runs when the help document command is issued and opens the PDF through a shared
             // utility.
             Utilities.OpenPDFPage1();
+        }
+
+        [CommandMethod("CHNCONVERTCOGOPOINTS")]
+        public static void ConvertCogoPoints()
+        {
+            ConvertCOGOPoints.CmdConvertCogoPoints();
+        }
+
+        /// <summary>
+        /// The menu's way to CHNCOVPOINTS: DoCovPoints sends "ChnCovPoints " to the command line.
+        /// </summary>
+        [CommandMethod("CHNDOCOVPOINTS")]
+        public static void DoCovPoints()
+        {
+            MatchCoGoPoints.DoCovPoints();
+        }
+
+        [CommandMethod("CHNCOVPOINTS")]
+        public static void CovPoints()
+        {
+            MatchCoGoPoints.CommandCovPoints();
         }
     }
 }

@@ -41,6 +41,7 @@ namespace Autodesk.AutoCAD.Runtime
     public class RXObject : DisposableWrapper
     {
         public static RXClass GetClass(Type type) { return RXClass.For(type); }
+        public RXClass GetRXClass() { return RXClass.For(GetType()); }
     }
 
     /// <summary>The DXF name of a stand-in class, used by selection filters and the drawing file.</summary>
