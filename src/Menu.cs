@@ -19,6 +19,8 @@ namespace BelriRio
         {
             { "Open Help Document", "CHNOPENHELPDOCUMENT" },
             { "Create Alignment from Lines and Arcs", "CHNCREATEALIGNMENT" },
+            { "Convert Texts to COGO Points", "CHNCONVERTCOGOPOINTS" },
+            { "Match Points with Elevation Texts", "CHNDOCOVPOINTS" },
         };
 
         /// <summary>
@@ -48,6 +50,27 @@ namespace BelriRio
         public static void CreateAlignmentFromEntities()
         {
             CreateAlignment.Instance().Execute();
+        }
+
+        [CommandMethod("CHNCONVERTCOGOPOINTS")]
+        public static void ConvertCogoPoints()
+        {
+            ConvertCOGOPoints.CmdConvertCogoPoints();
+        }
+
+        /// <summary>
+        /// The menu's way to CHNCOVPOINTS: DoCovPoints sends "ChnCovPoints " to the command line.
+        /// </summary>
+        [CommandMethod("CHNDOCOVPOINTS")]
+        public static void DoCovPoints()
+        {
+            MatchCoGoPoints.DoCovPoints();
+        }
+
+        [CommandMethod("CHNCOVPOINTS")]
+        public static void CovPoints()
+        {
+            MatchCoGoPoints.CommandCovPoints();
         }
     }
 }
