@@ -210,7 +210,7 @@ namespace Autodesk.AutoCAD.EditorInput
         }
     }
 
-    public class Editor : DisposableWrapper
+    public partial class Editor : DisposableWrapper
     {
         readonly Document document;
         internal Editor(Document document) { this.document = document; }

@@ -526,7 +526,7 @@ namespace Autodesk.AutoCAD.Geometry
             Vector2d chord = startPoint.GetVectorTo(endPoint);
             double len = chord.Length;
             if (len == 0 || bulge == 0) throw new ArgumentException("The bulge does not describe an arc.");
-            double b = bulgeFlag ? bulge : 2 * bulge / len;
+            double b = bulgeFlag ? 2 * bulge / len : bulge;
             Vector2d left = new Vector2d(-chord.Y, chord.X) / len;
             Point2d c = startPoint + 0.5 * chord + left * (len * (1 - b * b) / (4 * b));
             Init(c, c.GetDistanceTo(startPoint), c.GetVectorTo(startPoint).Angle, 4 * Math.Atan(Math.Abs(b)), b < 0);

@@ -157,7 +157,7 @@ namespace Autodesk.Civil.DatabaseServices
         public void StationOffset(double easting, double northing, ref double station, ref double offset)
         {
             if (!TryStationOffset(new Point2d(easting, northing), out station, out offset))
-                throw new Autodesk.AutoCAD.Runtime.Exception(ErrorStatus.InvalidInput, "Point is not beside the alignment");
+                throw new Autodesk.Civil.PointNotOnEntityException("Point is not beside the alignment");
         }
         internal bool TryStationOffset(Point2d p, out double station, out double offset)
         {
