@@ -272,4 +272,11 @@ namespace BelriRio
                 Properties.Resources.str_PromptProfileReject, out objectId);
         }
     }
+
+    /// <summary>
+    /// 对话框基类
+    /// </summary>
+    public class C13NForm : Form
+    {
+    }
 }

@@ -26,6 +26,11 @@ namespace BelriRio
             return FuzzyZero(value1 - value2);
         }
 
+        public static bool FuzzyEqual(this double value1, double value2, Autodesk.AutoCAD.Geometry.Tolerance tolerance)
+        {
+            return Math.Abs(value1 - value2) <= tolerance.EqualPoint;
+        }
+
         public static bool FuzzyLess(this double value1, double value2)
         {
             return value1 < value2 && !FuzzyEqual(value1, value2);

@@ -239,14 +239,4 @@ namespace BelriRio
             this.errorProvider2.SetError(this.gridYInterval.TextBox, string.Empty);
         }
     }
-
-    public class GridTypeChangedEventArgs : EventArgs
-    {
-        public GridTypeChangedEventArgs(GridDirectionType type)
-        {
-            this.Direction = type;
-        }
-
-        public GridDirectionType Direction { get; }
-    }
 }

@@ -13,6 +13,7 @@ using Autodesk.AutoCAD.Internal.Utility;
 using mwg = Autodesk.AutoCAD.Windows;
 using mrx = Autodesk.AutoCAD.Runtime;
 using BelriRio.Lib;
+using Transient = BelriRio.Lib.Transient;
 
 namespace BelriRio
 {

@@ -19,7 +19,7 @@ namespace BelriRio
         /// <param name="objectId"></param>
         /// <param name="objectType"></param>
         /// <returns></returns>
-        public static bool IsType(ObjectId objectId, System.Type objectType)
+        public static bool IsType(this ObjectId objectId, System.Type objectType)
         {
             return (objectId.ObjectClass.IsDerivedFrom(RXObject.GetClass(objectType)));
         }
