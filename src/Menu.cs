@@ -21,6 +21,7 @@ namespace BelriRio
             { "Create Alignment from Lines and Arcs", "CHNCREATEALIGNMENT" },
             { "Convert Texts to COGO Points", "CHNCONVERTCOGOPOINTS" },
             { "Match Points with Elevation Texts", "CHNDOCOVPOINTS" },
+            { "Intersection Dividing Lines", "CHNDIVIDINGLINES" },
         };
 
         /// <summary>
@@ -71,6 +72,12 @@ namespace BelriRio
         public static void CovPoints()
         {
             MatchCoGoPoints.CommandCovPoints();
+        }
+
+        [CommandMethod("CHNDIVIDINGLINES")]
+        public static void CreateDividingLines()
+        {
+            CreateDividingLinesUI.Run();
         }
     }
 }
