@@ -158,9 +158,9 @@ namespace BelriRio
                         bAlignFoundFlag = true;
                         break;
                     }
-                    if (bAlignFoundFlag)
-                        break;
                 }
+                if (bAlignFoundFlag)
+                    break;
             }
             if (!bAlignFoundFlag)
             {

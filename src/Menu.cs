@@ -18,6 +18,7 @@ namespace BelriRio
         private static readonly string[,] menuItems =
         {
             { "Open Help Document", "CHNOPENHELPDOCUMENT" },
+            { "Import Section Data", "CHNIMPORTSECTIONDATA" },
         };
 
         /// <summary>
@@ -41,6 +42,12 @@ namespace BelriRio
             // Runs when the help document command is issued and opens the PDF through a shared
             // utility.
             Utilities.OpenPDFPage1();
+        }
+
+        [CommandMethod("CHNIMPORTSECTIONDATA")]
+        public static void ImportSectionData()
+        {
+            BelriRio.ImportSectionData.ImportSection();
         }
     }
 }

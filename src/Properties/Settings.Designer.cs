@@ -33,5 +33,29 @@ namespace BelriRio.Properties {
                 this["LibPromptStationType"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string ImportSectionDataPointFilePath {
+            get {
+                return ((string)(this["ImportSectionDataPointFilePath"]));
+            }
+            set {
+                this["ImportSectionDataPointFilePath"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string ImportSectionDataLogFilePath {
+            get {
+                return ((string)(this["ImportSectionDataLogFilePath"]));
+            }
+            set {
+                this["ImportSectionDataLogFilePath"] = value;
+            }
+        }
     }
 }

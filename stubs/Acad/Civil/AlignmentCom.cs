@@ -106,8 +106,13 @@ namespace Autodesk.Civil.DatabaseServices
         /// <summary>Setting the station of the reference point (the start) restations the alignment.</summary>
         double IAeccAlignment.ReferencePointStation { get { return StartingStation; } set { StartingStation = value; Chain(); } }
         string IAeccAlignment.GetStationStringWithEquations(double station) { return Settings.FormatStation(DerivedStation(station)); }
+        /// <summary>A failing COM call reaches its caller as a COMException.</summary>
         void IAeccAlignment.PointLocation(double station, double offset, out double easting, out double northing)
-        { easting = 0; northing = 0; PointLocation(station, offset, ref easting, ref northing); }
+        {
+            easting = 0; northing = 0;
+            try { PointLocation(station, offset, ref easting, ref northing); }
+            catch (Autodesk.AutoCAD.Runtime.Exception e) { throw new System.Runtime.InteropServices.COMException(e.Message); }
+        }
         AeccAlignmentReturnValue IAeccAlignment.PointLocationEx(double station, double offset, double tolerance, out double easting, out double northing, out double bearing)
         {
             easting = northing = bearing = 0;
