@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Xml;
 using BelriRio.Lib;
 using Autodesk.AeccXLand.Interop;
+using OpenMode = Autodesk.AutoCAD.DatabaseServices.OpenMode;
 using Autodesk.AutoCAD.Colors;
 using BelriRio.UiClasses;
 

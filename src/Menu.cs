@@ -22,6 +22,7 @@ namespace BelriRio
             { "Convert Texts to COGO Points", "CHNCONVERTCOGOPOINTS" },
             { "Match Points with Elevation Texts", "CHNDOCOVPOINTS" },
             { "Intersection Dividing Lines", "CHNDIVIDINGLINES" },
+            { "Intersection Labels", "CHNINTERSECTIONLABELS" },
         };
 
         /// <summary>
@@ -78,6 +79,12 @@ namespace BelriRio
         public static void CreateDividingLines()
         {
             CreateDividingLinesUI.Run();
+        }
+
+        [CommandMethod("CHNINTERSECTIONLABELS")]
+        public static void CreateIntersectionLabels()
+        {
+            CreateIntersectionLabelsUI.Run();
         }
     }
 }

@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Colors;
 using System.Xml;
 using BlockTableRecord = Autodesk.AutoCAD.DatabaseServices.BlockTableRecord;
-using BelriRio.LabelingCommon.Local;
 using Autodesk.AutoCAD.Interop.Common;
 using Autodesk.Civil;
 using CivilApplication = Autodesk.Civil.ApplicationServices.CivilApplication;

@@ -4,7 +4,6 @@ using Autodesk.Civil;
 using System.Xml;
 using BelriRio.UiClasses;
 using CivilApplication = Autodesk.Civil.ApplicationServices.CivilApplication;
-using BelriRio.LabelingCommon.Local;
 
 namespace BelriRio.Lib
 {

@@ -253,7 +253,7 @@ namespace BelriRio.Lib {
             labelText.Location = labelLocation;
             labelText.Contents = GetContents(label);
             labelText.TextHeight = TextHeight;
-            labelText.Attachment = Attachment;
+            labelText.Attachment = (AttachmentPoint)Attachment;
             double anchorRotateAngle = 0;
             // Text anchored to another text component inherits that component's rotation on top of
             // its own; entity anchors add nothing.

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using BelriRio.Lib;
+using BelriRio.Tools.Corridor.CorridorLabel;
 using Autodesk.AutoCAD.Colors;
 using System.Drawing.Design;
 using System.Collections.Specialized;

@@ -12,6 +12,7 @@ using System.Drawing.Design;
 using Autodesk.AutoCAD.Colors;
 using BelriRio.Lib;
 using BelriRio.Properties;
+using BelriRio.Tools.Corridor.CorridorLabel;
 using System.Runtime.CompilerServices;
 
 namespace BelriRio.UiClasses

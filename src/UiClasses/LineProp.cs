@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 
 using myUI = Autodesk.AECC.Interop.UiRoadway;
+using BelriRio.Tools.Corridor.CorridorLabel;
 
 
 namespace BelriRio.UiClasses

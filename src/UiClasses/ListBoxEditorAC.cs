@@ -48,7 +48,7 @@ namespace BelriRio.UiClasses
             service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 
             LineProp mat = (LineProp)context.Instance;
-            PropertyDescriptorCollection pdc = mat.Properties;
+            var pdc = mat.Properties;
             // If the Name resource is not among the properties, IndexOf returns -1 and the indexer
             // below fails.
             int indexProperty = pdc.IndexOf(Properties.Resources.Name);

@@ -394,7 +394,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return r;
         }
         internal override IEnumerable<Point3d> ExtentPoints() { return GetBoundingPoints().Cast<Point3d>(); }
-        public override void TransformBy(Matrix3d m) { Location = Location.TransformBy(m); }
+        public override void TransformBy(Matrix3d m)
+        {
+            var direction = m * new Vector3d(Math.Cos(Rotation), Math.Sin(Rotation), 0);
+            Location = Location.TransformBy(m); Rotation = Math.Atan2(direction.Y, direction.X);
+        }
         internal protected override void ReadFields(DwgFields f)
         {
             base.ReadFields(f); Contents = f.GetString("text", ""); Location = f.GetPoint("location"); TextHeight = f.GetDouble("height", 2.5);
