@@ -2068,11 +2068,11 @@ namespace BelriRio
             // The sign has been captured in fd and end_space, so only the magnitude is converted
             // and rounded from here on.
             dDis = Math.Abs(dDis);
-            // When the drawing units are meters, the magnitude is scaled by 0.3048006096012 before
-            // the unit conversions below. The Feet, Inch, Yard and Mile cases divide by the same
-            // factor.
+            // When the drawing units are feet, the magnitude is scaled by 0.3048006096012 to
+            // meters, which the unit conversions below start from; the Feet, Inch, Yard and Mile
+            // cases divide by the same factor.
             AeccDrawingUnitType drawing_unit = C13NApplication.AeccXDocument.Settings.DrawingSettings.UnitZoneSettings.DrawingUnits;
-            if (drawing_unit == AeccDrawingUnitType.aecc13DwgUnitMeter)
+            if (drawing_unit == AeccDrawingUnitType.aecc13DwgUnitFeet)
                 dDis = dDis * 0.3048006096012;
 
             string strDist = null;
