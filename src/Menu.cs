@@ -18,6 +18,10 @@ namespace BelriRio
         private static readonly string[,] menuItems =
         {
             { "Open Help Document", "CHNOPENHELPDOCUMENT" },
+            { "Station Coordinates Report", "CHNSTATIONCOORDINATEREPORT" },
+            { "Station File", "CHNSTATIONFILE" },
+            { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
+            { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
         };
 
         /// <summary>
@@ -41,6 +45,30 @@ namespace BelriRio
             // Runs when the help document command is issued and opens the PDF through a shared
             // utility.
             Utilities.OpenPDFPage1();
+        }
+
+        [CommandMethod("CHNSTATIONCOORDINATEREPORT")]
+        public static void StationCoordinateReport()
+        {
+            GenerateAlignmentStationCoordinateReportUI.ExportCoorninates();
+        }
+
+        [CommandMethod("CHNSTATIONFILE")]
+        public static void StationFile()
+        {
+            GenerateTheStationFileUI.ExportStations();
+        }
+
+        [CommandMethod("CHNPROFILEELEVATIONREPORT")]
+        public static void ProfileElevationReport()
+        {
+            new ReportForm_ProfStaInc().ShowDialog();
+        }
+
+        [CommandMethod("CHNVERTICALCURVEREPORT")]
+        public static void VerticalCurveReport()
+        {
+            new ReportForm_ProfTable().ShowDialog();
         }
     }
 }

@@ -1564,8 +1564,10 @@ namespace BelriRio
                 disStation = station;
             }
 
-            // The "K" prefix is put in front of the string that the alignment formats.
-            return "K" + align.GetStationStringWithEquations(disStation);
+            // The "K" prefix is put in front of the string that the alignment formats. The alignment
+            // applies its station equations to the raw station itself (giving disStation above), so
+            // the raw station is passed, not disStation.
+            return "K" + align.GetStationStringWithEquations(station);
         }
 
 
@@ -2068,11 +2070,11 @@ namespace BelriRio
             // The sign has been captured in fd and end_space, so only the magnitude is converted
             // and rounded from here on.
             dDis = Math.Abs(dDis);
-            // When the drawing units are meters, the magnitude is scaled by 0.3048006096012 before
-            // the unit conversions below. The Feet, Inch, Yard and Mile cases divide by the same
-            // factor.
+            // When the drawing units are feet, the magnitude is scaled by 0.3048006096012 to meters
+            // before the unit conversions below. The Feet, Inch, Yard and Mile cases divide by the
+            // same factor.
             AeccDrawingUnitType drawing_unit = C13NApplication.AeccXDocument.Settings.DrawingSettings.UnitZoneSettings.DrawingUnits;
-            if (drawing_unit == AeccDrawingUnitType.aecc13DwgUnitMeter)
+            if (drawing_unit == AeccDrawingUnitType.aecc13DwgUnitFeet)
                 dDis = dDis * 0.3048006096012;
 
             string strDist = null;
