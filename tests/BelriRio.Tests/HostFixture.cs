@@ -27,6 +27,7 @@ namespace BelriRio.Tests
         {
             Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
             Environment.SetEnvironmentVariable("READER_LOG", ReaderLog);
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(RepoDir, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Host.RegisterInstall(Path.Combine(RepoDir, "content"), Path.Combine(DataDir, "reader.exe"));
             Application.DocumentManager.Open(null);
             Host.LoadPlugin(typeof(BelriRio.Menu).Assembly);
