@@ -24,6 +24,10 @@ namespace BelriRio
             { "Intersection Dividing Lines", "CHNDIVIDINGLINES" },
             { "Import Section Data", "CHNIMPORTSECTIONDATA" },
             { "Intersection Labels", "CHNINTERSECTIONLABELS" },
+            { "Station Coordinates Report", "CHNSTATIONCOORDINATEREPORT" },
+            { "Station File", "CHNSTATIONFILE" },
+            { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
+            { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
         };
 
         /// <summary>
@@ -92,6 +96,30 @@ namespace BelriRio
         public static void CreateIntersectionLabels()
         {
             CreateIntersectionLabelsUI.Run();
+        }
+
+        [CommandMethod("CHNSTATIONCOORDINATEREPORT")]
+        public static void StationCoordinateReport()
+        {
+            GenerateAlignmentStationCoordinateReportUI.ExportCoorninates();
+        }
+
+        [CommandMethod("CHNSTATIONFILE")]
+        public static void StationFile()
+        {
+            GenerateTheStationFileUI.ExportStations();
+        }
+
+        [CommandMethod("CHNPROFILEELEVATIONREPORT")]
+        public static void ProfileElevationReport()
+        {
+            new ReportForm_ProfStaInc().ShowDialog();
+        }
+
+        [CommandMethod("CHNVERTICALCURVEREPORT")]
+        public static void VerticalCurveReport()
+        {
+            new ReportForm_ProfTable().ShowDialog();
         }
     }
 }
