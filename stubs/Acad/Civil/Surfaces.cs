@@ -216,7 +216,7 @@ namespace Autodesk.AECC.Interop.UiLand
 namespace Autodesk.AutoCAD.Interop
 {
     /// <summary>The drawing's surfaces, by index or name.</summary>
-    class SurfacesCom : ComCollection<Autodesk.Civil.DatabaseServices.Surface>, AeccSurfaces
+    partial class SurfacesCom : ComCollection<Autodesk.Civil.DatabaseServices.Surface>, AeccSurfaces
     {
         readonly Database db;
         public SurfacesCom(Database db) : base(() => db.Objects.OfType<Autodesk.Civil.DatabaseServices.Surface>(), s => s.Name) { this.db = db; }
