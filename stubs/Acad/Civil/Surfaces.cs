@@ -126,8 +126,8 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class SurfaceStyle : Autodesk.AutoCAD.DatabaseServices.DBObject
     {
         public string Name { get; set; } = "";
-        internal protected override void ReadFields(DwgFields f) { Name = f.GetString("name", ""); }
-        internal protected override void WriteFields(DwgFields f) { f.Set("name", Name); }
+        internal protected override void ReadFields(DwgFields f) { Name = f.GetString("name", ""); ReadDisplays(f); }
+        internal protected override void WriteFields(DwgFields f) { f.Set("name", Name); WriteDisplays(f); }
     }
 
     // ---- COM ----
