@@ -471,7 +471,7 @@ namespace BelriRio
             lineWeightDialog.IncludeByBlockByLayer = true;
             if (DialogResult.OK == lineWeightDialog.ShowDialog())
             {
-                SelectedLineWeight = lineWeightDialog.LineWeight;
+                SelectedLineWeight = (ACAD_LWEIGHT)lineWeightDialog.LineWeight;
                 SelLineWeight.Text = SelectedLineWeight.ToString();
             }
         }

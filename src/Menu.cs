@@ -23,6 +23,7 @@ namespace BelriRio
             { "Match Points with Elevation Texts", "CHNDOCOVPOINTS" },
             { "Intersection Dividing Lines", "CHNDIVIDINGLINES" },
             { "Import Section Data", "CHNIMPORTSECTIONDATA" },
+            { "Create Zero Line", "CHNZEROLINE" },
         };
 
         /// <summary>
@@ -85,6 +86,12 @@ namespace BelriRio
         public static void ImportSectionData()
         {
             BelriRio.ImportSectionData.ImportSection();
+        }
+
+        [CommandMethod("CHNZEROLINE")]
+        public static void CreateZeroLine()
+        {
+            BelriRio.CreateZeroLine.CmdCreateZeroLine();
         }
     }
 }
