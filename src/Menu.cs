@@ -28,6 +28,7 @@ namespace BelriRio
             { "Station File", "CHNSTATIONFILE" },
             { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
             { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
+            { "Create Zero Line", "CHNZEROLINE" },
         };
 
         /// <summary>
@@ -120,6 +121,12 @@ namespace BelriRio
         public static void VerticalCurveReport()
         {
             new ReportForm_ProfTable().ShowDialog();
+        }
+
+        [CommandMethod("CHNZEROLINE")]
+        public static void CreateZeroLine()
+        {
+            BelriRio.CreateZeroLine.CmdCreateZeroLine();
         }
     }
 }

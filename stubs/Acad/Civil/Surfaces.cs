@@ -126,8 +126,8 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class SurfaceStyle : Autodesk.AutoCAD.DatabaseServices.DBObject
     {
         public string Name { get; set; } = "";
-        internal protected override void ReadFields(DwgFields f) { Name = f.GetString("name", ""); }
-        internal protected override void WriteFields(DwgFields f) { f.Set("name", Name); }
+        internal protected override void ReadFields(DwgFields f) { Name = f.GetString("name", ""); ReadDisplays(f); }
+        internal protected override void WriteFields(DwgFields f) { f.Set("name", Name); WriteDisplays(f); }
     }
 
     // ---- COM ----
@@ -216,7 +216,7 @@ namespace Autodesk.AECC.Interop.UiLand
 namespace Autodesk.AutoCAD.Interop
 {
     /// <summary>The drawing's surfaces, by index or name.</summary>
-    class SurfacesCom : ComCollection<Autodesk.Civil.DatabaseServices.Surface>, AeccSurfaces
+    partial class SurfacesCom : ComCollection<Autodesk.Civil.DatabaseServices.Surface>, AeccSurfaces
     {
         readonly Database db;
         public SurfacesCom(Database db) : base(() => db.Objects.OfType<Autodesk.Civil.DatabaseServices.Surface>(), s => s.Name) { this.db = db; }
