@@ -13,6 +13,25 @@ namespace BelriRio
         private static AlignmentTable aTable;
 
         /// <summary>
+        /// Makes the table of a picked centreline at a picked point; the centreline becomes
+        /// aTable's, and its Modified event rebuilds its tables.
+        /// </summary>
+        public static void Create()
+        {
+            object obj = null;
+            Utilities.GetAlignment(ref obj);
+            if (obj == null)
+                return;
+            AcadTable table = Utilities.InsertTemplateTable("zqbt", "ZQB", BelriRio.Properties.Resources.str_AlignmentTable_InsertPoint);
+            if (table == null)
+                return;
+            aTable = new AlignmentTable { choseAlignment = (AcadObject)obj };
+            new Utility_Function().createdltable((AeccAlignment)obj, table);
+            aTable.choseAlignment.Modified -= choseAlignment_Modified;
+            aTable.choseAlignment.Modified += choseAlignment_Modified;
+        }
+
+        /// <summary>
         /// Handler for the centreline's Modified event, using the centreline held by the static
         /// aTable.
         /// </summary>

@@ -28,6 +28,10 @@ namespace BelriRio
             { "Station File", "CHNSTATIONFILE" },
             { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
             { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
+            { "Alignment Table", "CHNALIGNMENTTABLE" },
+            { "Profile Table", "CHNPROFILETABLE" },
+            { "Station Equation Table", "CHNSTATIONEQUATIONTABLE" },
+            { "Superelevation Table", "CHNSUPERELEVATIONTABLE" },
         };
 
         /// <summary>
@@ -120,6 +124,30 @@ namespace BelriRio
         public static void VerticalCurveReport()
         {
             new ReportForm_ProfTable().ShowDialog();
+        }
+
+        [CommandMethod("CHNALIGNMENTTABLE")]
+        public static void AlignmentTableCommand()
+        {
+            AlignmentTable.Create();
+        }
+
+        [CommandMethod("CHNPROFILETABLE")]
+        public static void ProfileTableCommand()
+        {
+            ProfileTable.Create();
+        }
+
+        [CommandMethod("CHNSTATIONEQUATIONTABLE")]
+        public static void StationEquationTableCommand()
+        {
+            StationEquationTable.Create();
+        }
+
+        [CommandMethod("CHNSUPERELEVATIONTABLE")]
+        public static void SuperElevationTableCommand()
+        {
+            SuperEleTable.Create();
         }
     }
 }

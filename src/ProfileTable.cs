@@ -26,6 +26,24 @@ namespace BelriRio
 
         }
 
+        /// <summary>
+        /// Makes the table of a picked FG profile at a picked point; the profile becomes Table's,
+        /// and its Modified event rebuilds its tables.
+        /// </summary>
+        public static void Create()
+        {
+            AeccProfile profile = PickFGProfile();
+            if (profile == null)
+                return;
+            AcadTable table = Utilities.InsertTemplateTable("sqbt", "SQB", BelriRio.Properties.Resources.str_ProfileTable_InsertPoint);
+            if (table == null)
+                return;
+            Table = new ProfileTable { choseAlignment = (AcadObject)profile, align = profile.Alignment };
+            Table.createdltable(profile, table);
+            Table.choseAlignment.Modified -= choseAlignment_Modified;
+            Table.choseAlignment.Modified += choseAlignment_Modified;
+        }
+
         public static void choseAlignment_Modified(IAcadObject pObject)
         {
             // Runs as the modified handler for the chosen object, so the static Table must already
@@ -142,9 +160,9 @@ namespace BelriRio
                     qdcr = Utilities.fdouble(sqx.PVIs[i + 1].Station - pv4.Station);
                     Utilities.SetTableText((i) * 2 + 4, 11, Utilities.ToUnicode(qdcr));
 
-                    // The grade is written as a magnitude, and its sign picks the column: negative
-                    // goes to column 10, zero or positive to column 9.
-                    qdcr = Utilities.fdouble(Math.Abs(pv4.GradeOut));
+                    // GradeOut is a fraction, written in percent as a magnitude, and its sign picks
+                    // the column: negative goes to column 10, zero or positive to column 9.
+                    qdcr = Utilities.fdouble(Math.Abs(pv4.GradeOut) * 100);
                     if (pv4.GradeOut < 0)
                         Utilities.SetTableText((i) * 2 + 4, 10, Utilities.ToUnicode(qdcr));
                     else
@@ -339,7 +357,7 @@ namespace BelriRio
                 while (fg == null);
                 return fg;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
 
                 return null;

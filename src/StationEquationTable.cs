@@ -34,6 +34,25 @@ namespace BelriRio
 
         static StationEquationTable se;
 
+        /// <summary>
+        /// Makes the table of a picked alignment at a picked point; the alignment becomes se's, and
+        /// its Modified event rebuilds its tables.
+        /// </summary>
+        public static void Create()
+        {
+            object obj = null;
+            Utilities.GetAlignment(ref obj);
+            if (obj == null)
+                return;
+            AcadTable table = Utilities.InsertTemplateTable("dlbt", "DLB", Resources.str_StationEquationTable_InsertPoint);
+            if (table == null)
+                return;
+            se = new StationEquationTable { choseAlignment = (AcadObject)obj };
+            se.createdltable((Autodesk.AECC.Interop.Land.AeccAlignment)obj, table);
+            se.choseAlignment.Modified -= choseAlignment_Modified;
+            se.choseAlignment.Modified += choseAlignment_Modified;
+        }
+
         public static void choseAlignment_Modified(IAcadObject pObject)
         {
             //must use Aecc!!!
@@ -78,7 +97,7 @@ namespace BelriRio
             oldpoint[0] = max[0] - dltable.Width;
             oldpoint[1] = max[1];
             oldpoint[2] = max[2];
-            // The old table is deleted before the template block is exploded, so gettable("DLB")
+            // The old table is deleted before the template block is exploded, so gettable("DLB", 0)
             // finds only the new table.
             dltable.Delete();
             j = (short)((Autodesk.AECC.Interop.Land.IAeccStationEquations)lx.StationEquations).Count;
@@ -87,7 +106,7 @@ namespace BelriRio
             var bref = thisDrawing.ModelSpace.InsertBlock(oldpoint, "dlbt", 1, 1, 1, 0);
             bref.Explode();
             bref.Delete();
-            dltable = Utilities.gettable("DLB");
+            dltable = Utilities.gettable("DLB", 0);
 
             Utilities.setdata(lx, dltable, "DLB");
 

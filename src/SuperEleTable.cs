@@ -27,6 +27,25 @@ namespace BelriRio
         #endregion
         #region Methods
 
+        /// <summary>
+        /// Makes the table of a picked alignment at a picked point; the alignment becomes se's, and
+        /// its Modified event rebuilds its tables.
+        /// </summary>
+        public static void Create()
+        {
+            object obj = null;
+            Utilities.GetAlignment(ref obj);
+            if (obj == null)
+                return;
+            AcadTable table = Utilities.InsertTemplateTable("cgbt", "CGB", Resources.str_SuperEleTable_InsertPoint);
+            if (table == null)
+                return;
+            se = new SuperEleTable { choseAlignment = (AcadObject)obj };
+            se.createdltable((Autodesk.AECC.Interop.Land.AeccAlignment)obj, table);
+            se.choseAlignment.Modified -= choseAlignment_Modified;
+            se.choseAlignment.Modified += choseAlignment_Modified;
+        }
+
         public static void choseAlignment_Modified(IAcadObject pObject)
         {
             //must use Aecc!!!
@@ -77,7 +96,7 @@ namespace BelriRio
             var bref = thisDrawing.ModelSpace.InsertBlock(oldpoint, "cgbt", 1, 1, 1, 0);
             bref.Explode();
             bref.Delete();
-            dltable = Utilities.gettable("CGB");
+            dltable = Utilities.gettable("CGB", 0);
 
             Utilities.setdata(lx, dltable, "CGB");
 

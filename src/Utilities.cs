@@ -2602,6 +2602,23 @@ namespace BelriRio
             return tt;
         }
 
+        /// <summary>
+        /// Asks for the insertion point, brings in the template blocks and lays out the template
+        /// table of blockname there (its block exploded), the table tagged (tag, 0). Null when no
+        /// point is given.
+        /// </summary>
+        public static AcadTable InsertTemplateTable(string blockname, string tag, string prompt)
+        {
+            PromptPointResult res = C13NApplication.ActiveAcadDocument.Editor.GetPoint(prompt);
+            if (res.Status != PromptStatus.OK)
+                return null;
+            InsertBlock(blockname);
+            AcadBlockReference bref = C13NApplication.AcadXApplication.ActiveDocument.ModelSpace.InsertBlock(res.Value.ToArray(), blockname, 1, 1, 1, 0);
+            bref.Explode();
+            bref.Delete();
+            return gettable(tag, 0);
+        }
+
         public static AcadSelectionSet getsset(string ss, long id)
         {
             AcadSelectionSet s1;

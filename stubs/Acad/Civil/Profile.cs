@@ -55,6 +55,7 @@ namespace Autodesk.Civil.DatabaseServices
             f.GetId("alignment", id => AlignmentId = id);
             ProfileType = f.GetString("type", "FG") == "EG" ? ProfileType.EG : ProfileType.FG;
             var inv = CultureInfo.InvariantCulture;
+            pvis.Clear();
             foreach (var s in f.GetList("pvis"))
             {
                 var n = s.Split(',').Select(x => double.Parse(x, inv)).ToArray();

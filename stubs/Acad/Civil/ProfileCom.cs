@@ -35,6 +35,8 @@ namespace Autodesk.Civil.DatabaseServices
         public AeccProfileVerticalCurveType VerticalCurveType { get { return GradeOut < GradeIn ? AeccProfileVerticalCurveType.aeccConvexCurveType : AeccProfileVerticalCurveType.aeccConcaveCurveType; } }
         /// <summary>The radius of curvature of the parabola: its length over the change of grade.</summary>
         public double Radius { get { return CurveLength / Math.Abs(GradeOut - GradeIn); } }
+        /// <summary>The tangent length T before the PVI: half the length of a symmetric curve.</summary>
+        public double TangentLengthBefore { get { return CurveLength / 2; } }
     }
 
     class ProfilePVIsCom : AeccProfilePVIs
@@ -42,6 +44,7 @@ namespace Autodesk.Civil.DatabaseServices
         readonly Profile profile;
         public ProfilePVIsCom(Profile profile) { this.profile = profile; }
         public int Count { get { return profile.pvis.Count; } }
+        [System.Runtime.CompilerServices.IndexerName("PVI")] public AeccProfilePVI this[int index] { get { return Item(index); } }
         public AeccProfilePVI Item(int index)
         {
             bool curve = index > 0 && index < profile.pvis.Count - 1 && profile.pvis[index].CurveLength > 0;
@@ -88,11 +91,18 @@ namespace Autodesk.AECC.Interop.Land
         AeccProfileVerticalCurveType VerticalCurveType { get; }
     }
     public partial interface AeccProfilePVICurve : IAeccProfilePVICurve { }
-    public partial interface IAeccProfilePVICurveCircular : IAeccProfilePVICurve { double Radius { get; } }
+    public partial interface IAeccProfilePVICurveCircular : IAeccProfilePVICurve { double Radius { get; } double TangentLengthBefore { get; } }
     public partial interface AeccProfilePVICurveCircular : IAeccProfilePVICurveCircular, AeccProfilePVICurve { }
-    public partial interface IAeccProfilePVICurveParabolic : IAeccProfilePVICurve { double Radius { get; } }
+    public partial interface IAeccProfilePVICurveParabolic : IAeccProfilePVICurve { double Radius { get; } double TangentLengthBefore { get; } }
     public partial interface AeccProfilePVICurveParabolic : IAeccProfilePVICurveParabolic, AeccProfilePVICurve { }
-    public partial interface IAeccProfilePVIs : IEnumerable { int Count { get; } AeccProfilePVI Item(int index); }
+    public partial interface IAeccProfilePVICurveAsymmetric : IAeccProfilePVICurve { double TangentLengthBefore { get; } }
+    public partial interface AeccProfilePVICurveAsymmetric : IAeccProfilePVICurveAsymmetric, AeccProfilePVICurve { }
+    public partial interface IAeccProfilePVIs : IEnumerable
+    {
+        int Count { get; }
+        [System.Runtime.CompilerServices.IndexerName("PVI")] AeccProfilePVI this[int index] { get; }
+        AeccProfilePVI Item(int index);
+    }
     public partial interface AeccProfilePVIs : IAeccProfilePVIs { }
     public partial interface IAeccProfiles : IEnumerable { int Count { get; } }
     public partial interface AeccProfiles : IAeccProfiles { }

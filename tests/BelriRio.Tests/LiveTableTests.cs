@@ -1,0 +1,121 @@
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Xunit;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
+
+namespace BelriRio.Tests
+{
+    /// <summary>
+    /// The live tables on tables.dwg: alignment Road A (200: tangent, left arc R100, tangent, right
+    /// arc R100, tangent; equations at raw 300 ahead 1000 and raw 600 ahead 1250; five critical
+    /// stations), its EG profile (220) and FG profile (221, crest curve L80 at 200, sag L60 at 400).
+    /// Each command makes its table at the picked point; the host's EDIT of the object rebuilds it.
+    /// </summary>
+    [Collection("host")]
+    public class LiveTableTests
+    {
+        const string RoadA = "L:0,0,100,0;A:100,0,200,100,100,100,0;L:200,100,200,300;A:200,300,300,400,300,300,1";
+
+        static Database Db { get { return AcadApp.DocumentManager.MdiActiveDocument.Database; } }
+
+        /// <summary>The one table in model space tagged with tag and an object's id (the templates in the blocks carry id 0).</summary>
+        static Table Tagged(string tag)
+        {
+            return Db.Objects.OfType<Table>().Single(t => !t.IsErased && t.GetXDataForApplication(tag) != null
+                && (string)t.GetXDataForApplication(tag).AsArray()[1].Value != "0");
+        }
+
+        static string[] Row(Table t, int row, params int[] cols) { return cols.Select(c => t.GetText(row, c)).ToArray(); }
+
+        [Fact]
+        public void AlignmentTableListsEachPIAndIsRebuiltWhenTheAlignmentIsEdited()
+        {
+            HostFixture.OpenCopy("tables.dwg");
+            HostFixture.Run("CHNALIGNMENTTABLE", "200", "1000,0");
+            var t = Tagged("ZQB");
+            Assert.Equal(new Point3d(1000, 0, 0), t.Position);
+            Assert.Equal(((Autodesk.AutoCAD.Interop.Common.IAcadObject)Db.Objects.Single(o => o.Handle.Value == 0x200)).ObjectID.ToString(),
+                t.GetXDataForApplication("ZQB").AsArray()[1].Value);
+            // start, two PIs, end: a pair of rows each after the 4 header rows
+            Assert.Equal(12, t.Rows);
+            Assert.Equal(new[] { "1", "0.00", "200.00", "K0+200.00", "90%%d0'0\" (L)", "100.00", "100.00", "157.08", "41.42", "42.92", "K0+100.00", "K0+178.54", "K0+257.08" },
+                Row(t, 6, 0, 1, 2, 3, 4, 5, 8, 9, 10, 11, 13, 14, 15));
+            Assert.Equal(new[] { "200.00", "400.00", "90%%d0'0\"" }, Row(t, 7, 17, 18, 19));
+            // the second PI lies past the first equation, its curve ends past the second
+            Assert.Equal(new[] { "2", "400.00", "200.00", "K1+257.08", "90%%d0'0\" (R)", "K1+264.16" }, Row(t, 8, 0, 1, 2, 3, 4, 16));
+            Assert.Equal(new[] { "3", "400.00", "500.00", "K1+464.16" }, Row(t, 10, 0, 1, 2, 3));
+
+            HostFixture.Run("EDIT 200 elements=" + RoadA + ";L:300,400,600,400");
+            var rebuilt = Tagged("ZQB");
+            Assert.NotSame(t, rebuilt);
+            Assert.Equal(new Point3d(1000, 0, 0), rebuilt.Position);
+            Assert.Equal(new[] { "300.00", "400.00" }, Row(rebuilt, 9, 17, 18));
+            Assert.Equal(new[] { "3", "400.00", "600.00", "K1+564.16" }, Row(rebuilt, 10, 0, 1, 2, 3));
+        }
+
+        [Fact]
+        public void ProfileTableAsksAgainForAnEGProfileAndListsEachPVI()
+        {
+            HostFixture.OpenCopy("tables.dwg");
+            HostFixture.Run("CHNPROFILETABLE", "220", "221", "1000,-200");
+            var t = Tagged("SQB");
+            Assert.Equal(new Point3d(1000, -200, 0), t.Position);
+            Assert.Equal(11, t.Rows);
+            Assert.Equal(new[] { "0", "K0+000.00", "100.00" }, Row(t, 3, 0, 1, 2));
+            Assert.Equal(new[] { "2.00", "", "200.00", "160.00" }, Row(t, 4, 9, 10, 11, 12));
+            // crest curve: R = 80 / 4%, T = 40, E = 80 x 4% / 8
+            Assert.Equal(new[] { "1", "K0+200.00", "104.00", "2000.00", "", "40.00", "0.40", "K0+160.00", "K0+240.00" }, Row(t, 5, 0, 1, 2, 3, 4, 5, 6, 7, 8));
+            Assert.Equal(new[] { "", "2.00", "130.00" }, Row(t, 6, 9, 10, 12));
+            // sag curve past the first equation: R = 60 / 2.5%
+            Assert.Equal(new[] { "K1+100.00", "", "2400.00", "K1+070.00", "K1+130.00" }, Row(t, 7, 1, 3, 4, 7, 8));
+            Assert.Equal(new[] { "0.50", "400.00", "370.00" }, Row(t, 8, 9, 11, 12));
+            Assert.Equal(new[] { "3", "K1+450.00", "102.00" }, Row(t, 9, 0, 1, 2));
+
+            HostFixture.Run("EDIT 221 pvis=0,100;200,106,100;400,100,60;800,102");
+            var rebuilt = Tagged("SQB");
+            Assert.Equal(new Point3d(1000, -200, 0), rebuilt.Position);
+            Assert.Equal(new[] { "106.00", "1666.67", "50.00", "0.75", "K0+150.00" }, Row(rebuilt, 5, 2, 3, 5, 6, 7));
+            Assert.Equal(new[] { "3.00", "150.00" }, Row(rebuilt, 4, 9, 12));
+        }
+
+        [Fact]
+        public void StationEquationTableSumsLongAndShortChainsAndIsRebuiltWhenAnEquationGoes()
+        {
+            HostFixture.OpenCopy("tables.dwg");
+            HostFixture.Run("CHNSTATIONEQUATIONTABLE", "200", "1000,-400");
+            var t = Tagged("DLB");
+            Assert.Equal(new Point3d(1000, -400, 0), t.Position);
+            Assert.Equal(7, t.Rows);
+            Assert.Equal(new[] { "K0+000.000", "K0+000.000" }, Row(t, 3, 0, 7));
+            Assert.Equal(new[] { "K1+000.000", "K0+300.000", "", "700.00", "0.00", "700.00", "K0+300.000" }, Row(t, 4, 1, 2, 3, 4, 5, 6, 7));
+            Assert.Equal(new[] { "K1+250.000", "K1+300.000", "50.00", "", "50.00", "700.00", "K0+600.000" }, Row(t, 5, 1, 2, 3, 4, 5, 6, 7));
+            Assert.Equal(new[] { "K1+464.159", "K0+814.159" }, Row(t, 6, 0, 7));
+
+            HostFixture.Run("EDIT 200 equations=300,1000");
+            var rebuilt = Tagged("DLB");
+            Assert.Equal(new Point3d(1000, -400, 0), rebuilt.Position);
+            Assert.Equal(6, rebuilt.Rows);
+            Assert.Equal(new[] { "K1+514.159", "K0+814.159" }, Row(rebuilt, 5, 0, 7));
+        }
+
+        [Fact]
+        public void SuperelevationTableListsEachCriticalStationAndKeepsOnlyItsHeaderWithTwo()
+        {
+            HostFixture.OpenCopy("tables.dwg");
+            HostFixture.Run("CHNSUPERELEVATIONTABLE", "200", "1000,-600");
+            var t = Tagged("CGB");
+            Assert.Equal(new Point3d(1000, -600, 0), t.Position);
+            Assert.Equal(8, t.Rows);
+            Assert.Equal(new[] { "K0+060.00", "-0.020", "-0.020", "-0.040", "-0.040" }, Row(t, 3, 0, 1, 2, 3, 4));
+            Assert.Equal(new[] { "K0+100.00", "0.040", "-0.040", "0.040", "-0.060" }, Row(t, 5, 0, 1, 2, 3, 4));
+            Assert.Equal(new[] { "K0+280.00", "-0.020" }, Row(t, 7, 0, 1));
+
+            string output = HostFixture.Run("EDIT 200 superelevation=60,-0.02,-0.02,-0.04,-0.04;80,0,-0.02,-0.04,-0.04");
+            Assert.Contains("The alignment has no superelevation data.", output);
+            var rebuilt = Tagged("CGB");
+            Assert.Equal(new Point3d(1000, -600, 0), rebuilt.Position);
+            Assert.Equal(3, rebuilt.Rows);
+        }
+    }
+}
