@@ -29,6 +29,10 @@ namespace BelriRio
             { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
             { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
             { "Create Zero Line", "CHNZEROLINE" },
+            { "Alignment Table", "CHNALIGNMENTTABLE" },
+            { "Profile Table", "CHNPROFILETABLE" },
+            { "Station Equation Table", "CHNSTATIONEQUATIONTABLE" },
+            { "Superelevation Table", "CHNSUPERELEVATIONTABLE" },
         };
 
         /// <summary>
@@ -127,6 +131,30 @@ namespace BelriRio
         public static void CreateZeroLine()
         {
             BelriRio.CreateZeroLine.CmdCreateZeroLine();
+        }
+
+        [CommandMethod("CHNALIGNMENTTABLE")]
+        public static void AlignmentTableCommand()
+        {
+            AlignmentTable.Create();
+        }
+
+        [CommandMethod("CHNPROFILETABLE")]
+        public static void ProfileTableCommand()
+        {
+            ProfileTable.Create();
+        }
+
+        [CommandMethod("CHNSTATIONEQUATIONTABLE")]
+        public static void StationEquationTableCommand()
+        {
+            StationEquationTable.Create();
+        }
+
+        [CommandMethod("CHNSUPERELEVATIONTABLE")]
+        public static void SuperElevationTableCommand()
+        {
+            SuperEleTable.Create();
         }
     }
 }

@@ -73,6 +73,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             var s = f.GetString("xdata");
             if (s == null) return;
+            xdata.Clear();
             foreach (var item in s.Split('|'))
             {
                 int c = item.IndexOf(':');
