@@ -18,6 +18,7 @@ namespace BelriRio
         private static readonly string[,] menuItems =
         {
             { "Open Help Document", "CHNOPENHELPDOCUMENT" },
+            { "Corridor Labels", "CHNCORRIDORLABELS" },
         };
 
         /// <summary>
@@ -41,6 +42,12 @@ namespace BelriRio
             // Runs when the help document command is issued and opens the PDF through a shared
             // utility.
             Utilities.OpenPDFPage1();
+        }
+
+        [CommandMethod("CHNCORRIDORLABELS")]
+        public static void CorridorLabels()
+        {
+            Tools.Corridor.CorridorLabel.LabelForCorridor.CreateCorridorLabels();
         }
     }
 }

@@ -103,6 +103,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             o.ObjectId = ObjectId.Null; o.Database = null;
         }
         internal void OnErased(DBObject o, bool erasing) { }
+        /// <summary>The named object dictionary while nothing is stored in it (it is not written then).</summary>
+        internal bool IsEmptyNod(DBObject o) { return o.ObjectId == NamedObjectsDictionaryId && ((DBDictionary)o).Count == 0; }
 
         // ---- drawing file ----
         static Dictionary<string, Type> fileTypes;
@@ -147,6 +149,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 f.Database = this; f.Fixups = fixups;
                 long handle = f.HandleValue;
                 var existing = o is SymbolTableRecord ? FindRecord(o.GetType(), f.GetString("name")) : null;
+                if (o is DBDictionary && handle == NamedObjectsDictionaryId.Handle.Value) existing = NamedObjectsDictionaryId.Resolve();
                 if (existing != null) { o = existing; }
                 else AddObject(o, handle);
                 o.ReadFields(f);
@@ -193,7 +196,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 if (o.IsErased) continue;
                 string type = FileTypeName(o);
-                if (type == null) continue;
+                if (type == null || IsEmptyNod(o)) continue;
                 var f = new DwgFields { TypeName = type, HandleValue = o.Handle.Value, Database = this };
                 o.WriteFields(f);
                 if (o is Entity)

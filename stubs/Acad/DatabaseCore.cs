@@ -157,7 +157,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public virtual string Describe() { var f = new DwgFields(); WriteFields(f); return f.ToString(); }
     }
 
-    public class DBDictionary : DBObject, IEnumerable
+    [DxfName("DICTIONARY")]
+    public partial class DBDictionary : DBObject, IEnumerable
     {
         readonly SortedDictionary<string, ObjectId> entries = new SortedDictionary<string, ObjectId>(StringComparer.OrdinalIgnoreCase);
         public bool Contains(string key) { return entries.ContainsKey(key); }

@@ -16,3 +16,4 @@ namespace Autodesk.Aec.Roadway { internal static class NamespaceAnchor { } }
 namespace Autodesk.Aec.Roadway.Base { internal static class NamespaceAnchor { } }
 namespace Autodesk.Aec.PropertyData { internal static class NamespaceAnchor { } }
 namespace Autodesk.AECC.Interop.Roadway { internal static class NamespaceAnchor { } }
+namespace Autodesk.Civil.ApplicationServices { internal static class NamespaceAnchor { } }

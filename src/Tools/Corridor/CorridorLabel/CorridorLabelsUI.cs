@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BelriRio.Tools.Corridor.Common;
+using static BelriRio.Tools.Corridor.CorridorLabel.Common;
 using BelriRio.Tools.Corridor.CorridorLabel;
 namespace BelriRio.Tools.Corridor.CorridorLabel
 {
@@ -117,7 +117,7 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
 
         private void BtnHelp_Click(object sender, EventArgs e)
         {
-            Common.Utilities.OpenPDFPage1();
+            Utilities.OpenPDFPage1();
         }
         
         /// <summary>

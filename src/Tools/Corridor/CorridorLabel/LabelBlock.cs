@@ -4,7 +4,7 @@ using Autodesk.AutoCAD.Runtime;
 using Autodesk.Civil.DatabaseServices;
 using System;
 using System.Linq;
-using BelriRio.Corridor;
+using BelriRio;
 
 
 namespace BelriRio.Tools.Corridor.CorridorLabel

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Specialized;
-using BelriRio.Tools.Corridor.Common;
+using static BelriRio.Tools.Corridor.CorridorLabel.Common;
 
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -164,7 +164,7 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
                         this.GetTransformMatrix(douStation, oStartPnts[i]) *  // + 轉換矩陣 * 平面上水平向量
                         (new Vector3d(m_douOffset,0.0,0.0));
                     oDimension.Layer = this.LayerName;
-                    oDimension.DimensionStyle = BelriRio.Tools.Corridor.CorridorLabel.Utilities.DimStyleIdFromName(m_strDimStyle);
+                    oDimension.DimensionStyle = BelriRio.Utilities.DimStyleIdFromName(m_strDimStyle);
                     ObjectId oId = oDimension.AddEntity();
                     this.EntityIds.Add(oId);
                     
@@ -179,7 +179,7 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
                         this.GetTransformMatrix(douStation, oStartPnts[i]) *  // - 轉換矩陣 * 平面上水平向量
                         (new Vector3d(m_douOffset, 0.0, 0.0));
                         oDimension2.Layer = this.LayerName;
-                        oDimension2.DimensionStyle = BelriRio.Tools.Corridor.CorridorLabel.Utilities.DimStyleIdFromName(m_strDimStyle);
+                        oDimension2.DimensionStyle = BelriRio.Utilities.DimStyleIdFromName(m_strDimStyle);
                         ObjectId oId2 = oDimension2.AddEntity();
                         this.EntityIds.Add(oId2);
                     }

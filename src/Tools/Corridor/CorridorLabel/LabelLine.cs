@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Specialized;
-using BelriRio.Tools.Corridor.Common;
+using static BelriRio.Tools.Corridor.CorridorLabel.Common;
 
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;

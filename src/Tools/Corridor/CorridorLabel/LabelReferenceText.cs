@@ -1,5 +1,5 @@
 using Autodesk.AutoCAD.Geometry;
-using BelriRio.Tools.Corridor.Common;
+using static BelriRio.Tools.Corridor.CorridorLabel.Common;
 
 namespace BelriRio.Tools.Corridor.CorridorLabel
 {

@@ -3,7 +3,7 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.Civil.DatabaseServices;
 using System;
-using BelriRio.Corridor;
+using BelriRio;
 
 
 namespace BelriRio.Tools.Corridor.CorridorLabel
@@ -231,7 +231,7 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
                 // receive the index of the first one.
                 mtextEnt.Contents = GetContents(douStation, ptsAnchor.IndexOf(ptAnchor));
                 mtextEnt.TextHeight = TextHeight;
-                mtextEnt.Attachment = Attachment;
+                mtextEnt.Attachment = (AttachmentPoint)Attachment;
                 // Set the text rotation angle relative to the anchor component.
                 mtextEnt.Rotation = AngleToFeatureComp;
                 mtextEnt.TextStyleId = Utilities.TextStyleIdFromName(TextStyle);

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Interop.Common;
 using Autodesk.AECC.Interop.Land;
-using Utilities = BelriRio.Tools.Corridor.CorridorUtilities.Utilities;
+using Utilities = BelriRio.Utilities;
 
 namespace BelriRio.Tools.Corridor.CorridorLabel
 {

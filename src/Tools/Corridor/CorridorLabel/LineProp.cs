@@ -1,12 +1,12 @@
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
-using BelriRio.Tools.Corridor.HelperClasses;
+using HelperClasses;
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using static BelriRio.Tools.Corridor.Common;
+using static BelriRio.Tools.Corridor.CorridorLabel.Common;
 
 namespace BelriRio.Tools.Corridor.CorridorLabel
 {

@@ -4,7 +4,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing.Design;
-using static BelriRio.Tools.Corridor.Common;
+using static BelriRio.Tools.Corridor.CorridorLabel.Common;
 
 namespace BelriRio.Tools.Corridor.CorridorLabel
 {
