@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace BelriRio.Tests
+{
+    /// <summary>
+    /// Fills the dialogs a command shows, as a user would: each step waits until its window is shown
+    /// and then acts on it (modal dialogs nest: a step may open the next dialog). Message boxes are
+    /// recorded and closed. Windows still open after a minute are closed so a test cannot hang.
+    /// </summary>
+    public sealed class DialogDriver : IDisposable
+    {
+        readonly Timer timer = new Timer { Interval = 50 };
+        readonly List<Tuple<Func<Form>, Action<Form>>> steps = new List<Tuple<Func<Form>, Action<Form>>>();
+        readonly Stopwatch clock = Stopwatch.StartNew();
+        int next;
+        public readonly List<string> Messages = new List<string>();
+        public bool Done { get { return next == steps.Count; } }
+
+        public DialogDriver() { timer.Tick += Tick; timer.Start(); }
+
+        /// <summary>The window in front (the last shown of the visible ones) when it matches.</summary>
+        static Form Shown(Func<Form, bool> match)
+        {
+            var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+            return top != null && match(top) ? top : null;
+        }
+
+        public DialogDriver On<T>(Action<T> act) where T : Form
+        {
+            steps.Add(Tuple.Create<Func<Form>, Action<Form>>(() => Shown(f => f is T), f => act((T)f)));
+            return this;
+        }
+
+        /// <summary>Types the file name into the open or save file dialog and confirms it.</summary>
+        public DialogDriver OnFileDialog(string fileName)
+        {
+            steps.Add(Tuple.Create<Func<Form>, Action<Form>>(() => Shown(f => f.GetType().Name == "DialogForm"), f =>
+            {
+                f.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = fileName;
+                f.Controls.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick();
+            }));
+            return this;
+        }
+
+        void Tick(object sender, EventArgs e)
+        {
+            var box = Shown(f => f.GetType().Name == "MessageBoxForm");
+            if (box != null)
+            {
+                var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                Messages.Add(text == null ? box.Text : (string)text.GetValue(box));
+                box.Close();
+                return;
+            }
+            if (clock.Elapsed.TotalSeconds > 60)
+            {
+                foreach (var f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
+                return;
+            }
+            if (next >= steps.Count) return;
+            var form = steps[next].Item1();
+            if (form == null) return;
+            var act = steps[next].Item2;
+            next++;
+            // Run outside the tick, so the timer keeps ticking while the step's dialog is shown.
+            form.BeginInvoke((Action)(() => act(form)));
+        }
+
+        public void Dispose() { timer.Stop(); timer.Dispose(); }
+
+        public static T Find<T>(Form form, string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
+        public static void Click(Form form, string name) { Find<Button>(form, name).PerformClick(); }
+        public static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+
+        /// <summary>Sets a property of the object that a property grid shows, as the grid does.</summary>
+        public static void SetProperty(PropertyGrid grid, string name, object value)
+        {
+            TypeDescriptor.GetProperties(grid.SelectedObject)[name].SetValue(grid.SelectedObject, value);
+        }
+    }
+}
