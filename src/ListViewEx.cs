@@ -35,7 +35,6 @@ namespace BelriRio
             embeddedControls.Add(new EmbeddedControl { Control = c, Column = col, Item = Items[row], Dock = dock });
             if (c.Parent != this)
                 Controls.Add(c);
-            c.BringToFront();
             PlaceEmbeddedControls();
         }
 
