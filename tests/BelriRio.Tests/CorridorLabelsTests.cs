@@ -19,7 +19,7 @@ namespace BelriRio.Tests
         static Database Db { get { return Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database; } }
 
         /// <summary>The drawn label entities as LIST prints them, without their handles, numbers rounded.</summary>
-        static string[] LabelEntities()
+        internal static string[] LabelEntities()
         {
             return HostFixture.Run("LIST").Split('\n').Where(l => l.Contains("layer=ROAD-LABELS"))
                 .Select(l => Regex.Replace(l.Substring(l.IndexOf(' ') + 1).Trim(), @"-?\d+(\.\d+)?(E-?\d+)?", m => (Math.Round(double.Parse(m.Value, CultureInfo.InvariantCulture), 6) + 0.0).ToString(CultureInfo.InvariantCulture)))
@@ -27,9 +27,9 @@ namespace BelriRio.Tests
         }
 
         /// <summary>The corridor's "Labels" record.</summary>
-        static TypedValue[] LabelsRecord()
+        internal static TypedValue[] LabelsRecord()
         {
-            var corridor = Db.Objects.OfType<Autodesk.Civil.DatabaseServices.Corridor>().Single();
+            var corridor = Db.Objects.OfType<Autodesk.Civil.DatabaseServices.Corridor>().First(c => c.Name == "Road");
             var dict = (DBDictionary)corridor.ExtensionDictionary.GetObject(OpenMode.ForRead);
             return ((Xrecord)dict.GetAt("Labels").GetObject(OpenMode.ForRead)).Data.AsArray();
         }
@@ -111,6 +111,42 @@ namespace BelriRio.Tests
                 Assert.Empty(driver.Messages);
             }
             Assert.Equal(labelsA, LabelEntities());
+        }
+    }
+
+    [Collection("host")]
+    public class CorridorLabelsChoiceTests
+    {
+        [Fact]
+        public void CorridorOnTwoBaselinesAsksAgainUntilOneOfItsAlignmentsIsPicked()
+        {
+            HostFixture.OpenCopy("corridor.dwg");
+            string title = null, output;
+            using (var driver = new DialogDriver().On<CorridorLabelsUI>(f => { title = f.Text; Click(f, "BtnCancel"); }))
+            {
+                output = HostFixture.Run("CHNCORRIDORLABELS", "121", "113", "112");
+                Assert.True(driver.Done);
+            }
+            Assert.Equal(2, Regex.Matches(output, "Select an alignment:").Count);
+            Assert.Equal("Corridor Labels - Junction / Ramp-CL", title);
+        }
+
+        [Fact]
+        public void DeletedLabelIsErasedAndNoLongerStored()
+        {
+            HostFixture.OpenCopy("corridor-labelled.dwg");
+            Assert.Equal(30, CorridorLabelsTests.LabelEntities().Length);
+            using (var driver = new DialogDriver()
+                .On<CorridorLabelsUI>(f => Click(f, "BtnDelete"))
+                .OnMessageBox("OK")
+                .On<CorridorLabelsUI>(f => Click(f, "BtnOk")))
+            {
+                HostFixture.Run("CHNCORRIDORLABELS", "120");
+                Assert.True(driver.Done);
+                Assert.Empty(driver.Messages);
+            }
+            Assert.Empty(CorridorLabelsTests.LabelEntities());
+            Assert.Equal(new object[] { (short)0 }, CorridorLabelsTests.LabelsRecord().Select(v => v.Value));
         }
     }
 

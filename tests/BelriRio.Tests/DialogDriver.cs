@@ -48,28 +48,39 @@ namespace BelriRio.Tests
             return this;
         }
 
+        /// <summary>Answers a message box with one of its buttons.</summary>
+        public DialogDriver OnMessageBox(string button)
+        {
+            steps.Add(Tuple.Create<Func<Form>, Action<Form>>(() => Shown(IsMessageBox), f =>
+                f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick()));
+            return this;
+        }
+
+        static bool IsMessageBox(Form f) { return f.GetType().Name == "MessageBoxForm"; }
+
         void Tick(object sender, EventArgs e)
         {
-            var box = Shown(f => f.GetType().Name == "MessageBoxForm");
-            if (box != null)
-            {
-                var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                Messages.Add(text == null ? box.Text : (string)text.GetValue(box));
-                box.Close();
-                return;
-            }
             if (clock.Elapsed.TotalSeconds > 60)
             {
                 foreach (var f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
                 return;
             }
-            if (next >= steps.Count) return;
-            var form = steps[next].Item1();
-            if (form == null) return;
-            var act = steps[next].Item2;
-            next++;
-            // Run outside the tick, so the timer keeps ticking while the step's dialog is shown.
-            form.BeginInvoke((Action)(() => act(form)));
+            var form = next < steps.Count ? steps[next].Item1() : null;
+            if (form != null)
+            {
+                var act = steps[next].Item2;
+                next++;
+                // Run outside the tick, so the timer keeps ticking while the step's dialog is shown.
+                form.BeginInvoke((Action)(() => act(form)));
+                return;
+            }
+            var box = Shown(IsMessageBox);
+            if (box != null)
+            {
+                var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                Messages.Add(text == null ? box.Text : (string)text.GetValue(box));
+                box.Close();
+            }
         }
 
         public void Dispose() { timer.Stop(); timer.Dispose(); }
