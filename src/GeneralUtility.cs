@@ -24,7 +24,7 @@ namespace BelriRio
         /// </summary>
         public static Color ColorNameTypedValueToColor(string colorName)
         {
-            return ConvertHelper.ToColor(colorName);
+            return Lib.ConvertHelper.ToColor(colorName);
         }
 
         public static TypedValue[] CovertArrayListToTypeValueArray(ArrayList values)

@@ -33,6 +33,7 @@ namespace BelriRio
             { "Profile Table", "CHNPROFILETABLE" },
             { "Station Equation Table", "CHNSTATIONEQUATIONTABLE" },
             { "Superelevation Table", "CHNSUPERELEVATIONTABLE" },
+            { "Corridor Labels", "CHNCORRIDORLABELS" },
         };
 
         /// <summary>
@@ -155,6 +156,12 @@ namespace BelriRio
         public static void SuperElevationTableCommand()
         {
             SuperEleTable.Create();
+        }
+
+        [CommandMethod("CHNCORRIDORLABELS")]
+        public static void CorridorLabels()
+        {
+            Tools.Corridor.CorridorLabel.LabelForCorridor.CreateCorridorLabels();
         }
     }
 }
