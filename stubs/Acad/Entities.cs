@@ -156,6 +156,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Linetype = f.GetString("linetype", "ByLayer");
             LineWeight = (LineWeight)f.GetInt("lineweight", -1);
             Visible = !f.GetBool("invisible");
+            ReadXData(f);
         }
         internal protected override void WriteFields(DwgFields f)
         {
@@ -164,6 +165,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (Linetype != "ByLayer") f.Set("linetype", Linetype);
             if (LineWeight != LineWeight.ByLayer) f.Set("lineweight", (int)LineWeight);
             if (!Visible) f.Set("invisible", true);
+            WriteXData(f);
         }
     }
 

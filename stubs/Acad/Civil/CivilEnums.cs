@@ -40,7 +40,7 @@ namespace Autodesk.AECC.Interop.Land
     public enum AeccStationFormatType { aecc13StFmtPrimary = 0, aecc13StFmtResultant = 1, aecc13StFmtOffset = 2 }
     public enum AeccStationType { aeccStationHorizGeom = 0, AeccPointOfIntersectionStations = 1 }
     public enum AeccSurfaceFilterType { aeccFilterParallelLines = 0 }
-    public enum AeccSurfaceType { aeccTinSurface = 0, aeccGridSurface = 1, aeccTinVolumeSurface = 2, aeccGridVolumeSurface = 3 }
+    public enum AeccSurfaceType { aeccTinSurface = 1, aeccGridSurface = 2, aeccGridVolumeSurface = 3, aeccTinVolumeSurface = 4 }
 }
 
 namespace Autodesk.Civil

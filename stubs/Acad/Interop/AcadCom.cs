@@ -155,6 +155,7 @@ namespace Autodesk.AutoCAD.Interop.Common
         int EntityColor { get; set; }
         void SetRGB(int red, int green, int blue);
     }
+    [System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("9B3E1C52-4F7A-4D21-8C6E-2A5B7D9E0F13"), System.Runtime.InteropServices.CoClass(typeof(AcadAcCmColorClass))]
     public partial interface AcadAcCmColor : IAcadAcCmColor { }
 
     /// <summary>A colour as AutoCAD's COM colour object: an index (1-255, ByLayer 256, ByBlock 0) or true colour.</summary>
