@@ -23,6 +23,7 @@ namespace BelriRio
             { "Match Points with Elevation Texts", "CHNDOCOVPOINTS" },
             { "Intersection Dividing Lines", "CHNDIVIDINGLINES" },
             { "Import Section Data", "CHNIMPORTSECTIONDATA" },
+            { "Earthwork Construction Plan", "CHNEARTHWORK" },
         };
 
         /// <summary>
@@ -85,6 +86,15 @@ namespace BelriRio
         public static void ImportSectionData()
         {
             BelriRio.ImportSectionData.ImportSection();
+        }
+
+        [CommandMethod("CHNEARTHWORK")]
+        public static void EarthWorkConstructionPlan()
+        {
+            using (EarthWork.EarthWorkConstructionPlanUI ui = new EarthWork.EarthWorkConstructionPlanUI())
+            {
+                AcadApp.Application.ShowModalDialog(ui);
+            }
         }
     }
 }

@@ -35,6 +35,9 @@ namespace BelriRio
 
         public static double[] BasePoint = new double[3];
 
+        /// <summary>The earthwork settings the earthwork dialog edits and its drawing reads.</summary>
+        public static EarthWork.EO_Setting EarthWorkSetting = new EarthWork.EO_Setting();
+
         [DllImport("user32", CharSet = CharSet.Unicode, ExactSpelling = true, SetLastError = true)]
         public static extern short GetAsyncKeyState(int vKey);
 

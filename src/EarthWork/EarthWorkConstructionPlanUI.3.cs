@@ -21,7 +21,7 @@ public AeccTinVolumeSurface CreateTinVolumeSurface(string sBaseSurfName, string 
    AeccSurfaces oAllSurfs = C13NApplication.AeccXDocument.Surfaces;
 
    // 首先查找是否已经存在指定的体积表面
-   foreach (AeccSurface oSurf in g_oAllSurfs)
+   foreach (AeccSurface oSurf in oAllSurfs)
    {
       // A surface whose properties throw is skipped and does not stop the search.
       try

@@ -605,13 +605,182 @@ namespace BelriRio.EarthWork
 
         #region Form & Control Events
 
+        // 网格线显示、旋转角度、间距标注显示、统计表显示
+        private bool grid_line = true;
+        private double rotation_angle_value = 0;
+        private bool distance_lable = true;
+        private bool statistical_table = true;
+
+        private AcadApplication AcadApp;
+        private ButtonStatus m_buttonclick;
+
+        /// <summary>The base and comparison surface of each item of cbxLayerName ("base@compare").</summary>
+        private readonly System.Collections.Generic.List<string[]> m_arSurfPairs = new System.Collections.Generic.List<string[]>();
+        /// <summary>网格线计算基准点: 0 top left, 1 top right, 2 bottom left, 3 bottom right, 4 the set point.</summary>
+        private int m_nBasePointIndex = 3;
+        private double[] m_arSetPoint;
+        /// <summary>方格网统计表范围: the closed boundary polyline; null for the whole design surface.</summary>
+        private AcadLWPolyline m_oBoundary;
+
+        public EarthWorkConstructionPlanUI()
+        {
+            InitializeComponent();
+            this.Load += new EventHandler(this.EarthWorkConstructionPlanUI_Load);
+            this.FormClosing += new FormClosingEventHandler(this.EarthWorkConstructionPlanUI_FormClosing);
+
+            // Each ordered pair of two surfaces that are not volume surfaces: base (existing
+            // ground) @ comparison (design); the name also tags what is drawn for the pair.
+            System.Collections.Generic.List<string> arNames = new System.Collections.Generic.List<string>();
+            foreach (AeccSurface oSurf in C13NApplication.AeccXDocument.Surfaces)
+            {
+                if (oSurf.Type != AeccSurfaceType.aeccTinVolumeSurface && oSurf.Type != AeccSurfaceType.aeccGridVolumeSurface)
+                    arNames.Add(oSurf.Name);
+            }
+            foreach (string sBase in arNames)
+            {
+                foreach (string sCompare in arNames)
+                {
+                    if (sBase == sCompare)
+                        continue;
+                    m_arSurfPairs.Add(new string[] { sBase, sCompare });
+                    cbxLayerName.Items.Add(sBase + "@" + sCompare);
+                }
+            }
+            if (cbxLayerName.Items.Count > 0)
+                cbxLayerName.SelectedIndex = 0;
+        }
+
+        private void radTopLeft_CheckedChanged(object sender, EventArgs e)
+        {
+            RadioButton rad = (RadioButton)sender;
+            if (!rad.Checked)
+                return;
+            if (rad == radTopLeft)
+                m_nBasePointIndex = 0;
+            else if (rad == radTopRight)
+                m_nBasePointIndex = 1;
+            else if (rad == radBotLeft)
+                m_nBasePointIndex = 2;
+            else if (rad == radBotRight)
+                m_nBasePointIndex = 3;
+            else
+            {
+                m_nBasePointIndex = 4;
+                this.Hide();
+                Autodesk.AutoCAD.Geometry.Point3d oPoint;
+                if (BelriRio.Lib.PromptInput.GetPoint(BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_PromptBasePoint, out oPoint) == Autodesk.AutoCAD.EditorInput.PromptStatus.OK)
+                    m_arSetPoint = new double[] { oPoint.X, oPoint.Y, 0.0 };
+                this.Show();
+                if (m_arSetPoint == null)
+                    radBotRight.Checked = true;
+            }
+        }
+
+        private void cmdSetStatTableRange_Click(object sender, EventArgs e)
+        {
+            this.Hide();
+            Autodesk.AutoCAD.DatabaseServices.ObjectId oId;
+            m_oBoundary = null;
+            if (BelriRio.Lib.PromptEntity.Get(typeof(Autodesk.AutoCAD.DatabaseServices.Polyline), BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_PromptBoundary,
+                BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_BoundaryReject, out oId) == Autodesk.AutoCAD.EditorInput.PromptStatus.OK)
+            {
+                m_oBoundary = (AcadLWPolyline)C13NApplication.AeccXDocument.ObjectIdToObject(oId.OldIdPtr.ToInt64());
+                if (!m_oBoundary.Closed)
+                {
+                    C13NApplication.ActiveAcadEditor.WriteMessage("\n" + BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_BoundaryReject);
+                    m_oBoundary = null;
+                }
+            }
+            this.Show();
+        }
+
+        private void cmdEarthWorkSetting_Click(object sender, EventArgs e)
+        {
+            using (EarthWorkSettingUI oSettingUI = new EarthWorkSettingUI(Utilities.EarthWorkSetting))
+            {
+                oSettingUI.ShowDialog(this);
+            }
+        }
+
+        /// <summary>Draws the grid for the chosen surfaces and keeps the dialog open.</summary>
+        private void cmdDrawGridLine_Click(object sender, EventArgs e)
+        {
+            DrawEarthWork();
+        }
+
+        private void cmdOK_Click(object sender, EventArgs e)
+        {
+            if (DrawEarthWork())
+            {
+                m_buttonclick = ButtonStatus.Clicked;
+                this.DialogResult = DialogResult.OK;
+                this.Close();
+            }
+        }
+
+        private void cmdCancel_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// Draws the earthwork grid of the chosen pair of surfaces: inside the boundary polyline
+        /// when one is set (DrawEarthWorkPline), else over the whole comparison surface
+        /// (DrawEarthWorkSurf), from the chosen base point. What was drawn before for the same pair
+        /// is deleted first.
+        /// </summary>
+        private bool DrawEarthWork()
+        {
+            if (cbxLayerName.SelectedIndex < 0)
+            {
+                C13NApplication.MessageBox(BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_NoSurfaces);
+                return false;
+            }
+            string sBaseSurfName = m_arSurfPairs[cbxLayerName.SelectedIndex][0];
+            string sCompareSurfName = m_arSurfPairs[cbxLayerName.SelectedIndex][1];
+
+            object oMin, oMax;
+            if (m_oBoundary != null)
+                m_oBoundary.GetBoundingBox(out oMin, out oMax);
+            else
+                C13NApplication.AeccXDocument.Surfaces[sCompareSurfName].GetBoundingBox(out oMin, out oMax);
+            double[] arMin = (double[])oMin;
+            double[] arMax = (double[])oMax;
+            double nOriX, nOriY;
+            if (m_nBasePointIndex == 4)
+            {
+                nOriX = m_arSetPoint[0];
+                nOriY = m_arSetPoint[1];
+            }
+            else
+            {
+                nOriX = (m_nBasePointIndex == 0 || m_nBasePointIndex == 2) ? arMin[0] : arMax[0];
+                nOriY = (m_nBasePointIndex == 2 || m_nBasePointIndex == 3) ? arMin[1] : arMax[1];
+            }
+            Utilities.BasePoint = new double[] { nOriX, nOriY, 0.0 };
+
+            // The output layers are made where the drawing lacks them.
+            EO_Setting oSetting = Utilities.EarthWorkSetting;
+            foreach (string sLayer in new string[] { oSetting.GridLineLayerName, oSetting.PointGrdLayerName, oSetting.PointDgnLayerName,
+                oSetting.PointNetLayerName, oSetting.PtSymbolLayerName, oSetting.StatAxisLayerName, oSetting.StatTableLayerName,
+                oSetting.VolumeFillLayerName, oSetting.VolumeCutLayerName })
+            {
+                C13NApplication.AeccXDocument.Layers.Add(sLayer);
+            }
+            DeleteThisEarthWorkEntities(ref Utilities.EarthWorkSetting, sBaseSurfName + "@" + sCompareSurfName);
+
+            if (m_oBoundary != null)
+                return DrawEarthWorkPline(sBaseSurfName, sCompareSurfName, m_oBoundary, ref Utilities.EarthWorkSetting, nOriX, nOriY, ref ProgressBar1, ref ProgressBar2);
+            return DrawEarthWorkSurf(sBaseSurfName, sCompareSurfName, ref Utilities.EarthWorkSetting, nOriX, nOriY, ref ProgressBar1, ref ProgressBar2);
+        }
+
         private void EarthWorkConstructionPlanUI_Load(object sender, EventArgs e)
         {
             AcadApp = (AcadApplication)Autodesk.AutoCAD.ApplicationServices.Application.AcadApplication;
             m_buttonclick = ButtonStatus.None;
         }
 
-        private void Help_Button_Click(object sender, EventArgs e)
+        private void cmdHelp_Click(object sender, EventArgs e)
         {
             Utilities.OpenPDFPage1();
         }
@@ -625,15 +794,6 @@ namespace BelriRio.EarthWork
             {
                 m_buttonclick = ButtonStatus.Others;
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
         #endregion
     }

@@ -2018,6 +2018,36 @@ namespace BelriRio.Properties {
             }
         }
         
+        internal static string str_EarthWorkConstructionPlanUI_BoundaryReject {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_BoundaryReject", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_NoSurfaces {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_NoSurfaces", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PromptBasePoint {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PromptBasePoint", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkConstructionPlanUI_PromptBoundary {
+            get {
+                return ResourceManager.GetString("str_EarthWorkConstructionPlanUI_PromptBoundary", resourceCulture);
+            }
+        }
+        
+        internal static string str_EarthWorkSettingUI_Title {
+            get {
+                return ResourceManager.GetString("str_EarthWorkSettingUI_Title", resourceCulture);
+            }
+        }
+        
         internal static string str_ExportPavementTable_StationValid {
             get {
                 return ResourceManager.GetString("str_ExportPavementTable_StationValid", resourceCulture);
