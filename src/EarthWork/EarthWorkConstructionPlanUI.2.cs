@@ -133,8 +133,15 @@ namespace BelriRio.EarthWork
 				return false;
 			}
 
-            Utilities.EarthWorkSetting.GetRGBValue(oSetting.GridLineColor, ref R, ref G, ref B);
-            oDLWPolylineColor.SetRGB(R, G, B);
+            if (Utilities.EarthWorkSetting.GridLineColor != -1)
+            {
+                Utilities.EarthWorkSetting.GetRGBValue(oSetting.GridLineColor, ref R, ref G, ref B);
+                oDLWPolylineColor.SetRGB(R, G, B);
+            }
+            else
+            {
+                oDLWPolylineColor.ColorIndex = AcColor.acByLayer;
+            }
 			sGridLineLayerName = oSetting.GridLineLayerName;
 			CurProgressBar.Maximum = (iMax + 1) * (jMax + 1);
 			// The total bar counts every later step: node sampling, five passes over the cells

@@ -526,6 +526,7 @@ namespace BelriRio.EarthWork
                             }
                             if (b_OnContour == true)
                             {
+                                b_OnContour = EO_General.IsEqual(dX, dMinX + dXSpace * n_Index);
                                 darrVolume[n_Index, j, 0] = 1;
                                 darrVolume[n_Index, j, 1] = d_FillHeight;
                                 darrVolume[n_Index, j, 2] = d_CutHeight;
@@ -975,13 +976,19 @@ namespace BelriRio.EarthWork
                                 eo_cnt = oTempCol.Count;
                                 if (eo_cnt > 0)
                                 {
-                                    // With one hit, one end of the edge is inside the cell, and
-                                    // the piece from the hit to that end is kept. With two hits,
-                                    // the edge passes through the cell and the piece between them
-                                    // is kept.
+                                    // With one hit, one end of the edge is inside the cell, or on
+                                    // its border away from the hit (a boundary vertex on a grid
+                                    // line), and the piece from the hit to that end is kept. With
+                                    // two hits, the edge passes through the cell and the piece
+                                    // between them is kept.
                                     if (eo_cnt == 1)
                                     {
                                         oPoint = (EO_Point)oTempCol[1];
+                                        if (!eo_flg_s & !eo_flg_e)
+                                        {
+                                            eo_flg_s = EO_Geometry.IsPointInRegion(dX, dY, dCellMaxX, dCellMaxY, oEO_Line.StartPt.x, oEO_Line.StartPt.y, true) & !EO_Geometry.IsSamePoint(oPoint.x, oPoint.y, oEO_Line.StartPt.x, oEO_Line.StartPt.y);
+                                            eo_flg_e = EO_Geometry.IsPointInRegion(dX, dY, dCellMaxX, dCellMaxY, oEO_Line.EndPt.x, oEO_Line.EndPt.y, true) & !EO_Geometry.IsSamePoint(oPoint.x, oPoint.y, oEO_Line.EndPt.x, oEO_Line.EndPt.y);
+                                        }
                                         if (eo_flg_s)
                                         {
                                             oLine2.SetValue(oPoint.x, oPoint.y, oEO_Line.StartPt.x, oEO_Line.StartPt.y);
