@@ -54,9 +54,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         string IAcadObject.ObjectName { get { return RXClass.For(GetType()).Name; } }
         void IAcadObject.Delete() { if (Database != null) Database.RemoveObject(this); }
         void IAcadObject.Erase() { Erase(); }
+        /// <summary>The xdata of the application, or all of it for an empty name.</summary>
         void IAcadObject.GetXData(string appName, out object xdataType, out object xdataValue)
         {
-            var rb = GetXDataForApplication(appName);
+            var rb = appName == "" ? XData : GetXDataForApplication(appName);
             if (rb == null) { xdataType = null; xdataValue = null; return; }
             var a = rb.AsArray();
             xdataType = a.Select(v => v.TypeCode).ToArray();
