@@ -62,6 +62,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 cells[int.Parse(p[0])][int.Parse(p[1])] = p[2].Replace("\\s", ";");
             }
             merged = f.GetList("merged").Select(s => s.Split(',').Select(int.Parse).ToArray()).ToList();
+            ReadXData(f);
         }
         internal protected override void WriteFields(DwgFields f)
         {
@@ -72,6 +73,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             for (int r = 0; r < Rows; r++) for (int c = 0; c < Columns; c++) if (cells[r][c] != "") list.Add(r + ":" + c + ":" + cells[r][c].Replace(";", "\\s"));
             if (list.Count > 0) f.SetList("cells", list);
             if (merged.Count > 0) f.SetList("merged", merged.Select(m => string.Join(",", m)));
+            WriteXData(f);
         }
     }
 

@@ -242,6 +242,7 @@ namespace Autodesk.Civil.DatabaseServices
                 equations.Add(new StationEquation { RawStationBack = back, StationBack = DerivedStation(back), StationAhead = double.Parse(n[1], inv), EquationType = n.Length > 2 && n[2] == "D" ? StationEquationType.Decreasing : StationEquationType.Increasing });
             }
             Chain();
+            ReadXData(f);
         }
         internal protected override void WriteFields(DwgFields f)
         {
@@ -252,6 +253,7 @@ namespace Autodesk.Civil.DatabaseServices
                 ? "A:" + string.Join(",", new[] { e.Start.X, e.Start.Y, e.End.X, e.End.Y, e.Center.X, e.Center.Y, e.Clockwise ? 1 : 0 }.Select(DwgFields.Format)) + ":" + e.Constraint
                 : "L:" + string.Join(",", new[] { e.Start.X, e.Start.Y, e.End.X, e.End.Y }.Select(DwgFields.Format)) + ":" + e.Constraint));
             if (equations.Count > 0) f.SetList("equations", equations.Select(q => DwgFields.Format(q.RawStationBack) + "," + DwgFields.Format(q.StationAhead) + (q.EquationType == StationEquationType.Decreasing ? ",D" : "")));
+            WriteXData(f);
         }
         public override string Describe() { return "name=" + Name + " start=" + DwgFields.Format(StartingStation) + " length=" + Length.ToString("0.###", CultureInfo.InvariantCulture) + " elements=" + elements.Count + " layer=" + Layer; }
     }

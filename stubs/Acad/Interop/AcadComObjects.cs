@@ -74,6 +74,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             var s = f.GetString("xdata");
             if (s == null) return;
+            xdata.Clear();
             foreach (var item in s.Split('|'))
             {
                 int c = item.IndexOf(':');
@@ -88,7 +89,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
         internal void WriteXData(DwgFields f)
         {
-            if (xdata.Count == 0) return;
+            if (xdata.Count == 0 || f.GetString("xdata") != null) return;
             f.Set("xdata", string.Join("|", xdata.Select(v => v.TypeCode + ":" + (v.Value is Point3d ? DwgFields.Format((Point3d)v.Value) : Convert.ToString(v.Value, CultureInfo.InvariantCulture)))));
         }
     }
