@@ -34,6 +34,7 @@ namespace BelriRio
             { "Station Equation Table", "CHNSTATIONEQUATIONTABLE" },
             { "Superelevation Table", "CHNSUPERELEVATIONTABLE" },
             { "Corridor Labels", "CHNCORRIDORLABELS" },
+            { "Earthwork Construction Plan", "CHNEARTHWORK" },
         };
 
         /// <summary>
@@ -162,6 +163,15 @@ namespace BelriRio
         public static void CorridorLabels()
         {
             Tools.Corridor.CorridorLabel.LabelForCorridor.CreateCorridorLabels();
+        }
+
+        [CommandMethod("CHNEARTHWORK")]
+        public static void EarthWorkConstructionPlan()
+        {
+            using (EarthWork.EarthWorkConstructionPlanUI ui = new EarthWork.EarthWorkConstructionPlanUI())
+            {
+                AcadApp.Application.ShowModalDialog(ui);
+            }
         }
     }
 }

@@ -54,9 +54,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         string IAcadObject.ObjectName { get { return RXClass.For(GetType()).Name; } }
         void IAcadObject.Delete() { if (Database != null) Database.RemoveObject(this); }
         void IAcadObject.Erase() { Erase(); }
+        /// <summary>The xdata of the application, or all of it for an empty name.</summary>
         void IAcadObject.GetXData(string appName, out object xdataType, out object xdataValue)
         {
-            var rb = GetXDataForApplication(appName);
+            var rb = appName == "" ? XData : GetXDataForApplication(appName);
             if (rb == null) { xdataType = null; xdataValue = null; return; }
             var a = rb.AsArray();
             xdataType = a.Select(v => v.TypeCode).ToArray();
@@ -88,7 +89,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
         internal void WriteXData(DwgFields f)
         {
-            if (xdata.Count == 0) return;
+            if (xdata.Count == 0 || f.GetString("xdata") != null) return;
             f.Set("xdata", string.Join("|", xdata.Select(v => v.TypeCode + ":" + (v.Value is Point3d ? DwgFields.Format((Point3d)v.Value) : Convert.ToString(v.Value, CultureInfo.InvariantCulture)))));
         }
     }
