@@ -4,9 +4,7 @@ using System.Globalization;
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
 
-using BelriRio.Lib;
-
-namespace BelriRio
+namespace BelriRio.Lib
 {
     /// <summary>
     /// Label properties to the strings of the style XML and back: a colour by its display name

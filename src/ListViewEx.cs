@@ -5,12 +5,14 @@ using System.Windows.Forms;
 namespace BelriRio
 {
     /// <summary>
-    /// A details ListView whose cells can hold controls: an embedded control is a child of the list
-    /// and is kept over its cell (column, row) when the list scrolls, resizes or its columns change;
-    /// it goes away with its row.
+    /// A details ListView that can hold controls in its cells. An embedded control becomes a child of
+    /// the list view and is kept over its cell (column, row) as the list scrolls, resizes or repaints;
+    /// it is taken away when its row leaves the list.
     /// </summary>
-    public partial class ListViewEx : ListView
+    public class ListViewEx : ListView
     {
+        private const int WM_PAINT = 0x000F;
+
         private class EmbeddedControl
         {
             public Control Control;
@@ -21,17 +23,32 @@ namespace BelriRio
 
         private readonly List<EmbeddedControl> embeddedControls = new List<EmbeddedControl>();
 
+        public void AddEmbeddedControl(Control c, int col, int row)
+        {
+            AddEmbeddedControl(c, col, row, DockStyle.Fill);
+        }
+
         public void AddEmbeddedControl(Control c, int col, int row, DockStyle dock)
         {
+            // A control placed again (its rows were rebuilt) moves to its new cell.
+            embeddedControls.RemoveAll(ec => ec.Control == c);
             embeddedControls.Add(new EmbeddedControl { Control = c, Column = col, Item = Items[row], Dock = dock });
-            Controls.Add(c);
+            if (c.Parent != this)
+                Controls.Add(c);
+            c.BringToFront();
             PlaceEmbeddedControls();
         }
 
-        /// <summary>
-        /// Puts each control on its cell, docked inside it; a control whose row was removed is taken
-        /// out of the list.
-        /// </summary>
+        /// <summary>The cell's rectangle: the row's top and height, the column's left and width.</summary>
+        private Rectangle CellBounds(ListViewItem item, int col)
+        {
+            Rectangle row = item.Bounds;
+            int left = row.Left;
+            for (int i = 0; i < col; i++)
+                left += Columns[i].Width;
+            return new Rectangle(left, row.Top, Columns[col].Width, row.Height);
+        }
+
         private void PlaceEmbeddedControls()
         {
             foreach (EmbeddedControl ec in embeddedControls.ToArray())
@@ -42,46 +59,35 @@ namespace BelriRio
                     Controls.Remove(ec.Control);
                     continue;
                 }
-
-                Rectangle row = ec.Item.Bounds;
-                int left = row.Left;
-                for (int i = 0; i < ec.Column; i++)
-                {
-                    left += Columns[i].Width;
-                }
-                Rectangle cell = new Rectangle(left, row.Top, Columns[ec.Column].Width, row.Height);
-
+                Rectangle rc = CellBounds(ec.Item, ec.Column);
                 switch (ec.Dock)
                 {
-                    case DockStyle.Left:
-                        cell.Width = ec.Control.Width;
-                        break;
-                    case DockStyle.Right:
-                        cell.X = cell.Right - ec.Control.Width;
-                        cell.Width = ec.Control.Width;
-                        break;
                     case DockStyle.Top:
-                        cell.Height = ec.Control.Height;
+                        rc.Height = ec.Control.Height;
                         break;
                     case DockStyle.Bottom:
-                        cell.Y = cell.Bottom - ec.Control.Height;
-                        cell.Height = ec.Control.Height;
+                        rc.Y = rc.Bottom - ec.Control.Height;
+                        rc.Height = ec.Control.Height;
+                        break;
+                    case DockStyle.Left:
+                        rc.Width = ec.Control.Width;
+                        break;
+                    case DockStyle.Right:
+                        rc.X = rc.Right - ec.Control.Width;
+                        rc.Width = ec.Control.Width;
                         break;
                     case DockStyle.None:
-                        cell.Size = ec.Control.Size;
+                        rc.Size = ec.Control.Size;
                         break;
                 }
-                ec.Control.Bounds = cell;
+                ec.Control.Bounds = rc;
             }
         }
 
         protected override void WndProc(ref Message m)
         {
-            // WM_PAINT: the rows may have moved (scrolled, removed).
-            if (m.Msg == 0x000F)
-            {
+            if (m.Msg == WM_PAINT && View == View.Details)
                 PlaceEmbeddedControls();
-            }
             base.WndProc(ref m);
         }
 
@@ -97,4 +103,14 @@ namespace BelriRio
             PlaceEmbeddedControls();
         }
     }
+}
+
+namespace BelriRio.PlanDraftTools
+{
+    public class ListViewEx : BelriRio.ListViewEx { }
+}
+
+namespace BelriRio.Tools.Corridor.CorridorLabel
+{
+    public class ListViewEx : BelriRio.ListViewEx { }
 }

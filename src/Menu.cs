@@ -28,6 +28,7 @@ namespace BelriRio
             { "Station File", "CHNSTATIONFILE" },
             { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
             { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
+            { "Corridor Labels", "CHNCORRIDORLABELS" },
         };
 
         /// <summary>
@@ -120,6 +121,12 @@ namespace BelriRio
         public static void VerticalCurveReport()
         {
             new ReportForm_ProfTable().ShowDialog();
+        }
+
+        [CommandMethod("CHNCORRIDORLABELS")]
+        public static void CorridorLabels()
+        {
+            Tools.Corridor.CorridorLabel.LabelForCorridor.CreateCorridorLabels();
         }
     }
 }
