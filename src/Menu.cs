@@ -29,6 +29,8 @@ namespace BelriRio
             { "Profile Elevation Report", "CHNPROFILEELEVATIONREPORT" },
             { "Vertical Curve Report", "CHNVERTICALCURVEREPORT" },
             { "Corridor Labels", "CHNCORRIDORLABELS" },
+            { "Sample Lines", "CHNSAMPLELINES" },
+            { "Lands-use Labels", "CHNLANDSUSELABELS" },
         };
 
         /// <summary>
@@ -127,6 +129,18 @@ namespace BelriRio
         public static void CorridorLabels()
         {
             Tools.Corridor.CorridorLabel.LabelForCorridor.CreateCorridorLabels();
+        }
+
+        [CommandMethod("CHNSAMPLELINES")]
+        public static void SampleLines()
+        {
+            GenerateTheSampleLinesUI.CreateSampleLines();
+        }
+
+        [CommandMethod("CHNLANDSUSELABELS")]
+        public static void LandsUseLabels()
+        {
+            CreateLandsUseLabelUI.CreateLandsUseLabels();
         }
     }
 }

@@ -56,6 +56,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             var inv = CultureInfo.InvariantCulture;
             if (v == null) return null;
+            if (code >= 330 && code <= 369) return v is ObjectId ? v : ObjectId.Null;
             if (code >= 10 && code <= 39) return v is string ? DwgFields.ParsePoint((string)v) : v;
             if ((code >= 40 && code <= 59) || (code >= 140 && code <= 149)) return System.Convert.ToDouble(v, inv);
             if ((code >= 60 && code <= 79) || (code >= 170 && code <= 179) || (code >= 270 && code <= 289) || (code >= 370 && code <= 389) || (code >= 400 && code <= 409))
@@ -75,6 +76,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 int colon = s.IndexOf(':');
                 int code = int.Parse(s.Substring(0, colon), CultureInfo.InvariantCulture);
                 values.Add(new TypedValue(code, ValueOfCode(code, s.Substring(colon + 1))));
+                // an object's id is written as its handle and found once the whole file is read
+                int at = values.Count - 1;
+                string handle = s.Substring(colon + 1);
+                var db = f.Database;
+                if (code >= 330 && code <= 369 && handle != "0")
+                    f.Fixups.Add(() => values[at] = new TypedValue(code, db.GetObjectId(false, Handle.Parse(handle), 0)));
             }
         }
         internal protected override void WriteFields(DwgFields f)
@@ -82,7 +89,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             for (int i = 0; i < values.Count; i++)
             {
                 object v = values[i].Value;
-                string s = v is Point3d ? DwgFields.Format((Point3d)v) : v is double ? DwgFields.Format((double)v)
+                string s = v is ObjectId ? ((ObjectId)v).Handle.ToString() : v is Point3d ? DwgFields.Format((Point3d)v) : v is double ? DwgFields.Format((double)v)
                     : v is bool ? ((bool)v ? "1" : "0") : System.Convert.ToString(v, CultureInfo.InvariantCulture);
                 f.Set("d" + i, values[i].TypeCode + ":" + s);
             }

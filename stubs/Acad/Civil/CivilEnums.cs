@@ -3,13 +3,36 @@
 namespace Autodesk.AECC.Interop.Land
 {
     public enum AeccAlignmentConstraint { AeccConstraintFixed = 0, AeccConstraintFloat = 1, AeccConstraintFree = 2, AeccConstraintArc = 3 }
-    public enum AeccAlignmentEntityType
+    /// <summary>
+    /// The kind of an alignment piece. The code names the kinds in two families (AeccAlignmentArc,
+    /// and "aeccArc" as the newer type library's enum prints itself); both stand for one value, and
+    /// a value prints its newer name, which an enum with two names for a value cannot promise.
+    /// </summary>
+    public struct AeccAlignmentEntityType
     {
-        AeccAlignmentTangent = 1, AeccAlignmentArc = 2, AeccAlignmentSpiral = 3, AeccAlignmentSCSGroup = 4,
-        AeccAlignmentParabolaAsymSymTan2Qd = 20, AeccAlignmentParabolaAsymSymQd2Tan = 21, AeccAlignmentParabolaSymTan2Qd2Tan = 22,
-        AeccAlignmentParabolaAsymTan2Qd2Tan = 23, AeccAlignmentParabolaAsymSymTan2SymQd2Tan = 24, AeccAlignmentParabolaAsymSymTan2AsymQd2Tan = 25,
-        AeccAlignmentParabolaSymTan2AsymQd2Tan = 26, AeccAlignmentParabolaSymTan2SymQd2Tan = 27, AeccAlignmentParabolaAsymTan2AsymQd2Tan = 28,
-        AeccAlignmentParabolaSymCircle = 29
+        readonly int value; readonly string name;
+        AeccAlignmentEntityType(int value, string name) { this.value = value; this.name = name; }
+        public static readonly AeccAlignmentEntityType AeccAlignmentTangent = new AeccAlignmentEntityType(1, "aeccTangent");
+        public static readonly AeccAlignmentEntityType AeccAlignmentArc = new AeccAlignmentEntityType(2, "aeccArc");
+        public static readonly AeccAlignmentEntityType AeccAlignmentSpiral = new AeccAlignmentEntityType(3, "aeccSpiral");
+        public static readonly AeccAlignmentEntityType AeccAlignmentSCSGroup = new AeccAlignmentEntityType(4, "aeccSpiralCurveSpiralGroup");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaAsymSymTan2Qd = new AeccAlignmentEntityType(20, "AeccAlignmentParabolaAsymSymTan2Qd");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaAsymSymQd2Tan = new AeccAlignmentEntityType(21, "AeccAlignmentParabolaAsymSymQd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaSymTan2Qd2Tan = new AeccAlignmentEntityType(22, "AeccAlignmentParabolaSymTan2Qd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaAsymTan2Qd2Tan = new AeccAlignmentEntityType(23, "AeccAlignmentParabolaAsymTan2Qd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaAsymSymTan2SymQd2Tan = new AeccAlignmentEntityType(24, "AeccAlignmentParabolaAsymSymTan2SymQd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaAsymSymTan2AsymQd2Tan = new AeccAlignmentEntityType(25, "AeccAlignmentParabolaAsymSymTan2AsymQd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaSymTan2AsymQd2Tan = new AeccAlignmentEntityType(26, "AeccAlignmentParabolaSymTan2AsymQd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaSymTan2SymQd2Tan = new AeccAlignmentEntityType(27, "AeccAlignmentParabolaSymTan2SymQd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaAsymTan2AsymQd2Tan = new AeccAlignmentEntityType(28, "AeccAlignmentParabolaAsymTan2AsymQd2Tan");
+        public static readonly AeccAlignmentEntityType AeccAlignmentParabolaSymCircle = new AeccAlignmentEntityType(29, "AeccAlignmentParabolaSymCircle");
+        public static bool operator ==(AeccAlignmentEntityType a, AeccAlignmentEntityType b) { return a.value == b.value; }
+        public static bool operator !=(AeccAlignmentEntityType a, AeccAlignmentEntityType b) { return a.value != b.value; }
+        public override bool Equals(object o) { return o is AeccAlignmentEntityType && ((AeccAlignmentEntityType)o).value == value; }
+        public override int GetHashCode() { return value; }
+        public override string ToString() { return name; }
+        public static explicit operator int(AeccAlignmentEntityType t) { return t.value; }
+        public static explicit operator short(AeccAlignmentEntityType t) { return (short)t.value; }
     }
     public enum AeccAlignmentReturnValue { aecc13arvAlignmentReturnValue0 = 0, aecc13arvAlignmentReturnValueOutOfRange = 1 }
     public enum AeccAngleUnitType { aecc13AngUnitRadian = 0, aecc13AngUnitDegree = 1, aecc13AngUnitGradian = 2 }

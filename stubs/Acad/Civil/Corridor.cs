@@ -52,6 +52,7 @@ namespace Autodesk.Civil.DatabaseServices
                     }
                     b.featureLines.Add(line);
                 }
+                ReadOffsetBaselines(f, b, key);
             }
         }
         internal protected override void WriteFields(DwgFields f)
@@ -63,6 +64,7 @@ namespace Autodesk.Civil.DatabaseServices
                 f.Set("b" + i + ".alignment", b.AlignmentId);
                 f.Set("b" + i + ".profile", b.ProfileId);
                 f.SetList("b" + i + ".featurelines", b.featureLines.Select(l => l.CodeName + ":" + string.Join("/", l.points.Select(p => DwgFields.Format(p.XYZ) + (p.IsBreak ? "!" : "")))));
+                WriteOffsetBaselines(f, b, "b" + i + ".");
             }
         }
         public override string Describe()

@@ -50,7 +50,7 @@ namespace Autodesk.Civil.DatabaseServices
         public IEnumerator GetEnumerator() { return Enumerable.Range(0, Count).Select(Item).ToList().GetEnumerator(); }
     }
 
-    class ProfilesCom : AeccProfiles
+    partial class ProfilesCom : AeccProfiles
     {
         readonly Alignment alignment;
         public ProfilesCom(Alignment alignment) { this.alignment = alignment; }

@@ -25,8 +25,17 @@ namespace Autodesk.Civil.DatabaseServices
 
         AeccSampleLines IAeccSampleLineGroup.SampleLines { get { return new SampleLinesCom(this); } }
 
-        internal protected override void ReadFields(DwgFields f) { base.ReadFields(f); f.GetId("alignment", id => AlignmentId = id); }
-        internal protected override void WriteFields(DwgFields f) { base.WriteFields(f); f.Set("alignment", AlignmentId); }
+        internal protected override void ReadFields(DwgFields f)
+        {
+            base.ReadFields(f); f.GetId("alignment", id => AlignmentId = id);
+            LabelStyleName = f.GetString("labelstyle", ""); PlotStyleName = f.GetString("plotstyle", "");
+        }
+        internal protected override void WriteFields(DwgFields f)
+        {
+            base.WriteFields(f); f.Set("alignment", AlignmentId);
+            if (LabelStyleName != "") f.Set("labelstyle", LabelStyleName);
+            if (PlotStyleName != "") f.Set("plotstyle", PlotStyleName);
+        }
         public override string Describe() { return "name=" + Name + " alignment=" + (Alignment == null ? "" : Alignment.Name) + " lines=" + Lines.Count() + " layer=" + Layer; }
     }
 
@@ -34,6 +43,7 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class SampleLine : Entity, AeccSampleLine
     {
         readonly List<Point3d> vertices = new List<Point3d>();
+        int indexInGroup = int.MaxValue;
         public ObjectId GroupId { get; internal set; }
         /// <summary>The raw station where the line crosses the alignment.</summary>
         public double Station { get; set; }
@@ -78,12 +88,22 @@ namespace Autodesk.Civil.DatabaseServices
             RightSwathWidth = f.GetDouble("right");
             vertices.Clear();
             vertices.AddRange(f.GetList("vertices").Select(DwgFields.ParsePoint));
-            f.GetId("group", id => ((SampleLineGroup)id.Resolve()).AddLine(this));
+            int index = f.GetInt("index", int.MaxValue);
+            f.GetId("group", id =>
+            {
+                // a group keeps its lines in the order they were written (by index, else file order)
+                var g = (SampleLineGroup)id.Resolve();
+                indexInGroup = index;
+                g.AddLine(this);
+                var ordered = g.lines.OrderBy(l => l.indexInGroup).ToList();
+                g.lines.Clear(); g.lines.AddRange(ordered);
+            });
         }
         internal protected override void WriteFields(DwgFields f)
         {
             base.WriteFields(f);
             f.Set("group", GroupId);
+            if (Group != null) f.Set("index", Group.Lines.ToList().IndexOf(this));
             f.Set("station", Station);
             f.Set("left", LeftSwathWidth);
             f.Set("right", RightSwathWidth);
@@ -92,7 +112,7 @@ namespace Autodesk.Civil.DatabaseServices
         public override string Describe() { return "name=" + Name + " station=" + Station.ToString("0.###", CultureInfo.InvariantCulture) + " left=" + DwgFields.Format(LeftSwathWidth) + " right=" + DwgFields.Format(RightSwathWidth) + " layer=" + Layer; }
     }
 
-    class SampleLinesCom : AeccSampleLines
+    partial class SampleLinesCom : AeccSampleLines
     {
         readonly SampleLineGroup group;
         public SampleLinesCom(SampleLineGroup group) { this.group = group; }
@@ -105,7 +125,7 @@ namespace Autodesk.Civil.DatabaseServices
         public IEnumerator GetEnumerator() { return group.Lines.ToList().GetEnumerator(); }
     }
 
-    class SampleLineGroupsCom : AeccSampleLineGroups
+    partial class SampleLineGroupsCom : AeccSampleLineGroups
     {
         readonly Alignment alignment;
         public SampleLineGroupsCom(Alignment alignment) { this.alignment = alignment; }
