@@ -18,6 +18,9 @@ namespace BelriRio.Tests
         readonly Timer timer = new Timer { Interval = 50 };
         readonly List<Tuple<Func<Form>, Action<Form>>> steps = new List<Tuple<Func<Form>, Action<Form>>>();
         readonly Stopwatch clock = Stopwatch.StartNew();
+        // forms whose step is still running (blocked in a nested dialog): the next step on the same
+        // form waits until that step has returned
+        readonly HashSet<Form> busy = new HashSet<Form>();
         int next;
         public readonly List<string> Messages = new List<string>();
         public bool Done { get { return next == steps.Count; } }
@@ -65,11 +68,12 @@ namespace BelriRio.Tests
             }
             if (next >= steps.Count) return;
             var form = steps[next].Item1();
-            if (form == null) return;
+            if (form == null || busy.Contains(form)) return;
             var act = steps[next].Item2;
             next++;
             // Run outside the tick, so the timer keeps ticking while the step's dialog is shown.
-            form.BeginInvoke((Action)(() => act(form)));
+            busy.Add(form);
+            form.BeginInvoke((Action)(() => { try { act(form); } finally { busy.Remove(form); } }));
         }
 
         public void Dispose() { timer.Stop(); timer.Dispose(); }
