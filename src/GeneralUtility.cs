@@ -5,6 +5,8 @@ using System.Xml;
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
 
+using BelriRio.Lib;
+
 namespace BelriRio
 {
     /// <summary>

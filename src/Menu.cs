@@ -35,6 +35,8 @@ namespace BelriRio
             { "Superelevation Table", "CHNSUPERELEVATIONTABLE" },
             { "Corridor Labels", "CHNCORRIDORLABELS" },
             { "Earthwork Construction Plan", "CHNEARTHWORK" },
+            { "Sample Lines", "CHNSAMPLELINES" },
+            { "Lands-use Labels", "CHNLANDSUSELABELS" },
         };
 
         /// <summary>
@@ -172,6 +174,18 @@ namespace BelriRio
             {
                 AcadApp.Application.ShowModalDialog(ui);
             }
+        }
+
+        [CommandMethod("CHNSAMPLELINES")]
+        public static void SampleLines()
+        {
+            GenerateTheSampleLinesUI.CreateSampleLines();
+        }
+
+        [CommandMethod("CHNLANDSUSELABELS")]
+        public static void LandsUseLabels()
+        {
+            CreateLandsUseLabelUI.CreateLandsUseLabels();
         }
     }
 }

@@ -1,16 +1,17 @@
 using System;
 using System.Globalization;
+
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
 
 namespace BelriRio.Lib
 {
     /// <summary>
-    /// Converts label properties to the strings stored in XML and Xrecords, and back: colours by
-    /// their display name (Color.ColorNameForDisplay), lineweights by LineWeightConverter's name,
-    /// attachments by their LabelingCommon.PositionNormal entry.
+    /// Label properties to the strings of the style XML and back: a colour by its display name
+    /// (ByLayer, ByBlock, red, 8, or r,g,b), a lineweight as ByLayer, ByBlock, Default or "0.25 mm",
+    /// an attachment by its LabelingCommon.PositionNormal name.
     /// </summary>
-    public class ConvertHelper
+    public static partial class ConvertHelper
     {
         private static readonly string[] colorNames = { "red", "yellow", "green", "cyan", "blue", "magenta", "white" };
 
@@ -19,18 +20,15 @@ namespace BelriRio.Lib
             return color.ColorNameForDisplay;
         }
 
-        /// <summary>
-        /// ByLayer, ByBlock, a colour name such as "red", an index such as "8", or "r,g,b".
-        /// </summary>
         public static Color ToColor(string name)
         {
-            if (string.Equals(name, "ByLayer", StringComparison.OrdinalIgnoreCase))
+            if (name.Equals("ByLayer", StringComparison.OrdinalIgnoreCase))
                 return Color.FromColorIndex(ColorMethod.ByLayer, 256);
-            if (string.Equals(name, "ByBlock", StringComparison.OrdinalIgnoreCase))
+            if (name.Equals("ByBlock", StringComparison.OrdinalIgnoreCase))
                 return Color.FromColorIndex(ColorMethod.ByBlock, 0);
-            int named = Array.IndexOf(colorNames, name.ToLowerInvariant());
-            if (named >= 0)
-                return Color.FromColorIndex(ColorMethod.ByAci, (short)(named + 1));
+            int index = Array.IndexOf(colorNames, name.ToLowerInvariant());
+            if (index >= 0)
+                return Color.FromColorIndex(ColorMethod.ByAci, (short)(index + 1));
             string[] rgb = name.Split(',');
             if (rgb.Length == 3)
                 return Color.FromRgb(Convert.ToByte(rgb[0].Trim()), Convert.ToByte(rgb[1].Trim()), Convert.ToByte(rgb[2].Trim()));
@@ -39,19 +37,26 @@ namespace BelriRio.Lib
 
         public static string ToString(LineWeight lineWeight)
         {
-            return new LineWeightConverter().ConvertToString(lineWeight);
+            switch (lineWeight)
+            {
+                case LineWeight.ByLayer:
+                    return "ByLayer";
+                case LineWeight.ByBlock:
+                    return "ByBlock";
+                case LineWeight.ByLineWeightDefault:
+                    return "Default";
+                default:
+                    return ((int)lineWeight / 100.0).ToString("0.00", CultureInfo.InvariantCulture) + " mm";
+            }
         }
 
-        /// <summary>
-        /// ByLayer, ByBlock, Default, or a width in millimetres such as "0.25 mm".
-        /// </summary>
         public static LineWeight ToLineWeight(string name)
         {
-            if (string.Equals(name, "ByLayer", StringComparison.OrdinalIgnoreCase))
+            if (name.Equals("ByLayer", StringComparison.OrdinalIgnoreCase))
                 return LineWeight.ByLayer;
-            if (string.Equals(name, "ByBlock", StringComparison.OrdinalIgnoreCase))
+            if (name.Equals("ByBlock", StringComparison.OrdinalIgnoreCase))
                 return LineWeight.ByBlock;
-            if (string.Equals(name, "Default", StringComparison.OrdinalIgnoreCase))
+            if (name.Equals("Default", StringComparison.OrdinalIgnoreCase))
                 return LineWeight.ByLineWeightDefault;
             double mm = Convert.ToDouble(name.Replace("mm", "").Trim(), CultureInfo.InvariantCulture);
             return (LineWeight)(int)Math.Round(mm * 100);
