@@ -103,9 +103,16 @@ namespace BelriRio
             }
             else if (!(curve is Line))
             {
-                // Other curves (an alignment) are joined from the lines and arcs they explode to.
+                // Other curves (an alignment) are joined from the lines and arcs they explode to
+                // (a Civil object explodes to a block of them).
                 DBObjectCollection pieces = new DBObjectCollection();
                 curve.Explode(pieces);
+                if (pieces.Count == 1 && pieces[0] is BlockReference)
+                {
+                    BlockReference block = (BlockReference)pieces[0];
+                    pieces = new DBObjectCollection();
+                    block.Explode(pieces);
+                }
                 foreach (DBObject piece in pieces)
                 {
                     using (Polyline part = CurveToPolyline((Curve)piece))

@@ -34,6 +34,8 @@ namespace BelriRio
             { "Station Equation Table", "CHNSTATIONEQUATIONTABLE" },
             { "Superelevation Table", "CHNSUPERELEVATIONTABLE" },
             { "Corridor Labels", "CHNCORRIDORLABELS" },
+            { "Single Plan Sheet", "CHNSINGLEPLAN" },
+            { "Multiple Plan Sheets", "CHNMULTIPLEPLANS" },
         };
 
         /// <summary>
@@ -162,6 +164,18 @@ namespace BelriRio
         public static void CorridorLabels()
         {
             Tools.Corridor.CorridorLabel.LabelForCorridor.CreateCorridorLabels();
+        }
+
+        [CommandMethod("CHNSINGLEPLAN")]
+        public static void SinglePlan()
+        {
+            PlanDraftTools.CreateSinglePlanUI.CmdCreateSinglePlan();
+        }
+
+        [CommandMethod("CHNMULTIPLEPLANS")]
+        public static void MultiplePlans()
+        {
+            PlanDraftTools.CreateMultiplePlansUI.CreateMultiplePlans();
         }
     }
 }

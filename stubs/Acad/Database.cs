@@ -157,6 +157,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
             foreach (var fix in fixups) fix();
             Filename = fileName;
+            savedText = DrawingText();
         }
 
         DBObject FindRecord(Type recordType, string name)
@@ -190,11 +191,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void SaveAs(string fileName, DwgVersion version) { SaveAs(fileName); }
         public void SaveAs(string fileName)
         {
+            string text = DrawingText();
+            File.WriteAllText(fileName, text);
+            Filename = fileName;
+            savedText = text;
+        }
+
+        /// <summary>The drawing as its file holds it.</summary>
+        internal string DrawingText()
+        {
             var sb = new StringBuilder();
             sb.AppendLine("# drawing file of the AutoCAD stand-in: TYPE handle key=value ...");
+            var purged = UnreferencedAnonymous();
             foreach (var o in byHandle.Values)
             {
-                if (o.IsErased) continue;
+                if (o.IsErased || purged.Contains(o)) continue;
                 string type = FileTypeName(o);
                 if (type == null || IsEmptyNod(o)) continue;
                 var f = new DwgFields { TypeName = type, HandleValue = o.Handle.Value, Database = this };
@@ -207,8 +218,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (!o.ExtensionDictionary.IsNull) f.Set("xdict", o.ExtensionDictionary.Handle.ToString());
                 sb.AppendLine(f.ToLine());
             }
-            File.WriteAllText(fileName, sb.ToString());
-            Filename = fileName;
+            return sb.ToString();
         }
     }
 
@@ -304,7 +314,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Set(string key, int value) { Set(key, value.ToString(Inv)); }
         public void Set(string key, bool value) { Set(key, value ? "1" : "0"); }
         public void Set(string key, Point3d value) { Set(key, Format(value)); }
-        public void Set(string key, ObjectId id) { if (!id.IsNull && id.IsValid) Set(key, id.Handle.ToString()); }
+        /// <summary>A reference to an object of the drawing; none to an erased object, which the file does not hold.</summary>
+        public void Set(string key, ObjectId id) { if (!id.IsNull && id.IsValid && !id.IsErased) Set(key, id.Handle.ToString()); }
         public void SetList(string key, IEnumerable<string> items) { Set(key, string.Join(";", items)); }
 
         static string Quote(string v)

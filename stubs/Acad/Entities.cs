@@ -507,7 +507,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public const string PaperSpace = "*Paper_Space";
         readonly List<ObjectId> entities = new List<ObjectId>();
         public Point3d Origin { get; set; }
-        public bool IsLayout { get { return Name != null && Name.StartsWith("*"); } }
+        public bool IsLayout { get { return Name != null && (Name.StartsWith(ModelSpace, StringComparison.OrdinalIgnoreCase) || Name.StartsWith(PaperSpace, StringComparison.OrdinalIgnoreCase)); } }
         public bool IsAnonymous { get { return Name != null && Name.StartsWith("*") && !IsLayout; } }
         public int Count { get { return entities.Count; } }
         public ObjectId AppendEntity(Entity entity)
@@ -518,7 +518,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return entity.ObjectId;
         }
         internal void RemoveEntity(ObjectId id) { entities.Remove(id); }
-        public IEnumerator GetEnumerator() { return entities.Where(id => { var o = id.Resolve(); return o != null && !o.IsErased; }).ToList().GetEnumerator(); }
+        /// <summary>The live entities; as AutoCAD's iterator, it also visits entities appended while it runs.</summary>
+        public IEnumerator GetEnumerator()
+        {
+            ObjectId last = ObjectId.Null;
+            for (int i = 0; ; i++)
+            {
+                if (!last.IsNull) { int at = entities.IndexOf(last); if (at >= 0) i = at + 1; else i--; }
+                if (i >= entities.Count) yield break;
+                last = entities[i];
+                var o = last.Resolve();
+                if (o != null && !o.IsErased) yield return last;
+            }
+        }
         internal IEnumerable<Entity> Entities { get { return entities.Select(id => id.Resolve() as Entity).Where(e => e != null && !e.IsErased); } }
         internal protected override void ReadFields(DwgFields f) { base.ReadFields(f); Origin = f.GetPoint("origin"); }
         internal protected override void WriteFields(DwgFields f) { base.WriteFields(f); if (Origin != Point3d.Origin) f.Set("origin", Origin); }

@@ -155,7 +155,7 @@ namespace Autodesk.Civil.DatabaseServices
             add(EndingStation, last.End, AeccGeometryPointType.AeccGeometryPointTypeEnd);
             return r;
         }
-        /// <summary>A lightweight polyline along the alignment, added to model space.</summary>
+        /// <summary>A lightweight polyline along the alignment (not added to the drawing).</summary>
         object IAeccAlignment.GetLWPolyline()
         {
             var pl = new Polyline();
@@ -167,7 +167,6 @@ namespace Autodesk.Civil.DatabaseServices
             }
             if (elements.Count > 0) pl.AddVertexAt(pl.NumberOfVertices, elements[elements.Count - 1].End, 0, 0, 0);
             pl.Layer = Layer;
-            Database.ModelSpace.AppendEntity(pl);
             return pl;
         }
     }
@@ -229,9 +228,10 @@ namespace Autodesk.Civil.DatabaseServices
 {
     public partial class Alignment
     {
-        /// <summary>Explodes to its lines and arcs, in order along the alignment.</summary>
+        /// <summary>Explodes, as Civil objects do, to a block of its lines and arcs (in order along the alignment).</summary>
         public override void Explode(DBObjectCollection entitySet)
         {
+            var pieces = new List<Autodesk.AutoCAD.DatabaseServices.Entity>();
             foreach (var e in elements)
             {
                 Autodesk.AutoCAD.DatabaseServices.Entity piece;
@@ -241,9 +241,9 @@ namespace Autodesk.Civil.DatabaseServices
                     double a0 = Math.Atan2(e.Start.Y - e.Center.Y, e.Start.X - e.Center.X), a1 = Math.Atan2(e.End.Y - e.Center.Y, e.End.X - e.Center.X);
                     piece = e.Clockwise ? new Arc(new Point3d(e.Center.X, e.Center.Y, 0), e.Radius, a1, a0) : new Arc(new Point3d(e.Center.X, e.Center.Y, 0), e.Radius, a0, a1);
                 }
-                piece.Layer = Layer;
-                entitySet.Add(piece);
+                pieces.Add(piece);
             }
+            entitySet.Add(Database.AnonymousBlockOf(pieces, Layer));
         }
     }
 }

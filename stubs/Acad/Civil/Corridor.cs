@@ -33,8 +33,9 @@ namespace Autodesk.Civil.DatabaseServices
         internal protected override void ReadFields(DwgFields f)
         {
             base.ReadFields(f);
+            surfaceNames = f.GetList("surfaces");
             baselines.Clear();
-            for (int i = 0; f.Has("b" + i + ".alignment"); i++)
+            for (int i = 0; f.Has("b" + i + ".alignment") || f.Has("b" + i + ".featurelines"); i++)
             {
                 var b = new Baseline { Corridor = this };
                 baselines.Add(b);
@@ -57,6 +58,7 @@ namespace Autodesk.Civil.DatabaseServices
         internal protected override void WriteFields(DwgFields f)
         {
             base.WriteFields(f);
+            if (surfaceNames.Count > 0) f.SetList("surfaces", surfaceNames);
             for (int i = 0; i < baselines.Count; i++)
             {
                 var b = baselines[i];
@@ -119,7 +121,8 @@ namespace Autodesk.Civil.DatabaseServices
                 double station, offset;
                 var a = Line.Baseline.Alignment;
                 if (a == null || !a.TryStationOffset(new Point2d(XYZ.X, XYZ.Y), out station, out offset)) return 0;
-                return station;
+                // The station of the point's section: the points of one section give one value.
+                return Math.Round(station, 6);
             }
         }
 

@@ -114,9 +114,10 @@ namespace Autodesk.AutoCAD.Interop
         internal Database Db { get { return doc.Database; } }
 
         public string Name { get { return System.IO.Path.GetFileName(doc.Name); } }
-        public string Path { get { var p = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(doc.Name)); return p; } }
+        /// <summary>The drawing's folder written the Windows way (with \), as the plug-in joins paths; the host maps it back (MONO_IOMAP=all).</summary>
+        public string Path { get { var p = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(doc.Name)); return p.Replace('/', '\\'); } }
         public string FullName { get { return Db.Filename ?? ""; } }
-        public bool Saved { get { return Db.Filename != null; } }
+        public bool Saved { get { return Db.HasNoUnsavedChanges; } }
         public AcadSelectionSets SelectionSets { get { return selectionSets; } }
         public AcadUtility Utility { get { return new UtilityImpl(doc); } }
         public AcadLayer ActiveLayer { get { return (LayerTableRecord)Db.Clayer.Resolve(); } set { Db.Clayer = ((LayerTableRecord)value).ObjectId; } }
