@@ -116,7 +116,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Database Database { get; internal set; }
         public ObjectId OwnerId { get; set; }
         public bool IsErased { get; private set; }
-        public bool IsWriteEnabled { get; internal set; }
+        bool writeEnabled;
+        /// <summary>Open for write; an object not yet in a drawing is, as in AutoCAD.</summary>
+        public bool IsWriteEnabled { get { return writeEnabled || ObjectId.IsNull; } internal set { writeEnabled = value; } }
         public bool IsNewObject { get { return ObjectId.IsNull; } }
         public ObjectId ExtensionDictionary { get; internal set; }
         public event EventHandler Modified;

@@ -10,44 +10,124 @@ using static BelriRio.Tests.DialogDriver;
 
 namespace BelriRio.Tests
 {
+    /// <summary>
+    /// plans.dwg: a road on an alignment at 36.87 degrees (station s, offset o at 1000+0.8s-0.6o,
+    /// 1000+0.6s+0.8o), its corridor (ETW at 3.5, daylight at 8), three view frames on VIEWFRAME
+    /// (stations -10..105, 105..205, 205..310, 20 each side) with matchlines at 105 and 205, and on
+    /// TOPO a fence at offset 15, a line at offset 40, a culvert across the road at 150, a circle,
+    /// texts and a ditch; an EG surface and the corridor's surface "Road Top".
+    /// </summary>
     [Collection("host")]
     public class PlanSheetTests
     {
+        static Database Db { get { return Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database; } }
+
+        static Entity[] Visible(Database db) { return db.Objects.OfType<Entity>().Where(e => e.Visible).ToArray(); }
+
+        static bool Near(Point3d p, double x, double y) { return Math.Abs(p.X - x) < 1e-6 && Math.Abs(p.Y - y) < 1e-6; }
+
+        /// <summary>The line joins the two points (either way round).</summary>
+        static bool Joins(Line l, double x1, double y1, double x2, double y2)
+        {
+            return Near(l.StartPoint, x1, y1) && Near(l.EndPoint, x2, y2) || Near(l.StartPoint, x2, y2) && Near(l.EndPoint, x1, y1);
+        }
+
+        static bool Inside(Entity e, double x0, double y0, double x1, double y1)
+        {
+            var x = e.GeometricExtents;
+            return x.MinPoint.X > x0 - 1e-6 && x.MinPoint.Y > y0 - 1e-6 && x.MaxPoint.X < x1 + 1e-6 && x.MaxPoint.Y < y1 + 1e-6;
+        }
+
+        /// <summary>
+        /// The middle frame, turned: its corner at station 105 on the right stays at 1096,1047 and the
+        /// frame runs 100 along x and 40 along y. The plan keeps the clipped fence, the circle and the
+        /// corridor's lines, the culvert's part under the road on the layer that is turned off, and
+        /// the break lines at both matchlines.
+        /// </summary>
         [Fact]
         public void SinglePlanHoldsWhatLiesInsideTheFrameTurnedAlongIt()
         {
             HostFixture.OpenCopy("plans.dwg");
             string plan = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dwg");
-            string output;
             using (var driver = new DialogDriver()
-                .On<CreateSinglePlanUI>(f => { Find<TextBox>(f, "SaveFileNameBox").Text = plan; Click(f, "CreateButton"); }))
+                .On<CreateSinglePlanUI>(f => Click(f, "SaveTo"))
+                .OnFileDialog(plan)
+                .On<CreateSinglePlanUI>(f => Click(f, "CreateButton")))
             {
-                output = HostFixture.Run("CHNSINGLEPLAN", "120", "131");
-                Console.WriteLine(output);
+                HostFixture.Run("CHNSINGLEPLAN", "120", "131");
                 Assert.True(driver.Done);
                 Assert.Empty(driver.Messages);
             }
-            Console.WriteLine(output);
-            Console.WriteLine(File.ReadAllText(plan));
-        }
-    
 
+            string listed = HostFixture.Run("OPEN " + plan, "LIST");
+            Assert.Contains("131 LWPOLYLINE layer=VIEWFRAME vertices=1096,1047;1196,1047;1196,1087;1096,1087 closed=1", listed);
+            var all = Visible(Db);
+            Assert.DoesNotContain(all, e => e is Autodesk.Civil.DatabaseServices.Surface || e is Autodesk.Civil.DatabaseServices.Alignment || e is DBText);
+            Assert.Equal(new[] { "131" }, all.OfType<Polyline>().Select(p => p.Handle.ToString()));
+            // Outside the frame only the corridor object and the break lines' ticks (layer 0).
+            Assert.All(all.Where(e => !(e is Autodesk.Civil.DatabaseServices.Corridor) && e.Layer != "0"), e => Assert.True(Inside(e, 1096, 1047, 1196, 1087), e.Describe()));
+            Assert.Contains(all.OfType<Line>(), l => l.Layer == "TOPO" && Joins(l, 1096, 1082, 1196, 1082));
+            Assert.Contains(all.OfType<Circle>(), c => Near(c.Center, 1141, 1055));
+            var culvert = all.OfType<Line>().Where(l => Math.Abs(l.StartPoint.X - 1141) < 1e-6 && Math.Abs(l.EndPoint.X - 1141) < 1e-6 && l.Layer != "C-ROAD").ToList();
+            Assert.Equal(new[] { "CorridorBoundary:1052-1059", "CorridorBoundary:1075-1082", "UnderCorridor:1059-1075" },
+                culvert.Select(l => l.Layer + ":" + Math.Round(Math.Min(l.StartPoint.Y, l.EndPoint.Y)) + "-" + Math.Round(Math.Max(l.StartPoint.Y, l.EndPoint.Y))).OrderBy(s => s));
+            Assert.True(Db.Objects.OfType<LayerTableRecord>().Single(l => l.Name == "UnderCorridor").IsOff);
+            var road = all.OfType<Line>().Where(l => l.Layer == "C-ROAD").ToList();
+            Assert.Equal(1096, road.Min(l => Math.Min(l.StartPoint.X, l.EndPoint.X)), 6);
+            Assert.Equal(1196, road.Max(l => Math.Max(l.StartPoint.X, l.EndPoint.X)), 6);
+            Assert.Equal(10, all.OfType<Line>().Count(l => l.Layer == "0"));
+        }
+
+        /// <summary>
+        /// One file per checked row, named by the stations, each clipped to its own frame; with
+        /// "rotate" cleared the frames keep their place.
+        /// </summary>
         [Fact]
         public void MultiplePlansWriteOneFilePerCheckedFrame()
         {
             HostFixture.OpenCopy("plans.dwg");
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
-            string output;
+            int rows = 0;
             using (var driver = new DialogDriver()
-                .On<CreateMultiplePlansUI>(f => { var list = Find<ListView>(f, "PlanListView"); Console.WriteLine("rows " + list.Items.Count); foreach (Control c in list.Controls) Console.WriteLine(c.GetType().Name + " " + c.Text + " " + c.Bounds); list.Items[1].Checked = false; Find<TextBox>(f, "SaveFileNameBox").Text = folder; Click(f, "CreateButton"); }))
+                .On<CreateMultiplePlansUI>(f =>
+                {
+                    var list = Find<ListView>(f, "PlanListView");
+                    rows = list.Items.Count;
+                    list.Items[1].Checked = false;
+                    Find<CheckBox>(f, "RotatePlanCheckBox").Checked = false;
+                    Find<TextBox>(f, "SaveFileNameBox").Text = folder;
+                    Click(f, "CreateButton");
+                }))
             {
-                output = HostFixture.Run("CHNMULTIPLEPLANS", "120", "131");
-                Console.WriteLine(output);
+                HostFixture.Run("CHNMULTIPLEPLANS", "120", "131");
                 Assert.True(driver.Done);
                 Assert.Empty(driver.Messages);
             }
-            foreach (var file in Directory.GetFiles(folder)) { Console.WriteLine("FILE " + file); Console.WriteLine(File.ReadAllText(file)); }
+            Assert.Equal(3, rows);
+            Assert.Equal(new[] { "Road0+0-10+5.dwg", "Road20+5-30+0.dwg" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+
+            var first = Database.Open(Path.Combine(folder, "Road0+0-10+5.dwg"));
+            Assert.Equal(new[] { "130" }, Visible(first).OfType<Polyline>().Select(p => p.Handle.ToString()));
+            Assert.Contains(Visible(first).OfType<Line>(), l => l.Layer == "TOPO" && Joins(l, 983, 1006, 1075, 1075));
+            Assert.Contains(Visible(first).OfType<DBText>(), t => t.TextString == "Farm");
+            var last = Database.Open(Path.Combine(folder, "Road20+5-30+0.dwg"));
+            Assert.Equal(new[] { "132" }, Visible(last).OfType<Polyline>().Select(p => p.Handle.ToString()));
+            Assert.Contains(Visible(last).OfType<Line>(), l => l.Layer == "TOPO" && Joins(l, 1155, 1135, 1239, 1198));
+            Assert.DoesNotContain(Visible(last), e => e is DBText || e is Circle);
+        }
+
+        /// <summary>A polyline that does not cross the corridor's alignment is refused and asked for again.</summary>
+        [Fact]
+        public void FrameAwayFromTheAlignmentIsRefused()
+        {
+            HostFixture.OpenCopy("plans.dwg");
+            using (var driver = new DialogDriver())
+            {
+                HostFixture.Run("CHNSINGLEPLAN", "120", "146", "*Cancel*");
+                Assert.Equal(new[] { "The viewframe does not fit the corridor. Select another polyline." }, driver.Messages);
+            }
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is CreateSinglePlanUI);
         }
     }
 }
