@@ -37,6 +37,8 @@ namespace BelriRio
             { "Earthwork Construction Plan", "CHNEARTHWORK" },
             { "Sample Lines", "CHNSAMPLELINES" },
             { "Lands-use Labels", "CHNLANDSUSELABELS" },
+            { "Single Plan Sheet", "CHNSINGLEPLAN" },
+            { "Multiple Plan Sheets", "CHNMULTIPLEPLANS" },
         };
 
         /// <summary>
@@ -186,6 +188,18 @@ namespace BelriRio
         public static void LandsUseLabels()
         {
             CreateLandsUseLabelUI.CreateLandsUseLabels();
+        }
+
+        [CommandMethod("CHNSINGLEPLAN")]
+        public static void SinglePlan()
+        {
+            PlanDraftTools.CreateSinglePlanUI.CmdCreateSinglePlan();
+        }
+
+        [CommandMethod("CHNMULTIPLEPLANS")]
+        public static void MultiplePlans()
+        {
+            PlanDraftTools.CreateMultiplePlansUI.CreateMultiplePlans();
         }
     }
 }
