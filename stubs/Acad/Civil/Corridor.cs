@@ -53,6 +53,7 @@ namespace Autodesk.Civil.DatabaseServices
                     b.featureLines.Add(line);
                 }
                 ReadOffsetBaselines(f, b, key);
+                ReadRegions(f, b, key);
             }
         }
         internal protected override void WriteFields(DwgFields f)
@@ -65,6 +66,7 @@ namespace Autodesk.Civil.DatabaseServices
                 f.Set("b" + i + ".profile", b.ProfileId);
                 f.SetList("b" + i + ".featurelines", b.featureLines.Select(l => l.CodeName + ":" + string.Join("/", l.points.Select(p => DwgFields.Format(p.XYZ) + (p.IsBreak ? "!" : "")))));
                 WriteOffsetBaselines(f, b, "b" + i + ".");
+                WriteRegions(f, b, "b" + i + ".");
             }
         }
         public override string Describe()
