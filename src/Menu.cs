@@ -37,6 +37,7 @@ namespace BelriRio
             { "Earthwork Construction Plan", "CHNEARTHWORK" },
             { "Sample Lines", "CHNSAMPLELINES" },
             { "Lands-use Labels", "CHNLANDSUSELABELS" },
+            { "Top of Pavement Table", "CHNPAVEMENTTABLE" },
         };
 
         /// <summary>
@@ -186,6 +187,12 @@ namespace BelriRio
         public static void LandsUseLabels()
         {
             CreateLandsUseLabelUI.CreateLandsUseLabels();
+        }
+
+        [CommandMethod("CHNPAVEMENTTABLE")]
+        public static void PavementTable()
+        {
+            ExportPavementTable.ExportPavementTableUI.ExportPavementElevation();
         }
     }
 }
