@@ -39,6 +39,7 @@ namespace BelriRio
             { "Lands-use Labels", "CHNLANDSUSELABELS" },
             { "Single Plan Sheet", "CHNSINGLEPLAN" },
             { "Multiple Plan Sheets", "CHNMULTIPLEPLANS" },
+            { "Top of Pavement Table", "CHNPAVEMENTTABLE" },
         };
 
         /// <summary>
@@ -200,6 +201,12 @@ namespace BelriRio
         public static void MultiplePlans()
         {
             PlanDraftTools.CreateMultiplePlansUI.CreateMultiplePlans();
+        }
+
+        [CommandMethod("CHNPAVEMENTTABLE")]
+        public static void PavementTable()
+        {
+            ExportPavementTable.ExportPavementTableUI.ExportPavementElevation();
         }
     }
 }
