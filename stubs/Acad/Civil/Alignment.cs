@@ -269,13 +269,19 @@ namespace Autodesk.Civil.DatabaseServices
         public StationEquationType EquationType { get; internal set; }
     }
 
-    public class StationEquationCollection : System.Collections.IEnumerable
+    /// <summary>A read-only list of Civil objects, as the API's collection classes are.</summary>
+    public abstract class CivilObjectCollection<T> : System.Collections.IEnumerable
     {
-        readonly List<StationEquation> items;
-        internal StationEquationCollection(List<StationEquation> items) { this.items = items.OrderBy(q => q.RawStationBack).ToList(); }
+        readonly List<T> items;
+        internal CivilObjectCollection(List<T> items) { this.items = items; }
         public int Count { get { return items.Count; } }
-        public StationEquation this[int index] { get { return items[index]; } }
+        public T this[int index] { get { return items[index]; } }
         public System.Collections.IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+    }
+
+    public class StationEquationCollection : CivilObjectCollection<StationEquation>
+    {
+        internal StationEquationCollection(List<StationEquation> items) : base(items.OrderBy(q => q.RawStationBack).ToList()) { }
     }
 
     [DxfName("SITE")]

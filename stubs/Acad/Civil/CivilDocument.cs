@@ -24,12 +24,8 @@ namespace Autodesk.Civil.ApplicationServices
 namespace Autodesk.Civil.DatabaseServices
 {
     /// <summary>The ids of a drawing's corridors.</summary>
-    public class CorridorCollection : IEnumerable
+    public class CorridorCollection : CivilObjectCollection<ObjectId>
     {
-        readonly List<ObjectId> ids;
-        internal CorridorCollection(List<ObjectId> ids) { this.ids = ids; }
-        public int Count { get { return ids.Count; } }
-        public ObjectId this[int index] { get { return ids[index]; } }
-        public IEnumerator GetEnumerator() { return ids.GetEnumerator(); }
+        internal CorridorCollection(List<ObjectId> ids) : base(ids) { }
     }
 }

@@ -80,13 +80,9 @@ namespace Autodesk.Civil.DatabaseServices
         AeccFeatureLineCodeInfos IAeccCorridor.FeatureLineCodeInfos { get { return new FeatureLineCodeInfosCom(CodeNames); } }
     }
 
-    public class BaselineCollection : IEnumerable
+    public class BaselineCollection : CivilObjectCollection<Baseline>
     {
-        readonly List<Baseline> items;
-        internal BaselineCollection(List<Baseline> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public Baseline this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal BaselineCollection(List<Baseline> items) : base(items) { }
     }
 
     /// <summary>A baseline of a corridor: its alignment and profile, and the feature lines along it.</summary>

@@ -31,22 +31,14 @@ namespace Autodesk.Civil.DatabaseServices
         }
     }
 
-    public class FeatureLineCollectionMap : IEnumerable
+    public class FeatureLineCollectionMap : CivilObjectCollection<FeatureLineCollection>
     {
-        readonly List<FeatureLineCollection> items;
-        internal FeatureLineCollectionMap(List<FeatureLineCollection> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public FeatureLineCollection this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal FeatureLineCollectionMap(List<FeatureLineCollection> items) : base(items) { }
     }
 
-    public class FeatureLineCollection : IEnumerable
+    public class FeatureLineCollection : CivilObjectCollection<CorridorFeatureLine>
     {
-        readonly List<CorridorFeatureLine> items;
-        internal FeatureLineCollection(List<CorridorFeatureLine> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public CorridorFeatureLine this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal FeatureLineCollection(List<CorridorFeatureLine> items) : base(items) { }
     }
 
     public partial class CorridorFeatureLine
@@ -54,13 +46,9 @@ namespace Autodesk.Civil.DatabaseServices
         public FeatureLinePointCollection FeatureLinePoints { get { return new FeatureLinePointCollection(points); } }
     }
 
-    public class FeatureLinePointCollection : IEnumerable
+    public class FeatureLinePointCollection : CivilObjectCollection<FeatureLinePoint>
     {
-        readonly List<FeatureLinePoint> items;
-        internal FeatureLinePointCollection(List<FeatureLinePoint> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public FeatureLinePoint this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal FeatureLinePointCollection(List<FeatureLinePoint> items) : base(items) { }
     }
 
     /// <summary>The corridor's surfaces, by name (the drawing file's <c>surfaces=name;...</c> of the corridor).</summary>

@@ -115,36 +115,23 @@ namespace Autodesk.Civil.DatabaseServices
         public Point3d StationOffsetElevationToBaseline { get; internal set; }
     }
 
-    public class BaselineRegionCollection : IEnumerable
+    public class BaselineRegionCollection : CivilObjectCollection<BaselineRegion>
     {
-        readonly List<BaselineRegion> items;
-        internal BaselineRegionCollection(List<BaselineRegion> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal BaselineRegionCollection(List<BaselineRegion> items) : base(items) { }
     }
 
-    public class AppliedAssemblyCollection : IEnumerable
+    public class AppliedAssemblyCollection : CivilObjectCollection<AppliedAssembly>
     {
-        readonly List<AppliedAssembly> items;
-        internal AppliedAssemblyCollection(List<AppliedAssembly> items) { this.items = items; }
-        public AppliedAssembly this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal AppliedAssemblyCollection(List<AppliedAssembly> items) : base(items) { }
     }
 
-    public class AppliedSubassemblyCollection : IEnumerable
+    public class AppliedSubassemblyCollection : CivilObjectCollection<AppliedSubassembly>
     {
-        readonly List<AppliedSubassembly> items;
-        internal AppliedSubassemblyCollection(List<AppliedSubassembly> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public AppliedSubassembly this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal AppliedSubassemblyCollection(List<AppliedSubassembly> items) : base(items) { }
     }
 
-    public class CalculatedPointCollection : IEnumerable
+    public class CalculatedPointCollection : CivilObjectCollection<CalculatedPoint>
     {
-        readonly List<CalculatedPoint> items;
-        internal CalculatedPointCollection(List<CalculatedPoint> items) { this.items = items; }
-        public CalculatedPoint this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal CalculatedPointCollection(List<CalculatedPoint> items) : base(items) { }
     }
 }

@@ -24,13 +24,9 @@ namespace Autodesk.Civil.DatabaseServices
         }
     }
 
-    public class SuperelevationCriticalStationCollection : IEnumerable
+    public class SuperelevationCriticalStationCollection : CivilObjectCollection<SuperelevationCriticalStation>
     {
-        readonly List<SuperelevationCriticalStation> items;
-        internal SuperelevationCriticalStationCollection(IEnumerable<SuperelevationCriticalStation> items) { this.items = items.OrderBy(s => s.Station).ToList(); }
-        public int Count { get { return items.Count; } }
-        public SuperelevationCriticalStation this[int index] { get { return items[index]; } }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        internal SuperelevationCriticalStationCollection(IEnumerable<SuperelevationCriticalStation> items) : base(items.OrderBy(s => s.Station).ToList()) { }
     }
 
     public partial class Alignment
