@@ -37,17 +37,7 @@ namespace BelriRio.Lib
 
         public static string ToString(LineWeight lineWeight)
         {
-            switch (lineWeight)
-            {
-                case LineWeight.ByLayer:
-                    return "ByLayer";
-                case LineWeight.ByBlock:
-                    return "ByBlock";
-                case LineWeight.ByLineWeightDefault:
-                    return "Default";
-                default:
-                    return ((int)lineWeight / 100.0).ToString("0.00", CultureInfo.InvariantCulture) + " mm";
-            }
+            return new LineWeightConverter().ConvertToString(lineWeight);
         }
 
         public static LineWeight ToLineWeight(string name)

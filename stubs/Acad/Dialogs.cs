@@ -93,16 +93,7 @@ namespace Autodesk.AutoCAD.Windows
         public LineWeightDialog() : base("Lineweight") { }
         public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
         protected override LineWeight Current { get { return LineWeight; } set { LineWeight = value; } }
-        protected override string NameOf(LineWeight choice)
-        {
-            switch (choice)
-            {
-                case LineWeight.ByLayer: return "ByLayer";
-                case LineWeight.ByBlock: return "ByBlock";
-                case LineWeight.ByLineWeightDefault: return "Default";
-                default: return ((int)choice / 100.0).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " mm";
-            }
-        }
+        protected override string NameOf(LineWeight choice) { return new LineWeightConverter().ConvertToString(choice); }
         protected override IEnumerable<LineWeight> Choices()
         {
             return Enum.GetValues(typeof(LineWeight)).Cast<LineWeight>().OrderBy(w => w < 0 ? -4 - (int)w : (int)w)
