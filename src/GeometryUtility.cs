@@ -125,10 +125,9 @@ namespace BelriRio
                         {
                             polyline.ReverseCurve();
                         }
-                        bool reverse = polyline.NumberOfVertices > 0
-                            && part.GetPoint2dAt(0).GetDistanceTo(polyline.GetPoint2dAt(polyline.NumberOfVertices - 1)) > Tolerance
-                            && part.GetPoint2dAt(part.NumberOfVertices - 1).GetDistanceTo(polyline.GetPoint2dAt(polyline.NumberOfVertices - 1)) <= Tolerance;
-                        if (reverse)
+                        if (polyline.NumberOfVertices > 0
+                            && part.StartPoint.DistanceTo(polyline.EndPoint) > Tolerance
+                            && part.EndPoint.DistanceTo(polyline.EndPoint) <= Tolerance)
                         {
                             part.ReverseCurve();
                         }

@@ -102,7 +102,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ObjectId.Unregister(o.ObjectId);
             o.ObjectId = ObjectId.Null; o.Database = null;
         }
-        internal void OnErased(DBObject o, bool erasing) { }
         /// <summary>The named object dictionary while nothing is stored in it (it is not written then).</summary>
         internal bool IsEmptyNod(DBObject o) { return o.ObjectId == NamedObjectsDictionaryId && ((DBDictionary)o).Count == 0; }
 

@@ -129,7 +129,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public virtual void Erase(bool erasing)
         {
             IsErased = erasing;
-            if (Database != null) Database.OnErased(this, erasing);
         }
         /// <summary>Raises Modified, as AutoCAD does when an object that is open for write closes.</summary>
         public void RaiseModified() { var h = Modified; if (h != null) h(this, EventArgs.Empty); }

@@ -25,7 +25,6 @@ namespace BelriRio.Tests
 
         public HostFixture()
         {
-            Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
             Environment.SetEnvironmentVariable("READER_LOG", ReaderLog);
             Environment.SetEnvironmentVariable("PATH", Path.Combine(RepoDir, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Host.RegisterInstall(Path.Combine(RepoDir, "content"), Path.Combine(DataDir, "reader.exe"));

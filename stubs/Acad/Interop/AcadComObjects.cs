@@ -258,7 +258,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     copy.AppendEntity(c);
                 }
             }
-            foreach (var e in Objects.OfType<BlockReference>().Where(r => r.BlockTableRecord.IsNull)) { }
         }
     }
 }
