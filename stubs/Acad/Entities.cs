@@ -281,15 +281,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             set { SetPointAt(vertices.Count - 1, new Point2d(value.X, value.Y)); }
         }
         internal Point2d SegmentEnd(int i) { return vertices[(i + 1) % vertices.Count].Point; }
-        internal double SegmentLength(int i)
-        {
-            var a = vertices[i].Point; var b = SegmentEnd(i); double chord = a.GetDistanceTo(b); double bulge = vertices[i].Bulge;
-            if (Math.Abs(bulge) < 1e-12) return chord;
-            double theta = 4 * Math.Atan(Math.Abs(bulge));
-            double r = chord / (2 * Math.Sin(theta / 2));
-            return r * theta;
-        }
-        public double Length { get { double l = 0; for (int i = 0; i < NumberOfSegments; i++) l += SegmentLength(i); return l; } }
+        public double Length { get { return Spans().Sum(s => s.Length); } }
         public SegmentType GetSegmentType(int index)
         {
             if (index >= NumberOfSegments) return SegmentType.Empty;
