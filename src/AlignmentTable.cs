@@ -32,8 +32,8 @@ namespace BelriRio
         }
 
         /// <summary>
-        /// Handler for the centreline's Modified event, using the centreline held by the static
-        /// aTable.
+        /// Handler for the centreline's Modified event, rebuilding the tables of the centreline
+        /// that raised it.
         /// </summary>
         public static void choseAlignment_Modified(Autodesk.AutoCAD.Interop.Common.IAcadObject pObject)
         {
@@ -41,10 +41,10 @@ namespace BelriRio
 
             // Collects drawing objects tagged with this centreline's ObjectID; non-table objects
             // are skipped below.
-            AcadSelectionSet sSet = Utilities.getsset("ZQB", aTable.choseAlignment.ObjectID);
+            AcadSelectionSet sSet = Utilities.getsset("ZQB", pObject.ObjectID);
             if (sSet.Count != 0)
             {
-                AeccAlignment objAlign = (AeccAlignment)aTable.choseAlignment;
+                AeccAlignment objAlign = (AeccAlignment)pObject;
 
                 foreach (AcadObject obj in sSet)
                 {

@@ -46,12 +46,11 @@ namespace BelriRio
 
         public static void choseAlignment_Modified(IAcadObject pObject)
         {
-            // Runs as the modified handler for the chosen object, so the static Table must already
-            // be set, or Table.choseAlignment throws a NullReferenceException.
-            AcadSelectionSet acadSelectionSet = Utilities.getsset("SQB", (Table.choseAlignment as IAcadObject).ObjectID);
+            // Runs as the modified handler of the profile that raised it, and rebuilds its tables.
+            AcadSelectionSet acadSelectionSet = Utilities.getsset("SQB", pObject.ObjectID);
             if (acadSelectionSet.Count != 0)
             {
-                AeccProfile aeccProfile = (Table.choseAlignment as AeccProfile); ;
+                AeccProfile aeccProfile = (pObject as AeccProfile); ;
                 foreach (AcadObject AcadObject in acadSelectionSet)
                 {
                     if (AcadObject is AcadTable)
@@ -147,7 +146,7 @@ namespace BelriRio
                 qdcr = Convert.ToString(i);
 
                 Utilities.SetTableText((i) * 2 + 3, 0, Utilities.ToUnicode(qdcr));
-                qdcr = Utilities.StationEquationCalculation(Table.align, pv4.Station);
+                qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv4.Station);
 
                 Utilities.SetTableText((i) * 2 + 3, 1, Utilities.ToUnicode(qdcr));
                 qdcr = Utilities.fdouble(pv4.Elevation);
@@ -189,10 +188,10 @@ namespace BelriRio
                         qdcr = Utilities.fdouble(Math.Abs(pv4.Elevation - sqx.ElevationAt(pv0.Station)));
                         Utilities.SetTableText((i) * 2 + 3, 6, Utilities.ToUnicode(qdcr));
 
-                        qdcr = Utilities.StationEquationCalculation(Table.align, pv0.BeginStation);
+                        qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv0.BeginStation);
                         Utilities.SetTableText((i) * 2 + 3, 7, Utilities.ToUnicode(qdcr));
 
-                        qdcr = Utilities.StationEquationCalculation(Table.align, pv0.EndStation);
+                        qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv0.EndStation);
                         Utilities.SetTableText((i) * 2 + 3, 8, Utilities.ToUnicode(qdcr));
 
                         
@@ -226,10 +225,10 @@ namespace BelriRio
                             qdcr = Utilities.fdouble(Math.Abs(pv4.Elevation - sqx.ElevationAt(pv1.Station)));
                             Utilities.SetTableText((i) * 2 + 3, 6, Utilities.ToUnicode(qdcr));
 
-                            qdcr = Utilities.StationEquationCalculation(Table.align, pv1.BeginStation);
+                            qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv1.BeginStation);
                             Utilities.SetTableText((i) * 2 + 3, 7, Utilities.ToUnicode(qdcr));
 
-                            qdcr = Utilities.StationEquationCalculation(Table.align, pv1.EndStation);
+                            qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv1.EndStation);
                             Utilities.SetTableText((i) * 2 + 3, 8, Utilities.ToUnicode(qdcr));
 
                            
@@ -260,10 +259,10 @@ namespace BelriRio
                                 qdcr = Utilities.fdouble(Math.Abs(pv4.Elevation - sqx.ElevationAt(pv2.Station)));
                                 Utilities.SetTableText((i) * 2 + 3, 6, Utilities.ToUnicode(qdcr));
 
-                                qdcr = Utilities.StationEquationCalculation(Table.align, pv2.BeginStation);
+                                qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv2.BeginStation);
                                 Utilities.SetTableText((i) * 2 + 3, 7, Utilities.ToUnicode(qdcr));
 
-                                qdcr = Utilities.StationEquationCalculation(Table.align, pv2.EndStation);
+                                qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv2.EndStation);
                                 Utilities.SetTableText((i) * 2 + 3, 8, Utilities.ToUnicode(qdcr));
 
 
@@ -291,10 +290,10 @@ namespace BelriRio
                                 qdcr = Utilities.fdouble(Math.Abs(pv4.Elevation - sqx.ElevationAt(pv4.Station)));
                                 Utilities.SetTableText((i) * 2 + 3, 6, Utilities.ToUnicode(qdcr));
 
-                                qdcr = Utilities.StationEquationCalculation(Table.align, pv4.Station);
+                                qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv4.Station);
                                 Utilities.SetTableText((i) * 2 + 3, 7, Utilities.ToUnicode(qdcr));
 
-                                qdcr = Utilities.StationEquationCalculation(Table.align, pv4.Station);
+                                qdcr = Utilities.StationEquationCalculation(sqx.Alignment, pv4.Station);
                                 Utilities.SetTableText((i) * 2 + 3, 8, Utilities.ToUnicode(qdcr));
 
 

@@ -59,10 +59,10 @@ namespace BelriRio
             double[] oldpoint = new double[3];
             // Only tables tagged "DLB" that are linked to this alignment are rebuilt; other
             // objects in the selection set are skipped.
-            var sset = Utilities.getsset("DLB", se.choseAlignment.ObjectID);
+            var sset = Utilities.getsset("DLB", pObject.ObjectID);
             if (sset.Count != 0)
             {
-                var lx = (Autodesk.AECC.Interop.Land.AeccAlignment)se.choseAlignment;
+                var lx = (Autodesk.AECC.Interop.Land.AeccAlignment)pObject;
                 foreach (AcadObject acObject in sset)
                 {
                     if (acObject is AcadTable)

@@ -51,10 +51,10 @@ namespace BelriRio
             //must use Aecc!!!
             double[] oldpoint = new double[3];
             // Same flow as the station equation table, but it looks for tables tagged "CGB".
-            var sset = Utilities.getsset("CGB", se.choseAlignment.ObjectID);
+            var sset = Utilities.getsset("CGB", pObject.ObjectID);
             if (sset.Count != 0)
             {
-                var lx = (Autodesk.AECC.Interop.Land.AeccAlignment)se.choseAlignment;
+                var lx = (Autodesk.AECC.Interop.Land.AeccAlignment)pObject;
                 foreach (AcadObject acObject in sset)
                 {
                     if (acObject is AcadTable)

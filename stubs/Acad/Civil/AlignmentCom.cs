@@ -36,17 +36,19 @@ namespace Autodesk.Civil.DatabaseServices
         public int EntityBefore { get { return Index > 0 ? owner.elements[Index - 1].Id : -1; } }
         public int EntityAfter { get { return Index < owner.elements.Count - 1 ? owner.elements[Index + 1].Id : -1; } }
         public AeccAlignmentConstraint Constraint { get { return e.Constraint == 2 ? AeccAlignmentConstraint.AeccConstraintFree : AeccAlignmentConstraint.AeccConstraintFixed; } }
-        /// <summary>Directions are bearings as Civil's COM gives them: radians counter-clockwise from east.</summary>
-        public double Direction { get { return Norm(e.DirectionAt(0)); } }
+        /// <summary>Directions are bearings as the plug-in reads them: radians clockwise from north.</summary>
+        public double Direction { get { return Bearing(e.DirectionAt(0)); } }
         public double Radius { get { return e.Radius; } }
         public bool Clockwise { get { return e.Clockwise; } }
         public double Delta { get { return e.Delta; } }
-        public double DeflectedAngle { get { return e.Delta; } }
-        public double StartDirection { get { return Norm(e.DirectionAt(0)); } }
-        public double EndDirection { get { return Norm(e.DirectionAt(e.Length)); } }
+        /// <summary>The angle between the two tangents at the PI, π − Δ, as the plug-in reads it.</summary>
+        public double DeflectedAngle { get { return Math.PI - e.Delta; } }
+        public double StartDirection { get { return Bearing(e.DirectionAt(0)); } }
+        public double EndDirection { get { return Bearing(e.DirectionAt(e.Length)); } }
         public object CenterPoint { get { return new[] { e.Center.X, e.Center.Y, 0.0 }; } }
         public object StartPoint { get { return new[] { e.Start.X, e.Start.Y, 0.0 }; } }
         public object EndPoint { get { return new[] { e.End.X, e.End.Y, 0.0 }; } }
+        static double Bearing(double a) { return Norm(Math.PI / 2 - a); }
         static double Norm(double a) { while (a < 0) a += 2 * Math.PI; while (a >= 2 * Math.PI) a -= 2 * Math.PI; return a; }
     }
 
