@@ -307,16 +307,16 @@ namespace BelriRio.ExportPavementTable
 				bool isFirst = true;
 				string nameOfAssbmlies = "null";
 
-				// Every region's assembly id is appended here, repeats included. The combo and the
-				// property set are built only once per distinct assembly name.
+				// The id list, the combo and the property set get each distinct assembly once, so a
+				// combo index is also an index into the id list.
 				foreach (BaselineRegion baselineRegion in baselineRegions)
 				{		
 					ObjectId assemblyId = baselineRegion.AssemblyId;
-					m_AssemblyIdArray.Add(assemblyId);
 
 					Assembly assembly = (Assembly)Tx.GetObject(assemblyId, OpenMode.ForRead);
 					if (!selectAssemblyCombobox.Items.Contains(assembly.Name))
 					{
+						m_AssemblyIdArray.Add(assemblyId);
 						selectAssemblyCombobox.Items.Add(assembly.Name);
 
 						AppliedAssemblyCollection appliedAssemblies = baselineRegion.AppliedAssemblies;

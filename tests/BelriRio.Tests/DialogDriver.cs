@@ -106,7 +106,7 @@ namespace BelriRio.Tests
         /// <summary>Sets a property of the object that a property grid shows, as the grid does.</summary>
         public static void SetProperty(PropertyGrid grid, string name, object value)
         {
-            TypeDescriptor.GetProperties(grid.SelectedObject)[name].SetValue(grid.SelectedObject, value);
+            TypeDescriptor.GetProperties(grid.SelectedObject, new Attribute[] { BrowsableAttribute.Yes })[name].SetValue(grid.SelectedObject, value);
         }
     }
 }

@@ -16,14 +16,15 @@ namespace BelriRio.Tests
     [Collection("host")]
     public class PavementTableTests
     {
+        // the default report file
+        static readonly string report = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Temp", "civilreport.html");
+
         static string Row(params string[] cells) { return string.Concat(cells.Select(c => "<td align=center>" + c + "</td>\n")); }
 
         [Fact]
         public void TableListsEachRegionsSampleLinesInTheRangeWithWidthsAndEdgeElevationsInterpolatedBetweenAssemblies()
         {
             HostFixture.OpenCopy("pavement.dwg");
-            // the default report file
-            string report = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Temp", "civilreport.html");
             File.Delete(report);
             string html = null, output;
             using (var driver = new DialogDriver()
@@ -71,6 +72,36 @@ namespace BelriRio.Tests
             Assert.Contains(Row("0+100.00", "11.000", "11.000", "0.000", "&nbsp", "1.500", "5.500", "3.500", "1.500", "-0.170", "-0.110", "-0.070", "-0.130"), html);
             // in the second table: FG below EG
             Assert.True(html.IndexOf(Row("0+150.00", "12.000", "11.500", "0.500", "&nbsp", "1.500", "3.500", "3.500", "1.500", "-0.130", "-0.070", "-0.070", "-0.130")) > html.IndexOf("id=table2>"));
+        }
+
+        [Fact]
+        public void AssemblyChosenAfterARepeatedOneShowsItsOwnPartsAndItsRegionsTableUsesThem()
+        {
+            // regions of Urban, Urban and Rural Assembly
+            HostFixture.OpenCopy("pavement-rural.dwg");
+            File.Delete(report);
+            string html = null;
+            using (var driver = new DialogDriver()
+                .On<ExportPavementTableUI>(f =>
+                {
+                    var assemblies = Find<ComboBox>(f, "selectAssemblyCombobox");
+                    Assert.Equal(new object[] { "Urban Assembly", "Rural Assembly" }, assemblies.Items.Cast<object>());
+                    assemblies.SelectedItem = "Rural Assembly";
+                    var grid = Find<PropertyGrid>(f, "PavementPropertyGrid");
+                    // the third part on the left starts out of the table
+                    SetProperty(grid, "Ditch L", "W1");
+                    Click(f, "CreateButton");
+                    html = File.ReadAllText(report).Replace("\r", "");
+                    Click(f, "DoneButton");
+                }))
+            {
+                HostFixture.Run("CHNPAVEMENTTABLE");
+                Assert.True(driver.Done);
+                Assert.Empty(driver.Messages);
+            }
+            Assert.Contains(Row("0+125.00", "11.500", "11.250", "0.250", "&nbsp", "0.500", "3.500", "3.500", "0.500", "-0.080", "-0.070", "-0.070", "-0.080"), html);
+            // Rural's ditch, verge and gravel on the left, its gravel on the right
+            Assert.True(html.IndexOf(Row("0+175.00", "12.500", "11.750", "0.750", "&nbsp", "2.000", "1.000", "3.000", "3.000", "-0.630", "-0.130", "-0.090", "-0.090")) > html.IndexOf("id=table3>"));
         }
     }
 }
