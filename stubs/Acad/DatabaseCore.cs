@@ -221,6 +221,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (done) return;
             done = true;
             manager.End(this);
+            // What it added stays the outer transaction's, so that aborting that one undoes it.
+            var outer = manager.TopTransaction;
+            if (outer != null) outer.added.AddRange(added);
             foreach (var o in opened.Where(x => x.IsWriteEnabled && !added.Contains(x)).ToList()) { o.IsWriteEnabled = false; o.RaiseModified(); }
             foreach (var o in opened) o.IsWriteEnabled = false;
         }

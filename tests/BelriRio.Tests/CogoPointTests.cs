@@ -56,5 +56,13 @@ namespace BelriRio.Tests
             Assert.Equal(new uint[] { 1, 2, 3 }, Db.Objects.OfType<PointGroup>().Single(g => g.Name == "Group").PointNumbers);
             Assert.Empty(Db.Objects.OfType<Polyline>());
         }
+
+        [Fact]
+        public void CovPointsCancelledLeavesNeitherPointsNorLinkLines()
+        {
+            CovPoints("102", "4", "*Cancel*");
+            Assert.Empty(Points);
+            Assert.Empty(Db.Objects.OfType<Polyline>());
+        }
     }
 }
