@@ -350,7 +350,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             double w = Height * 0.8 * TextString.Length;
             return new[] { Position, Position + new Vector3d(w * Math.Cos(Rotation), w * Math.Sin(Rotation), 0), Position + new Vector3d(-Height * Math.Sin(Rotation), Height * Math.Cos(Rotation), 0) };
         }
-        public override void TransformBy(Matrix3d m) { Position = Position.TransformBy(m); AlignmentPoint = AlignmentPoint.TransformBy(m); }
+        public override void TransformBy(Matrix3d m)
+        {
+            var direction = m * new Vector3d(Math.Cos(Rotation), Math.Sin(Rotation), 0);
+            Position = Position.TransformBy(m); AlignmentPoint = AlignmentPoint.TransformBy(m); Rotation = Math.Atan2(direction.Y, direction.X);
+        }
         internal protected override void ReadFields(DwgFields f)
         {
             base.ReadFields(f); TextString = f.GetString("text", ""); Position = f.GetPoint("position"); Height = f.GetDouble("height", 2.5); Rotation = f.GetDouble("rotation");

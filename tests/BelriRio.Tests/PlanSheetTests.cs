@@ -38,6 +38,23 @@ namespace BelriRio.Tests
             return x.MinPoint.X > x0 - 1e-6 && x.MinPoint.Y > y0 - 1e-6 && x.MaxPoint.X < x1 + 1e-6 && x.MaxPoint.Y < y1 + 1e-6;
         }
 
+        /// <summary>Runs CHNSINGLEPLAN on plans.dwg's corridor and the frame, saving the plan to a new file; returns its name.</summary>
+        static string SinglePlan(string frame)
+        {
+            HostFixture.OpenCopy("plans.dwg");
+            string plan = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dwg");
+            using (var driver = new DialogDriver()
+                .On<CreateSinglePlanUI>(f => Click(f, "SaveTo"))
+                .OnFileDialog(plan)
+                .On<CreateSinglePlanUI>(f => Click(f, "CreateButton")))
+            {
+                HostFixture.Run("CHNSINGLEPLAN", "120", frame);
+                Assert.True(driver.Done);
+                Assert.Empty(driver.Messages);
+            }
+            return plan;
+        }
+
         /// <summary>
         /// The middle frame, turned: its corner at station 105 on the right stays at 1096,1047 and the
         /// frame runs 100 along x and 40 along y. The plan keeps the clipped fence, the circle and the
@@ -47,18 +64,7 @@ namespace BelriRio.Tests
         [Fact]
         public void SinglePlanHoldsWhatLiesInsideTheFrameTurnedAlongIt()
         {
-            HostFixture.OpenCopy("plans.dwg");
-            string plan = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dwg");
-            using (var driver = new DialogDriver()
-                .On<CreateSinglePlanUI>(f => Click(f, "SaveTo"))
-                .OnFileDialog(plan)
-                .On<CreateSinglePlanUI>(f => Click(f, "CreateButton")))
-            {
-                HostFixture.Run("CHNSINGLEPLAN", "120", "131");
-                Assert.True(driver.Done);
-                Assert.Empty(driver.Messages);
-            }
-
+            string plan = SinglePlan("131");
             string listed = HostFixture.Run("OPEN " + plan, "LIST");
             Assert.Contains("131 LWPOLYLINE layer=VIEWFRAME vertices=1096,1047;1196,1047;1196,1087;1096,1087 closed=1", listed);
             var all = Visible(Db);
@@ -76,6 +82,15 @@ namespace BelriRio.Tests
             Assert.Equal(1096, road.Min(l => Math.Min(l.StartPoint.X, l.EndPoint.X)), 6);
             Assert.Equal(1196, road.Max(l => Math.Max(l.StartPoint.X, l.EndPoint.X)), 6);
             Assert.Equal(10, all.OfType<Line>().Count(l => l.Layer == "0"));
+        }
+
+        /// <summary>The first frame, turned by -36.87 degrees about its corner 1004,978: the text "Farm" turns with it.</summary>
+        [Fact]
+        public void SinglePlanTurnsTheTextsAlongTheFrame()
+        {
+            var farm = Visible(Database.Open(SinglePlan("130"))).OfType<DBText>().Single(t => t.TextString == "Farm");
+            Assert.True(Near(farm.Position, 1064, 1010), farm.Describe());
+            Assert.Equal(-Math.Atan2(0.6, 0.8), farm.Rotation, 6);
         }
 
         /// <summary>
