@@ -43,7 +43,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     [DxfName("3DFACE")]
     public partial class Face : Entity
     {
-        readonly Point3d[] corners = new Point3d[4];
+        Point3d[] corners = new Point3d[4];
         public Face() { }
         internal Face(Point3d a, Point3d b, Point3d c, Point3d d) { corners[0] = a; corners[1] = b; corners[2] = c; corners[3] = d; }
         public Point3d GetVertexAt(short index)
@@ -58,7 +58,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (corners[i].DistanceTo(corners[(i + 1) % 4]) > 1e-12) yield return LinePiece(corners[i], corners[(i + 1) % 4], false);
         }
         public override void TransformBy(Matrix3d m) { for (int i = 0; i < 4; i++) corners[i] = corners[i].TransformBy(m); }
-        protected override void CloneData(DBObject source) { Array.Copy(((Face)source).corners, corners, 4); }
+        protected override void CloneData(DBObject source) { corners = (Point3d[])((Face)source).corners.Clone(); }
         internal protected override void ReadFields(DwgFields f)
         {
             base.ReadFields(f);
