@@ -120,13 +120,13 @@ namespace BelriRio.Tests
                 Assert.Empty(driver.Messages);
             }
             Assert.Equal(3, rows);
-            Assert.Equal(new[] { "Road0+0-10+5.dwg", "Road20+5-30+0.dwg" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "Road0+000-0+105.dwg", "Road0+205-0+300.dwg" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
 
-            var first = Database.Open(Path.Combine(folder, "Road0+0-10+5.dwg"));
+            var first = Database.Open(Path.Combine(folder, "Road0+000-0+105.dwg"));
             Assert.Equal(new[] { "130" }, Visible(first).OfType<Polyline>().Select(p => p.Handle.ToString()));
             Assert.Contains(Visible(first).OfType<Line>(), l => l.Layer == "TOPO" && Joins(l, 983, 1006, 1075, 1075));
             Assert.Contains(Visible(first).OfType<DBText>(), t => t.TextString == "Farm");
-            var last = Database.Open(Path.Combine(folder, "Road20+5-30+0.dwg"));
+            var last = Database.Open(Path.Combine(folder, "Road0+205-0+300.dwg"));
             Assert.Equal(new[] { "132" }, Visible(last).OfType<Polyline>().Select(p => p.Handle.ToString()));
             Assert.Contains(Visible(last).OfType<Line>(), l => l.Layer == "TOPO" && Joins(l, 1155, 1135, 1239, 1198));
             Assert.DoesNotContain(Visible(last), e => e is DBText || e is Circle);

@@ -58,7 +58,8 @@ namespace Autodesk.AECC.Interop.Land
     public enum AeccRoundingType { aecc13RndTDecimal = 0, aecc13RndTAbove = 1, aecc13RndTBelow = 2 }
     public enum AeccSignType { aecc13SgTMinus = 0, aecc13SgTParentheses = 1, aecc13SgTPlus = 2 }
     public enum AeccStationDelimiterCharacterType { aecc13StndDelimCharPlus = 0, aecc13StndDelimCharMinus = 1, aecc13StndDelimCharPlusMinusPlus = 2, aecc13StndDelimCharPlusMinusUnderscore = 3, aecc13StndDelimCharSpace = 4 }
-    public enum AeccStationDelimiterPositionType { aecc13StndDelimPosHundreds = 0, aecc13StndDelimPosThousands = 1, aecc13StndDelimPosTenThousands = 2, aecc13StndDelimPosHundredThousands = 3, aecc13StndDelimPosMillions = 4, aecc13StndDelimPosTrillions = 5 }
+    /// <summary>Numbered by the digits that the plug-in (Utilities.ProcessAccordingToStationDelimiterPosition) puts between the delimiter and the point.</summary>
+    public enum AeccStationDelimiterPositionType { aecc13StndDelimPosThousands = 1, aecc13StndDelimPosMillions = 2, aecc13StndDelimPosTrillions = 3, aecc13StndDelimPosTenThousands = 4, aecc13StndDelimPosHundredThousands = 5 }
     public enum AeccStationEquationType { aecc13EquationTypeAhead = 0, aecc13EquationTypeBack = 1 }
     public enum AeccStationFormatType { aecc13StFmtPrimary = 0, aecc13StFmtResultant = 1, aecc13StFmtOffset = 2 }
     public enum AeccStationType { aeccStationHorizGeom = 0, AeccPointOfIntersectionStations = 1 }

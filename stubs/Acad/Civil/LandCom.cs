@@ -135,7 +135,7 @@ namespace Autodesk.AECC.Interop.Land
         public readonly SettingValue<bool> DropDecimals = new SettingValue<bool>(false);
         public readonly SettingValue<int> MinimumDisplayWidth = new SettingValue<int>(0);
         public readonly SettingValue<AeccStationDelimiterCharacterType> DelimiterCharacter = new SettingValue<AeccStationDelimiterCharacterType>(AeccStationDelimiterCharacterType.aecc13StndDelimCharPlus);
-        public readonly SettingValue<AeccStationDelimiterPositionType> DelimiterPosition = new SettingValue<AeccStationDelimiterPositionType>(AeccStationDelimiterPositionType.aecc13StndDelimPosThousands);
+        public readonly SettingValue<AeccStationDelimiterPositionType> DelimiterPosition = new SettingValue<AeccStationDelimiterPositionType>(AeccStationDelimiterPositionType.aecc13StndDelimPosTrillions);
         public readonly SettingValue<AeccAngleUnitType> AngleUnit = new SettingValue<AeccAngleUnitType>(AeccAngleUnitType.aecc13AngUnitDegree);
         public readonly SettingValue<AeccFormatType> AngleFormat = new SettingValue<AeccFormatType>(AeccFormatType.aecc13FmtDegMinSec);
         public readonly SettingValue<AeccGradeSlopeFormatType> GradeFormat = new SettingValue<AeccGradeSlopeFormatType>(AeccGradeSlopeFormatType.aecc13GrdSlpTPercent);
@@ -196,7 +196,7 @@ namespace Autodesk.AECC.Interop.Land
         {
             int prec = StationPrecision.Value;
             double v = Math.Round(Math.Abs(station), prec);
-            int digits = DelimiterPosition.Value == AeccStationDelimiterPositionType.aecc13StndDelimPosHundreds ? 2 : 3;
+            int digits = (int)DelimiterPosition.Value;
             double unit = Math.Pow(10, digits);
             long major = (long)Math.Floor(v / unit + 1e-9);
             double minor = v - major * unit;
