@@ -117,7 +117,8 @@ namespace HelperClasses
 
       public override Type ComponentType { get { return bag.GetType(); } }
       public override bool IsReadOnly { get { return Attributes.Matches(ReadOnlyAttribute.Yes); } }
-      public override Type PropertyType { get { return spec.PropertyType; } }
+      // A property given its editor's class as type holds what the editor returns, of any type.
+      public override Type PropertyType { get { return typeof(UITypeEditor).IsAssignableFrom(spec.PropertyType) ? typeof(object) : spec.PropertyType; } }
 
       public override object GetValue(object component)
       {

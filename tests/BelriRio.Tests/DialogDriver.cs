@@ -54,6 +54,14 @@ namespace BelriRio.Tests
             return this;
         }
 
+        /// <summary>Picks an item of the list that a property grid's drop-down shows.</summary>
+        public DialogDriver OnDropDown(string item)
+        {
+            steps.Add(Tuple.Create<Func<Form>, Action<Form>>(() => Shown(f => f.GetType().Name == "PropertyGridDropDown"), f =>
+                f.Controls.OfType<ListBox>().Single().SelectedItem = item));
+            return this;
+        }
+
         /// <summary>Answers a message box with one of its buttons.</summary>
         public DialogDriver OnMessageBox(string button)
         {
@@ -107,6 +115,23 @@ namespace BelriRio.Tests
         public static void SetProperty(PropertyGrid grid, string name, object value)
         {
             TypeDescriptor.GetProperties(grid.SelectedObject)[name].SetValue(grid.SelectedObject, value);
+        }
+
+        /// <summary>
+        /// Opens a property's editor as a user does: selects the property's item in the grid and
+        /// clicks the item's drop-down or "..." button; the grid stores what the editor returns.
+        /// </summary>
+        public static void EditProperty(PropertyGrid grid, string name)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            Func<GridItem, IEnumerable<GridItem>> items = null;
+            items = i => new[] { i }.Concat(i.GridItems.Cast<GridItem>().SelectMany(items));
+            grid.SelectedGridItem = items(root).First(i => i.Label == name);
+            Func<Control, IEnumerable<Control>> controls = null;
+            controls = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(controls));
+            var box = controls(grid).First(c => c.GetType().Name == "PropertyGridTextBox");
+            box.Controls.OfType<Button>().Single(b => b.Visible).PerformClick();
         }
     }
 }

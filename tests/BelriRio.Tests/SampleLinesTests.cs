@@ -101,6 +101,36 @@ namespace BelriRio.Tests
         }
 
         [Fact]
+        public void SurfaceAndStationFileChosenInTheGridAreTheOnesSampled()
+        {
+            HostFixture.OpenCopy("samplelines.dwg");
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(file, "120\n");
+            Action<string, string, Func<DialogDriver, DialogDriver>, string> run = (flag, item, choose, expected) =>
+            {
+                using (var driver = choose(new DialogDriver().On<GenerateTheSampleLinesUI>(f =>
+                {
+                    var grid = Find<PropertyGrid>(f, "SampleLinesPropertyGrid");
+                    SetProperty(grid, "Increment", "0");
+                    SetProperty(grid, "At Horizontal Geometry Points", false);
+                    SetProperty(grid, "At Midpoint of Arc Curves", false);
+                    SetProperty(grid, flag, true);
+                    EditProperty(grid, item);
+                    Click(f, "OK");
+                })))
+                {
+                    HostFixture.Run("CHNSAMPLELINES");
+                    Assert.True(driver.Done);
+                    Assert.Empty(driver.Messages);
+                }
+                Assert.Equal(expected, Stations(Group("SLG-1")));
+            };
+            // FG (not EG, the first in the list) changes from flat to 1:1 at x=30
+            run("At Surface Slope Change Points", "Surface", d => d.OnDropDown("FG"), "10 30");
+            run("At Stations from Imported File", "File Name", d => d.OnFileDialog(file), "10 30 120");
+        }
+
+        [Fact]
         public void LandsUseGroupReachesFromTheLeftToTheRightFeatureLineAtTheExistingGroupsStations()
         {
             HostFixture.OpenCopy("landsuse.dwg");
