@@ -684,12 +684,16 @@ namespace BelriRio
         double[] AnalyseString(string sContent, ref string sError)
         {
             int i = 0;
+            double d;
             ArrayList arDouble = new ArrayList();
             bool bTrailingSpace = false;
             while (!bTrailingSpace && (i = (sContent.IndexOf(" "))) != -1)
             {
                 string cont = sContent.Remove(i);
-                arDouble.Add(System.Convert.ToDouble(cont));
+                // A value that is not a number is reported in sError; 0 keeps its place.
+                if (!double.TryParse(cont, out d))
+                    sError = cont;
+                arDouble.Add(d);
                 sContent = sContent.Remove(0, i);
                 try
                 {
@@ -704,7 +708,11 @@ namespace BelriRio
                 }
             }
             if (!bTrailingSpace)
-                arDouble.Add(System.Convert.ToDouble(sContent));
+            {
+                if (!double.TryParse(sContent, out d))
+                    sError = sContent;
+                arDouble.Add(d);
+            }
             return (double[])arDouble.ToArray(typeof(double));
         }
 

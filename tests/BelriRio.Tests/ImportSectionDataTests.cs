@@ -15,7 +15,7 @@ namespace BelriRio.Tests
         /// name and the option buttons, clicks Import and answers No to the message. Returns the
         /// folder that holds the point file and the log.
         /// </summary>
-        static string Import(string surface, string distOption, string elevOption)
+        static string Import(string surface, string distOption, string elevOption, string grd = "sections_grd.txt", string elev = "sections_elev.txt")
         {
             HostFixture.OpenCopy("sections.dwg");
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -36,8 +36,8 @@ namespace BelriRio.Tests
                     {
                         step = 1;
                         find("AlignComboBox").Text = "CL";
-                        find("GrdFileTextBox").Text = Path.Combine(HostFixture.DataDir, "sections_grd.txt");
-                        find("ElevFileTextBox").Text = Path.Combine(HostFixture.DataDir, "sections_elev.txt");
+                        find("GrdFileTextBox").Text = Path.Combine(HostFixture.DataDir, grd);
+                        find("ElevFileTextBox").Text = Path.Combine(HostFixture.DataDir, elev);
                         find("SurfTextBox").Text = surface;
                         ((RadioButton)find(distOption)).Checked = true;
                         ((RadioButton)find(elevOption)).Checked = true;
@@ -83,6 +83,20 @@ namespace BelriRio.Tests
             string folder = Import("SecAbs", "AbsDistOptBtn", "AbsElevOptBtn");
             string[] points = File.ReadAllLines(Directory.GetFiles(Path.Combine(folder, "points")).Single());
             Assert.Equal(new[] { " 1000 1000.0000 2005.0000 49.5000", " 1001 1000.0000 2010.0000 49.0000", " 1002 1000.0000 1995.0000 50.5000", " 1003 1000.0000 1990.0000 51.0000" }, points.Take(4));
+        }
+
+        [Fact]
+        public void AValueThatIsNotANumberIsLoggedAndItsLineLeftOut()
+        {
+            string grd = Path.GetTempFileName(), elev = Path.GetTempFileName();
+            File.WriteAllText(grd, File.ReadAllText(Path.Combine(HostFixture.DataDir, "sections_grd.txt")).Replace("40\n5 -0.5 10 -1\n5 0.5 10 1", "40\n5 -0.5 10 -1\n5 0.5 10 abc"));
+            File.WriteAllText(elev, "0 50\nabc 51.5\n20 51\n40 52.5\n");
+            string folder = Import("SecBad", "RelDistOptBtn", "RelElevOptBtn", grd, elev);
+            string log = File.ReadAllText(Path.Combine(folder, "log", "AlignSectionDataPortTool_Log.txt"));
+            Assert.Contains("Error  1: line  2 of the elevation data file has a non-numeric value: abc", log);
+            Assert.Contains("Error  1: line  9 of the section data file has a non-numeric value: abc", log);
+            // the right side of station 40 is left out; every other line makes the surface
+            Assert.Contains("name=SecBad description=SectionDataImport_Surface points=1000,2005,49.5;1000,2015,48.5;1000,1995,50.5;1000,1985,51.5;1020,2005,50.5;1020,2015,49.5;1020,1995,51.5;1020,1985,52.5;1040,2005,52;1040,2015,51 triangles=10", HostFixture.Run("LIST"));
         }
     }
 }
