@@ -172,8 +172,8 @@ namespace BelriRio
                         // The range is read back from the row's station cells. The text-box
                         // handlers write edits into the selected row, so each profile keeps its
                         // own edited range.
-                        double ss = Utilities.GetRawStation(current.SubItems[nStationStartIndex].Text);
-                        double se = Utilities.GetRawStation(current.SubItems[nStationEndIndex].Text);
+                        double ss = Lib.StationEquationHelper.GetRawStationFromDerived(oProfile.Alignment, Utilities.GetRawStation(current.SubItems[nStationStartIndex].Text));
+                        double se = Lib.StationEquationHelper.GetRawStationFromDerived(oProfile.Alignment, Utilities.GetRawStation(current.SubItems[nStationEndIndex].Text));
 
                         AppendReport(oProfile, ss, se, g_reportFileName);
                         ProgressBar.Value = ProgressBar.Value + stepValue;
@@ -312,10 +312,10 @@ namespace BelriRio
                 textBox1.Text = ListView.SelectedItems[0].SubItems[nStationStartIndex].Text;
                 textBox2.Text = ListView.SelectedItems[0].SubItems[nStationEndIndex].Text;
 
-                g_StartStation = Utilities.GetRawStation(textBox1.Text);
-                g_EndStation = Utilities.GetRawStation(textBox2.Text);
-
                 g_oProfile = (Autodesk.AECC.Interop.Land.AeccProfile)g_profileArr[ListView.SelectedItems[0].Index];
+
+                g_StartStation = Lib.StationEquationHelper.GetRawStationFromDerived(g_oProfile.Alignment, Utilities.GetRawStation(textBox1.Text));
+                g_EndStation = Lib.StationEquationHelper.GetRawStationFromDerived(g_oProfile.Alignment, Utilities.GetRawStation(textBox2.Text));
             }
         }
 
@@ -954,7 +954,7 @@ namespace BelriRio
             {
                 try
                 {
-                    result = Utilities.GetRawStation(textBox2.Text);
+                    result = Lib.StationEquationHelper.GetRawStationFromDerived(g_oProfile.Alignment, Utilities.GetRawStation(textBox2.Text));
                 }
                 catch (System.Exception)
                 {
@@ -990,7 +990,7 @@ namespace BelriRio
             {
                 try
                 {
-                    result = Utilities.GetRawStation(textBox1.Text);
+                    result = Lib.StationEquationHelper.GetRawStationFromDerived(g_oProfile.Alignment, Utilities.GetRawStation(textBox1.Text));
                 }
                 catch (System.Exception)
                 {

@@ -198,8 +198,8 @@ namespace BelriRio
 
 						// Start and end stations are parsed back from the text shown in the list,
 						// which was built with station equations in FillGrid.
-						dStart = Utilities.GetRawStation(item.SubItems[nStationStartIndex].Text);
-						dEnd = Utilities.GetRawStation(item.SubItems[nStationEndIndex].Text);
+						dStart = Lib.StationEquationHelper.GetRawStationFromDerived(oProfile.Alignment, Utilities.GetRawStation(item.SubItems[nStationStartIndex].Text));
+						dEnd = Lib.StationEquationHelper.GetRawStationFromDerived(oProfile.Alignment, Utilities.GetRawStation(item.SubItems[nStationEndIndex].Text));
 						AppendReport(oProfile, dStart, dEnd, g_reportFileName);
 
 						ProgressBar.Value = ProgressBar.Value + nStep;

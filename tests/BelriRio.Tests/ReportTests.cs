@@ -158,6 +158,35 @@ namespace BelriRio.Tests
         }
 
         [Fact]
+        public void ProfileReportsReadTheListedAndTypedStationsPastTheEquationAsStationsWithEquations()
+        {
+            File.Delete(HtmlReport);
+            string shown = null;
+            var messages = RunDialog<ReportForm_ProfStaInc>("CHNPROFILEELEVATIONREPORT", f =>
+            {
+                TextBox start = Find<TextBox>(f, "textBox1"), end = Find<TextBox>(f, "textBox2");
+                var create = Find<Button>(f, "ExecuteButton");
+                // typed for EG (the selected row) and left: past its end (1+150) the start resets, inside it stays
+                start.Focus(); Type(f, "textBox1", "1+155"); end.Focus();
+                start.Focus(); Type(f, "textBox1", "1+050"); end.Focus();
+                Type(f, "textBox2", "1+100"); create.Focus();
+                shown = start.Text + " " + end.Text;
+                // Mono keeps Modified when code sets Text, and would check the boxes again on closing
+                start.Modified = end.Modified = false;
+                create.PerformClick();
+            });
+            Assert.Equal("1+050.00 1+100.00", shown);
+            Assert.Equal(new[] { "Start Station is outside the profile station range!" }, messages);
+            string html = File.ReadAllText(HtmlReport);
+            Assert.Contains("Existing ground<br/>Station Range: Start Point: K1+050.00,  End Point: K1+100.00<br/>", html);
+            Assert.Contains("Finished grade<br/>Station Range: Start Point: K0+000.00,  End Point: K1+150.00<br/>", html);
+
+            File.Delete(HtmlReport);
+            RunDialog<ReportForm_ProfTable>("CHNVERTICALCURVEREPORT", f => Find<Button>(f, "ExecuteButton").PerformClick());
+            Assert.Contains("Start Point: K0+000.00,  End Point: K1+150.00<br/>", File.ReadAllText(HtmlReport));
+        }
+
+        [Fact]
         public void VerticalCurveReportTabulatesTheCurvesOfTheFinishedGroundProfiles()
         {
             File.Delete(HtmlReport);
