@@ -640,7 +640,7 @@ namespace BelriRio
             {
                 double station;
                 station = 0;
-                while (station < stationStart)
+                while (station <= stationStart)
                 {
                     j = j + 1;
                     station = j * g_staInc;

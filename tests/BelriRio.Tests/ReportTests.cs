@@ -187,6 +187,25 @@ namespace BelriRio.Tests
         }
 
         [Fact]
+        public void ProfileElevationReportListsAStartOnAWholeIncrementOnce()
+        {
+            File.Delete(HtmlReport);
+            var messages = RunDialog<ReportForm_ProfStaInc>("CHNPROFILEELEVATIONREPORT", f =>
+            {
+                // EG only, from 0+040 (no key point there) every 20
+                Find<ListView>(f, "ListView").Items[1].Checked = false;
+                Find<NumericUpDown>(f, "numericUpDown1").Value = 20;
+                TextBox start = Find<TextBox>(f, "textBox1");
+                var create = Find<Button>(f, "ExecuteButton");
+                start.Focus(); Type(f, "textBox1", "0+040"); create.Focus();
+                start.Modified = false;
+                create.PerformClick();
+            });
+            Assert.Empty(messages);
+            Assert.Single(File.ReadAllText(HtmlReport).Split(new[] { "<td>0+040.00</td>" }, StringSplitOptions.None).Skip(1));
+        }
+
+        [Fact]
         public void VerticalCurveReportTabulatesTheCurvesOfTheFinishedGroundProfiles()
         {
             File.Delete(HtmlReport);
