@@ -119,9 +119,8 @@ namespace BelriRio
                         {
                             Autodesk.AutoCAD.DatabaseServices.Polyline pl = (Autodesk.AutoCAD.DatabaseServices.Polyline)entity;
                             // A two-vertex polyline with near-zero bulge counts as a straight
-                            // line. A curved two-vertex polyline breaks out with nothing added,
-                            // but the status is still OK, so the empty chain reaches the gathering
-                            // code.
+                            // line. A curved two-vertex polyline is not supported, so the prompt
+                            // asks again.
                             if (pl.NumberOfVertices == 2)
                             {
                                 // Bulge is the tangent of a quarter of the included angle, so
@@ -129,7 +128,10 @@ namespace BelriRio
                                 if (Math.Abs(pl.GetBulgeAt(0)) < 0.001)
                                     m_oAlignmentElements.Add(new CKLine(pl));
                                 else
-                                    break;
+                                {
+                                    entity = null;
+                                    continue;
+                                }
                             }
                             else
                                 m_oAlignmentElements.Add(new CKPolyline(pl));
