@@ -707,11 +707,13 @@ namespace BelriRio
             using (var trans = database.TransactionManager.StartTransaction())
             {
                 Xrecord xrec = null;
+                ResultBuffer data = null;
                 try
                 {
                     var nod = trans.GetObject(C13NApplication.ActiveAcadDatabase.NamedObjectsDictionaryId, OpenMode.ForWrite) as DBDictionary;
                     var LSdict = trans.GetObject(nod.GetAt("IntersectionLabelStyleDict"), OpenMode.ForRead, false) as DBDictionary;
                     xrec = trans.GetObject(LSdict.GetAt("IntersectionLabelStyle"), OpenMode.ForRead, false) as Xrecord;
+                    data = xrec.Data;
 
                     trans.Commit();
                     trans.Dispose();
@@ -724,7 +726,7 @@ namespace BelriRio
 
                 try
                 {
-                    var dd = xrec.Data.GetEnumerator();
+                    var dd = data.GetEnumerator();
 
                     dd.MoveNext();
                     // The first value must be the point-style count written by
@@ -772,6 +774,7 @@ namespace BelriRio
             using (var trans = database.TransactionManager.StartTransaction())
             {
                 Xrecord xrec = null;
+                ResultBuffer data = null;
 
                 try
                 {
@@ -798,6 +801,7 @@ namespace BelriRio
                         {
                             return;
                         }
+                        data = xrec.Data;
 
                         trans.Commit();
                         trans.Dispose();
@@ -808,7 +812,7 @@ namespace BelriRio
                         return;
                     }
 
-                    var dd = xrec.Data.GetEnumerator();
+                    var dd = data.GetEnumerator();
 
                     dd.MoveNext();
                     int labelingNum = GeneralUtility.Int16TypedValueToint(dd.Current.Value);
