@@ -21,13 +21,13 @@ namespace BelriRio.EarthWork
         /// <param name="nCutVolume">返回的挖方量</param>
         public static void FourPrismNearArithmetic(double nXSpace, double nYSpace, double[] arElev, ref double nFillVolume, ref double nCutVolume)
         {
-            int nArea;
+            double nArea;
             int i;
             double nH1 = 0, nH2 = 0;
             double nH3 = 0;
             double nH4 = 0;
             short nFlag;
-            nArea = (int)(nXSpace * nYSpace);
+            nArea = nXSpace * nYSpace;
 
             // Zero counts as positive here, so a corner with height exactly 0 is treated as fill.
             nFlag = numTF(arElev);
@@ -90,7 +90,7 @@ namespace BelriRio.EarthWork
                         // one-corner case with cut and fill swapped. The caller's array keeps
                         // these negated values.
                         arElev[i] = -arElev[i];
-                        if (arElev[i] >= 0)
+                        if (arElev[i] > 0)
                         {
                             nH1 = System.Math.Abs(arElev[i]);
                             nH2 = System.Math.Abs(arElev[TF1(i)]);
@@ -253,8 +253,8 @@ namespace BelriRio.EarthWork
 
             // A flag of ±1 means all corners share a sign. A flag of ±2 means one corner differs,
             // and the sign of the flag gives the majority sign. A corner within 0.000001 of zero
-            // matches no branch, so nFlag keeps its input value.
-            if (EO_General.IsLargerThan(nElev1, 0) & EO_General.IsLargerThan(nElev2, 0) & EO_General.IsLargerThan(nElev3, 0))
+            // counts as positive.
+            if (!EO_General.IsLessThan(nElev1, 0) & !EO_General.IsLessThan(nElev2, 0) & !EO_General.IsLessThan(nElev3, 0))
             {
                 nH1 = nElev1;
                 nH2 = nElev2;
@@ -268,7 +268,7 @@ namespace BelriRio.EarthWork
                 nH3 = nElev3;
                 nFlag = -1;
             }
-            else if (EO_General.IsLessThan(nElev1, 0) & EO_General.IsLargerThan(nElev2, 0) & EO_General.IsLargerThan(nElev3, 0))
+            else if (EO_General.IsLessThan(nElev1, 0) & !EO_General.IsLessThan(nElev2, 0) & !EO_General.IsLessThan(nElev3, 0))
             {
                 // The odd corner always ends up in nH3, which the wedge formula in
                 // ThreePrismNearArithmeticSub requires.
@@ -277,35 +277,35 @@ namespace BelriRio.EarthWork
                 nH3 = nElev1;
                 nFlag = 2;
             }
-            else if (EO_General.IsLessThan(nElev2, 0) & EO_General.IsLargerThan(nElev1, 0) & EO_General.IsLargerThan(nElev3, 0))
+            else if (EO_General.IsLessThan(nElev2, 0) & !EO_General.IsLessThan(nElev1, 0) & !EO_General.IsLessThan(nElev3, 0))
             {
                 nH1 = nElev1;
                 nH2 = nElev3;
                 nH3 = nElev2;
                 nFlag = 2;
             }
-            else if (EO_General.IsLessThan(nElev3, 0) & EO_General.IsLargerThan(nElev1, 0) & EO_General.IsLargerThan(nElev2, 0))
+            else if (EO_General.IsLessThan(nElev3, 0) & !EO_General.IsLessThan(nElev1, 0) & !EO_General.IsLessThan(nElev2, 0))
             {
                 nH1 = nElev1;
                 nH2 = nElev2;
                 nH3 = nElev3;
                 nFlag = 2;
             }
-            else if (EO_General.IsLargerThan(nElev1, 0) & EO_General.IsLessThan(nElev2, 0) & EO_General.IsLessThan(nElev3, 0))
+            else if (!EO_General.IsLessThan(nElev1, 0) & EO_General.IsLessThan(nElev2, 0) & EO_General.IsLessThan(nElev3, 0))
             {
                 nH1 = nElev3;
                 nH2 = nElev2;
                 nH3 = nElev1;
                 nFlag = -2;
             }
-            else if (EO_General.IsLargerThan(nElev2, 0) & EO_General.IsLessThan(nElev1, 0) & EO_General.IsLessThan(nElev3, 0))
+            else if (!EO_General.IsLessThan(nElev2, 0) & EO_General.IsLessThan(nElev1, 0) & EO_General.IsLessThan(nElev3, 0))
             {
                 nH1 = nElev1;
                 nH2 = nElev3;
                 nH3 = nElev2;
                 nFlag = -2;
             }
-            else if (EO_General.IsLargerThan(nElev3, 0) & EO_General.IsLessThan(nElev1, 0) & EO_General.IsLessThan(nElev2, 0))
+            else if (!EO_General.IsLessThan(nElev3, 0) & EO_General.IsLessThan(nElev1, 0) & EO_General.IsLessThan(nElev2, 0))
             {
                 nH1 = nElev1;
                 nH2 = nElev2;
