@@ -85,6 +85,7 @@ namespace BelriRio.EarthWork
             // method stops before it draws anything.
             if (i < 1 | j < 1)
             {
+                C13NApplication.AeccXDocument.Surfaces.Remove(sXDataName);
                 return false;
             }
             int k;
@@ -300,6 +301,7 @@ namespace BelriRio.EarthWork
             // below would read the wrong line.
             if ((oPvlines.Count != i + 1) | (oPglines.Count != j + 1))
             {
+                C13NApplication.AeccXDocument.Surfaces.Remove(sXDataName);
                 return false;
             }
             // get elevation in each Point
@@ -543,11 +545,11 @@ namespace BelriRio.EarthWork
 
             EO_Line oLastPglSegLn = new EO_Line();
             // A closed polyline needs its implicit last segment, from the final vertex back to the
-            // first, added explicitly. No bulge is copied for that segment, so it is always
-            // treated as straight.
+            // first, added explicitly, with the bulge of the final vertex.
             if (oContourPl.Closed)
             {
                 oLastPglSegLn.SetValue(((double[])oContourPl.Coordinates)[nPtCount - 1], ((double[])oContourPl.Coordinates)[nPtCount], ((double[])oContourPl.Coordinates)[0], ((double[])oContourPl.Coordinates)[1]);
+                oLastPglSegLn.Bulge = oContourPl.GetBulge((nPtCount - 1) / 2);
                 arrPglineStack.Add(oLastPglSegLn);
             }
 
@@ -1256,7 +1258,7 @@ namespace BelriRio.EarthWork
             nMaxY = nMinY + j * nOffsetY;
             if (i < 1 | j < 1)
             {
-
+                C13NApplication.AeccXDocument.Surfaces.Remove(sXDataName);
                 return false;
             }
             double[] arPrismPoints;
@@ -1552,6 +1554,7 @@ namespace BelriRio.EarthWork
 
                 if (i < 1 | j < 1)
                 {
+                    C13NApplication.AeccXDocument.Surfaces.Remove(sXDataName);
                     return false;
                 }
                 var arVerVolume = new double[i, 2];
@@ -1820,6 +1823,9 @@ namespace BelriRio.EarthWork
                 bIsFind = true;
             }
             catch (Autodesk.AutoCAD.Runtime.Exception)
+            {
+            }
+            catch (System.Runtime.InteropServices.COMException)
             {
             }
             return bIsFind;
@@ -2104,9 +2110,9 @@ namespace BelriRio.EarthWork
                 oGridLineTable.SetRowHeight(0, nTxtHeight);
                 oGridLineTable.SetRowHeight(1, nTxtHeight);
                 oGridLineTable.SetText(0, 0, Resources.str_EarthWorkConstructionPlanUI_PointSymbolTable);
-                oGridLineTable.SetText(1, 0, Resources.str_EarthWorkConstructionPlanUI_PointExistElevation);
-                oGridLineTable.SetText(1, 1, Resources.str_EarthWorkConstructionPlanUI_PointFinishElevation);
-                oGridLineTable.SetText(1, 2, Resources.str_EarthWorkConstructionPlanUI_PointSymbol);
+                oGridLineTable.SetText(1, 0, Resources.str_EarthWorkConstructionPlanUI_PointSymbol);
+                oGridLineTable.SetText(1, 1, Resources.str_EarthWorkConstructionPlanUI_PointExistElevation);
+                oGridLineTable.SetText(1, 2, Resources.str_EarthWorkConstructionPlanUI_PointFinishElevation);
                 oGridLineTable.SetText(1, 3, Resources.str_EarthWorkConstructionPlanUI_PointCutFillHeight);
                 CurProgressBar.Minimum = 0;
                 CurProgressBar.Maximum = nCount;
@@ -2608,7 +2614,10 @@ namespace BelriRio.EarthWork
                 IAcadTable HorVolumeExpandTable = oModelSpace.AddTable(HorVolumeExpandTablePt, nHorCount + 2, 2, nYOffset, itemWidth);
                 HorVolumeExpandTable.TitleSuppressed = true;
                 HorVolumeExpandTable.HeaderSuppressed = true;
-                HorVolumeExpandTable.UnmergeCells(0, 0, 0, nVerCount + 1);
+                HorVolumeExpandTable.UnmergeCells(0, 0, 0, 1);
+                oAcadEnt = (AcadEntity)(HorVolumeExpandTable);
+                EO_General.SetXData(ref oAcadEnt, sXDataName);
+                HorVolumeExpandTable = (IAcadTable)(oAcadEnt);
                 HorVolumeExpandTable.SetRowHeight(nHorCount + 1, nTxtHeight * 2);
                 HorVolumeExpandTable.Layer = nStatTableLayer;
                 HorVolumeExpandTable.StyleName = aStatTableStyleName;
