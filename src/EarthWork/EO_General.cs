@@ -38,7 +38,7 @@ namespace BelriRio.EarthWork
 		public const short IDH_ALIGNSECTIONDATAOUT = 1009;
 		
 		public int ReportsHH_hWnd;
-		[System.Runtime.InteropServices.DllImport("hhctrl.ocx", EntryPoint = "HtmlHelpA", ExactSpelling = true, CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]public static extern int ReportsHtmlHelp(int hwndCaller, string pszFile, int uCommand, int dwData);
+		[System.Runtime.InteropServices.DllImport("hhctrl.ocx", EntryPoint = "HtmlHelpA", ExactSpelling = true, CharSet = System.Runtime.InteropServices.CharSet.Ansi, SetLastError = true)]public static extern int ReportsHtmlHelp(int hwndCaller, string pszFile, int uCommand, int dwData);
 		
 		/// <summary>
 		/// 判断两个数是否相等
@@ -238,6 +238,8 @@ namespace BelriRio.EarthWork
             sXData0 = g_oSetting.XDataOutName0;
             sXData1 = g_oSetting.XDataOutName1;
             oEntity.GetXData("", out aArrayCode, out aArrayValue);
+            if (!(aArrayCode is short[]) || !(aArrayValue is object[]) || ((short[])aArrayCode).Length < 2 || ((object[])aArrayValue).Length < 2)
+                return false;
 
             //读取xdata信息
             short[] sArrayCode = (short[])aArrayCode;
