@@ -253,8 +253,8 @@ namespace BelriRio.EarthWork
 							nA = (nAx * nR1 + nCx) / nR;
 							double nAngle = Atan2(nB, nA);
 							if (Math.Abs(nAngle) > nGeZero) {
-								// Atan gives -pi/2..pi/2; adding PI for negative A and then 2*PI
-								// for negatives maps the angle into 0..2*PI for IsAngleInArc.
+								// Atan2 gives -pi..pi; adding 2*PI for negatives maps the angle
+								// into 0..2*PI for IsAngleInArc.
 								if (nAngle > 0 & nB < 0 & nA < 0 | nAngle < 0 & nB > 0 & nA < 0) {
 									nAngle = nAngle + PI;
 								}
@@ -340,9 +340,7 @@ namespace BelriRio.EarthWork
 		private double Atan2(double nY, double nX)
 		{
 			double nAngle = 0;
-			if (Math.Abs(nX) > nGeZero) {
-				nAngle = Math.Atan(nY / nX);
-			}
+			nAngle = Math.Atan2(nY, nX);
 
 			return nAngle;
 		}
