@@ -123,6 +123,16 @@ namespace BelriRio.EarthWork
             if (Math.Abs(nX) > nGeZero)
             {
                 nRes = Math.Atan(nY / nX);
+                if (nX < 0)
+                    nRes = nRes + PI;
+            }
+            else if (nY > nGeZero)
+            {
+                nRes = PI / 2;
+            }
+            else if (nY < -nGeZero)
+            {
+                nRes = -PI / 2;
             }
             return nRes;
         }
