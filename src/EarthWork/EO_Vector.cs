@@ -26,13 +26,13 @@ namespace BelriRio.EarthWork
 		/// </summary>
 		public double Angle()
 		{
-			// The local Atan2 returns 0 when X is within 1e-7 of zero, so vertical vectors give an
-			// angle of 0.
+			// The local Atan2 returns π/2 or 3π/2 when X is within 1e-7 of zero, so vertical vectors
+			// give one of those angles.
 			double nAngle = Atan2(m_nY, m_nX);
 
-			// && binds tighter than |, so the third-quadrant test stands alone and is applied even
-			// when nAngle is near zero.
-			if (Math.Abs(nAngle) > nGeZero && m_nX < 0 & m_nY > 0 | m_nX < 0 & m_nY < 0) {
+			// A vector with X below zero lies in the second or third quadrant or on the negative X
+			// axis, so π is added.
+			if (m_nX < -nGeZero) {
 				nAngle = nAngle + PI;
 			}
 
@@ -44,6 +44,10 @@ namespace BelriRio.EarthWork
 			double nAngle = 0;
 			if (Math.Abs(nX) > nGeZero) {
 				nAngle = Math.Atan(nY / nX);
+			} else if (nY > 0) {
+				nAngle = PI / 2;
+			} else if (nY < 0) {
+				nAngle = 3 * PI / 2;
 			}
 
 			return nAngle;
