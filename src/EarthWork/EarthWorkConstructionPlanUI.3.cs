@@ -186,7 +186,7 @@ public void LabelPoint(double nX, double nY, double nGrdElev, double nDgnElev, r
       }
    }
    // A net value of exactly 0.0 draws no cut/fill label.
-   if (nNetElev != 0.0)
+   if (nNetElev != 0.0 && nGrdElev != Utilities.trash_data && nDgnElev != Utilities.trash_data)
    {
       oTextEnt = C13NApplication.AeccXDocument.ModelSpace.AddText(netElev, oNetPt, nNetTxtHeight);
       AcadEntity oEnt = (AcadEntity)oTextEnt;
@@ -315,9 +315,9 @@ public void LabelPtSymbolTable(double nMaxX, double nMaxY, ref Collection PtSymb
 		oTable.SetRowHeight(0, nSymbolTxtHeight);
 		oTable.SetRowHeight(1, nSymbolTxtHeight);
 		oTable.SetText(0, 0, Properties.Resources.str_EarthWorkConstructionPlanUI_PointSymbolTable);
-		oTable.SetText(1, 0, Properties.Resources.str_EarthWorkConstructionPlanUI_PointExistElevation);
-		oTable.SetText(1, 1, Properties.Resources.str_EarthWorkConstructionPlanUI_PointFinishElevation);
-		oTable.SetText(1, 2, Properties.Resources.str_EarthWorkConstructionPlanUI_PointSymbol);
+		oTable.SetText(1, 0, Properties.Resources.str_EarthWorkConstructionPlanUI_PointSymbol);
+		oTable.SetText(1, 1, Properties.Resources.str_EarthWorkConstructionPlanUI_PointExistElevation);
+		oTable.SetText(1, 2, Properties.Resources.str_EarthWorkConstructionPlanUI_PointFinishElevation);
 		oTable.SetText(1, 3, Properties.Resources.str_EarthWorkConstructionPlanUI_PointCutFillHeight);
 		CurProgressBar.Minimum=0;
       CurProgressBar.Maximum=nCount;
