@@ -474,7 +474,11 @@ namespace BelriRio.EarthWork
             IAcadTable oHorTable = oSpace.AddTable(PointInsertPos, nLenHor + 2, 2, SpaceY, StringColumn * TxtHeight);
             oHorTable.TitleSuppressed = true;
             oHorTable.HeaderSuppressed = true;
-            oHorTable.UnmergeCells(0, 0, 0, nLenVer + 1);
+            oHorTable.UnmergeCells(0, 0, 0, 1);
+
+            AcadEntity horEntity = (AcadEntity)oHorTable;
+            EO_General.SetXData(ref horEntity, sXDataName);
+            oHorTable = (IAcadTable)horEntity;
             oHorTable.SetRowHeight(nLenHor + 1, TxtHeight * 2.0);
             oHorTable.Layer = sLayerName;
             oHorTable.StyleName = sStatTableStyle;
