@@ -152,7 +152,7 @@ namespace BelriRio.EarthWork
 			public const short IDH_ALIGNSECTIONDATAOUT = 1009;
 			public int ReportsHH_hWnd;
 
-			[DllImport("hhctrl.ocx", EntryPoint = "HtmlHelpA", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+			[DllImport("hhctrl.ocx", EntryPoint = "HtmlHelpA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
 			public static extern int ReportsHtmlHelp(int hwndCaller, string pszFile, int uCommand, int dwData);
 
 			/// <summary>
@@ -463,9 +463,8 @@ namespace BelriRio.EarthWork
 			public static void FourPrismNearArithmetic(double nXSpace, double nYSpace, double[] arElev, ref double nFillVolume,
 			                                           ref double nCutVolume)
 			{
-				// The cell area is truncated to an int, so a 2.5 x 2.5 spacing gives 6 rather than
-				// 6.25.
-				int nArea = (int)(nXSpace * nYSpace);
+				// The cell area is kept as a double, so a 2.5 x 2.5 spacing gives 6.25.
+				double nArea = nXSpace * nYSpace;
 				int i;
 				double nH2 = 0;
 				double nH4 = 0;
@@ -530,11 +529,11 @@ namespace BelriRio.EarthWork
 						// some signs flipped after this case.
 						for (i = 1; i <= 4; i++) {
 							// Signs are flipped so the single cut corner becomes the lone
-							// non-negative one and the one-fill formula can be reused with fill
+							// positive one and the one-fill formula can be reused with fill
 							// and cut swapped.
 							arElev[i] = -arElev[i];
 
-							if (arElev[i] >= 0) {
+							if (arElev[i] > 0) {
 								nTempElev = Math.Abs(arElev[i]);
 								nH2 = Math.Abs(arElev[TF1(i)]);
 								nH4 = Math.Abs(arElev[5 - i]);
@@ -676,37 +675,37 @@ namespace BelriRio.EarthWork
 
 				// Each branch reorders the heights so the lone-sign corner ends in nH3; flag 2
 				// means one corner is cut, -2 means one corner is fill.
-				if (EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight1, 0) & 
-				    EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight2, 0) & 
-				    EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight3, 0)) {
+				if (!EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight1, 0) & 
+				    !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight2, 0) & 
+				    !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight3, 0)) {
 					nH1 = nHeight1;
 					nH2 = nHeight2;
 					nH3 = nHeight3;
 					nFlag = 1;
-				} else if (EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight1, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight2, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight3, 0)) {
+				} else if (!EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight1, 0) & 
+				           !EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight2, 0) & 
+				           !EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight3, 0)) {
 					nH1 = nHeight1;
 					nH2 = nHeight2;
 					nH3 = nHeight3;
 					nFlag = -1;
 				} else if (EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight1, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight2, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight3, 0)) {
+				           !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight2, 0) & 
+				           !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight3, 0)) {
 					nH1 = nHeight3;
 					nH2 = nHeight2;
 					nH3 = nHeight1;
 					nFlag = 2;
 				} else if (EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight2, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight1, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight3, 0)) {
+				           !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight1, 0) & 
+				           !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight3, 0)) {
 					nH1 = nHeight1;
 					nH2 = nHeight3;
 					nH3 = nHeight2;
 					nFlag = 2;
 				} else if (EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight3, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight1, 0) & 
-				           EarthWorkConstructionPlanUI.EO_General.IsLargerThan(nHeight2, 0)) {
+				           !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight1, 0) & 
+				           !EarthWorkConstructionPlanUI.EO_General.IsLessThan(nHeight2, 0)) {
 					nH1 = nHeight1;
 					nH2 = nHeight2;
 					nH3 = nHeight3;
