@@ -126,10 +126,11 @@ namespace BelriRio.EarthWork
 			// covers the full bounding box of the design surface.
 			nDgnSurfMaxX = nApexX + iMax * nRectXSpace;
 			nDgnSurfMaxY = nApexY + jMax * nRectYSpace;
-			// A surface narrower than one cell in either direction leaves nothing to draw. This
-			// return comes after the temporary volume surface was already created.
+			// A surface narrower than one cell in either direction leaves nothing to draw. The
+			// temporary volume surface already created is removed first.
 			if (((iMax < 1) | (jMax < 1)))
 			{
+				C13NApplication.AeccXDocument.Surfaces.Remove(sDummySurfName);
 				return false;
 			}
 
@@ -469,6 +470,7 @@ namespace BelriRio.EarthWork
                 jMax = jEndGrid - jStartGrid;
 				if (iMax < 1 | jMax < 1)
 				{
+					C13NApplication.AeccXDocument.Surfaces.Remove(sDummySurfName);
 					return false;
 				}
 				nHorVolume = new double[iMax,2];

@@ -20,9 +20,8 @@ namespace BelriRio.EarthWork
                 return false;
 
             string sLayerName;
-            // A scratch volume surface is built under this fixed name and removed again just
-            // before the successful return, so a surface with this name must not already be in the
-            // drawing.
+            // A scratch volume surface is built under this fixed name and removed again before
+            // the method returns, so a surface with this name must not already be in the drawing.
             string sSurfName = "DynCreate_2007%0301";
             sLayerName = sBaseSurfName + @"@" + sCompareSurfName;
 
@@ -98,7 +97,10 @@ namespace BelriRio.EarthWork
             // A grid with no whole cell has nothing to draw or compute. This happens, for example,
             // when a spacing is larger than a degenerate extent or is negative.
             if (nColNum < 1 | nRowNum < 1)
+            {
+                C13NApplication.AeccXDocument.Surfaces.Remove(sSurfName);
                 return false;
+            }
         
             
             double[] vaExtent;
@@ -357,7 +359,10 @@ namespace BelriRio.EarthWork
             // There must be one entry per grid line. The cell loop reads entries i + 2 and j + 2,
             // so a short collection would fail there.
             if (oHorLines.Count != nColNum + 1 | oVerLines.Count != nRowNum + 1)
+            {
+                C13NApplication.AeccXDocument.Surfaces.Remove(sSurfName);
                 return false;
+            }
 
             string[] oSymbol = new string[3];
             // Per grid node [col, row]: slot 0 is 1 once a height is stored; slot 1 is the fill
@@ -606,11 +611,12 @@ namespace BelriRio.EarthWork
                 oVertices.Add(oEO_Line, null, null, null);
             }
             // The closing edge from the last vertex back to the first is added only for a closed
-            // polyline, and its bulge is left unset.
+            // polyline, and its bulge is taken from the last vertex.
             if (oContourPl.Closed)
             {
                 oEO_Line = new EO_Line();
                 oEO_Line.SetValue(((double[])oContourPl.Coordinates)[i_Index - 1], ((double[])oContourPl.Coordinates)[i_Index], ((double[])oContourPl.Coordinates)[0], ((double[])oContourPl.Coordinates)[1]);
+                oEO_Line.Bulge = oContourPl.GetBulge((i_Index - 1) / 2);
                 oVertices.Add(oEO_Line, null, null, null);
             }
             CurProgressBar.Maximum = nColNum * nRowNum;
