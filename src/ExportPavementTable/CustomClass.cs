@@ -276,9 +276,9 @@ namespace BelriRio.ExportPavementTable
     // The type of the property’s value
     public override Type PropertyType
     {
-      // Taken from the current value, so a property constructed with a null value throws here. The
+      // Taken from the current value, so a property holding a null value reports object here. The
       // reported type can also change after SetValue stores a value of another type.
-      get { return m_Property.Value.GetType(); }
+      get { return m_Property.Value != null ? m_Property.Value.GetType() : typeof(object); }
     }
   }
 }
