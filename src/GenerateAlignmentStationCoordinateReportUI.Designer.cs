@@ -439,7 +439,7 @@ namespace BelriRio
 			{
 				if (File.Exists(strSaveFileName))
 				{
-					File.Delete(strSaveFileName);
+					File.Open(strSaveFileName, FileMode.Open, FileAccess.Write).Close();
 				}
 
 				var streamWriter = new StreamWriter(strSaveFileName, true);
