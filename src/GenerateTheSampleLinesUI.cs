@@ -137,7 +137,7 @@ namespace BelriRio
 			if (BelriRio.C13NApplication.AeccXDocument.Surfaces.Count > 0)
 			{
 				// This list is used only to sort the names. The alphabetically first non-volume
-				// surface becomes the default, and it is null when the drawing has no surfaces.
+				// surface becomes the default, and it is null when the drawing has no such surface.
 				ListBox lb = new ListBox();
 				lb.BeginUpdate();
 				foreach(AeccSurface surface in BelriRio.C13NApplication.AeccXDocument.Surfaces)
@@ -150,7 +150,7 @@ namespace BelriRio
 				lb.EndUpdate();
 				// Setting Sorted after filling the list sorts the items already in it.
 				lb.Sorted = true;
-				this.surface = (string)lb.Items[0];
+				this.surface = lb.Items.Count > 0 ? (string)lb.Items[0] : null;
 			}
 			else
 			{
@@ -1091,6 +1091,11 @@ namespace BelriRio
 
                 // Each line must hold one station as a number in the current culture. The encoding
                 // is taken from a byte order mark when one is present.
+                if (string.IsNullOrEmpty(file_name))
+                {
+                    C13NApplication.MessageBox(Properties.Resources.ErrorInvalidFileName);
+                    return false;
+                }
                 System.IO.StreamReader sr = new System.IO.StreamReader(file_name, true);
                 while ((str = sr.ReadLine()) != null)
                 {
