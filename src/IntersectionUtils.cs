@@ -631,7 +631,9 @@ namespace BelriRio
             Polyline newLine2;
             if (newLine == null)
             {
+                sortedParams.Clear();
                 newLine2 = AddParamPolyline(polyline, endPoint, sortedParams);
+                AddParamPolyline(newLine2 ?? polyline, startPoint, sortedParams);
             }
             else
             {
