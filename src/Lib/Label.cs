@@ -62,17 +62,28 @@ namespace BelriRio.Lib
             for (int i = 0; i < count; i++)
             {
                 extDataEnumerator.MoveNext();
-                LabelComponent.Add(C13NApplication.ActiveAcadDatabase.GetObjectId(false, new Handle(Convert.ToInt64((string)(extDataEnumerator.Current.Value))), 0));
+                ObjectId compId;
+                try
+                {
+                    compId = C13NApplication.ActiveAcadDatabase.GetObjectId(false, new Handle(Convert.ToInt64((string)(extDataEnumerator.Current.Value))), 0);
+                }
+                catch (rt.Exception)
+                {
+                    compId = ObjectId.Null;
+                }
+                LabelComponent.Add(compId);
             }
         }
 
         /// <summary>
         /// Erases every component entity, then empties the list so a second call does nothing.
+        /// A null id (a handle that no longer existed when read) is skipped.
         /// </summary>
         public void Erase()
         {
             foreach (ObjectId comp in LabelComponent)
-                BelriRio.Utilities.Erase(comp);
+                if (!comp.IsNull)
+                    BelriRio.Utilities.Erase(comp);
             LabelComponent.Clear();
         }
     }
