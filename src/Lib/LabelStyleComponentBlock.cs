@@ -284,8 +284,8 @@ namespace BelriRio.Lib
                 }
                 catch (Autodesk.AutoCAD.Runtime.Exception)
                 {
-                    // Stays null when every block name contains "*", so BlockName can end up null.
-                    string AnyBlockName = null;
+                    // Stays empty when every block name contains "*", so BlockName can end up empty.
+                    string AnyBlockName = string.Empty;
                     foreach (IAcadBlock thisBlock in C13NApplication.AeccXApplication.ActiveDocument.Blocks)
                     {
                         if (thisBlock.Name.Contains("*") == false)
