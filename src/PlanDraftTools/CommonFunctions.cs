@@ -1625,6 +1625,16 @@ namespace BelriRio.PlanDraftTools
          {
             C13NApplication.ActiveAcadEditor.WriteMessage("arc intersects with viewframe more than 2 intersection points!");
          }
+
+         try
+         {
+            btr.AppendEntity(arc);
+            trans.AddNewlyCreatedDBObject(arc, true);
+         }
+         catch (Exception)
+         {
+
+         }
          return true;
       }
       #endregion cut Arc For Viewframe
@@ -1857,6 +1867,8 @@ namespace BelriRio.PlanDraftTools
 
       Database db = HostApplicationServices.WorkingDatabase;
       Transaction trans = db.TransactionManager.StartTransaction();
+      try
+      {
       Editor editor = Application.DocumentManager.MdiActiveDocument.Editor;
       BlockTableRecord btr = (BlockTableRecord)trans.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
       DBObjectCollection objs = new DBObjectCollection();
@@ -1898,8 +1910,8 @@ namespace BelriRio.PlanDraftTools
          else
          {
             entity = (Entity)trans.GetObject(id, OpenMode.ForWrite);
-            // Only entities on the frame's layer are erased here, but execution continues after
-            // the erase. The later branches may therefore still touch an erased entity.
+            // Only entities on the frame's layer are erased here, and the scan moves on to the
+            // next entity after the erase.
             if (entity.Layer == viewframe.Layer)
             {
                try
@@ -1910,6 +1922,7 @@ namespace BelriRio.PlanDraftTools
                {
 
                }
+               continue;
             }
             // Lines already on the corridor boundary layer are kept as they are. Invisible
             // entities are deleted rather than clipped.
@@ -2215,6 +2228,11 @@ namespace BelriRio.PlanDraftTools
          // Zoom is queued to run after the command returns. It runs only after the commit below.
          Application.DocumentManager.MdiActiveDocument.SendStringToExecute("_Zoom _O _L \n ", false, true, false);
          trans.Commit();
+      }
+      finally
+      {
+         trans.Dispose();
+      }
       }
 
       /// <summary>
@@ -2966,13 +2984,15 @@ namespace BelriRio.PlanDraftTools
          catch (Exception e)
          {
             C13NApplication.MessageBox(e.Message);
+            line = l;
+            return false;
          }
 
          // less_than_flag says this box must hold the lower station. An entry on the wrong side of
          // the other box restores the previous line and is rejected.
          if (less_than_flag)
          {
-            if (station > Utilities.StationString2Double(textbox.Text))
+            if (station > C13N.Lib.StationEquationHelper.GetRawStationFromDerived(current_alignment, Utilities.StationString2Double(textbox.Text)))
             {
 					C13NApplication.MessageBox(Resources.ErrorInvalidStations);
                line = l;
@@ -2981,7 +3001,7 @@ namespace BelriRio.PlanDraftTools
          }
          else
          {
-            if (station < Utilities.StationString2Double(textbox.Text))
+            if (station < C13N.Lib.StationEquationHelper.GetRawStationFromDerived(current_alignment, Utilities.StationString2Double(textbox.Text)))
             {
 					C13NApplication.MessageBox(Resources.ErrorInvalidStations);
                line = l;
