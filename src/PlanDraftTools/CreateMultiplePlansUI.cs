@@ -78,8 +78,8 @@ namespace BelriRio.PlanDraftTools
 		private ArrayList DataBag = new ArrayList();
 
 		/// <summary>
-		/// Two slots per list row (start at row*2, end at row*2+1), so these two arrays hold at
-		/// most 50 rows.
+		/// Two slots per list row (start at row*2, end at row*2+1). AddItemToListview sizes these
+		/// two arrays to the number of rows.
 		/// </summary>
 		private Button[] buttons = new Button[100];
 
@@ -214,6 +214,8 @@ namespace BelriRio.PlanDraftTools
 		/// </summary>
 		private void AddItemToListview()
 		{
+			buttons = new Button[CommonFunctions.viewframe_line_pairs.Count * 2];
+			text_boxex = new TextBox[CommonFunctions.viewframe_line_pairs.Count * 2];
 			int num = 0;
 			for (int i = 0; i < CommonFunctions.viewframe_line_pairs.Count; i++)
 			{
@@ -251,7 +253,7 @@ namespace BelriRio.PlanDraftTools
 		{
 			// The form is hidden so the user can pick in the drawing. It is shown again even if
 			// the pick is cancelled.
-			Hide();
+			EditorUserInteraction editorUserInteraction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this);
 			int num = FindButtonRow((Button)sender);
 			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(global::BelriRio.Properties.Resources.PromptPickStartStationLine);
 			// A cancelled pick leaves the stored line, handle and station unchanged.
@@ -262,12 +264,12 @@ namespace BelriRio.PlanDraftTools
 				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station1 = CommonFunctions.LineToStation(line);
 				text_boxex[num * 2].Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, ((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station1);
 			}
-			Show();
+			editorUserInteraction.Dispose();
 		}
 
 		private void button_pickendstation_Click(object sender, EventArgs e)
 		{
-			Hide();
+			EditorUserInteraction editorUserInteraction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this);
 			int num = FindButtonRow((Button)sender);
 			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(global::BelriRio.Properties.Resources.PromptPickEndStationLine);
 			if ((DisposableWrapper)(object)line != (DisposableWrapper)null)
@@ -277,7 +279,7 @@ namespace BelriRio.PlanDraftTools
 				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station2 = CommonFunctions.LineToStation(line);
 				text_boxex[num * 2 + 1].Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, ((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station2);
 			}
-			Show();
+			editorUserInteraction.Dispose();
 		}
 
 		private void Listview_AddControls(int row)
@@ -339,11 +341,11 @@ namespace BelriRio.PlanDraftTools
 			CheckBox checkBox = new CheckBox();
 			Database workingDatabase = HostApplicationServices.WorkingDatabase;
 			Transaction transaction = workingDatabase.TransactionManager.StartTransaction();
-			// DXF group 0 filters by entity type and 8 by layer, so every old-style or lightweight
-			// polyline on the picked frame's layer is collected.
+			// DXF group 0 filters by entity type and 8 by layer, so every lightweight polyline on
+			// the picked frame's layer is collected.
 			Autodesk.AutoCAD.DatabaseServices.TypedValue[] value = new Autodesk.AutoCAD.DatabaseServices.TypedValue[2]
 			{
-				new Autodesk.AutoCAD.DatabaseServices.TypedValue(0, "POLYLINE,LWPOLYLINE"),
+				new Autodesk.AutoCAD.DatabaseServices.TypedValue(0, "LWPOLYLINE"),
 				new Autodesk.AutoCAD.DatabaseServices.TypedValue(8, CommonFunctions.viewframe.Layer)
 			};
 			try
