@@ -756,7 +756,7 @@ namespace BelriRio
         {
             // The modal dialog is hidden so the drawing can be picked. It is shown again whatever
             // the prompt result.
-            Hide();
+            EditorUserInteraction interaction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this);
             PromptEntityOptions prOptsCorridor = new PromptEntityOptions(m_strPromptPickCorridor);
             // The reject message must be set before AddAllowedClass; false also accepts classes
             // derived from Corridor.
@@ -784,7 +784,7 @@ namespace BelriRio
                     }
                 }
             }
-            Show();
+            interaction.Dispose();
         }
 
         private void helpButton_Click(object sender, EventArgs e)

@@ -670,11 +670,11 @@ namespace BelriRio.EarthWork
             else
             {
                 m_nBasePointIndex = 4;
-                this.Hide();
+                Autodesk.AutoCAD.EditorInput.EditorUserInteraction oInteraction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this);
                 Autodesk.AutoCAD.Geometry.Point3d oPoint;
                 if (BelriRio.Lib.PromptInput.GetPoint(BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_PromptBasePoint, out oPoint) == Autodesk.AutoCAD.EditorInput.PromptStatus.OK)
                     m_arSetPoint = new double[] { oPoint.X, oPoint.Y, 0.0 };
-                this.Show();
+                oInteraction.Dispose();
                 if (m_arSetPoint == null)
                     radBotRight.Checked = true;
             }
@@ -682,7 +682,7 @@ namespace BelriRio.EarthWork
 
         private void cmdSetStatTableRange_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            Autodesk.AutoCAD.EditorInput.EditorUserInteraction oInteraction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this);
             Autodesk.AutoCAD.DatabaseServices.ObjectId oId;
             m_oBoundary = null;
             if (BelriRio.Lib.PromptEntity.Get(typeof(Autodesk.AutoCAD.DatabaseServices.Polyline), BelriRio.Properties.Resources.str_EarthWorkConstructionPlanUI_PromptBoundary,
@@ -695,7 +695,7 @@ namespace BelriRio.EarthWork
                     m_oBoundary = null;
                 }
             }
-            this.Show();
+            oInteraction.Dispose();
         }
 
         private void cmdEarthWorkSetting_Click(object sender, EventArgs e)

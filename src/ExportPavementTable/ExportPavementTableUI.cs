@@ -116,7 +116,7 @@ namespace BelriRio.ExportPavementTable
 		{
 			// The dialog is hidden while the user picks in the drawing and is shown again whether
 			// or not the pick succeeds.
-			this.Hide();
+			EditorUserInteraction interaction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this);
 
 			PromptEntityOptions entOpt = new PromptEntityOptions(CreateLandsUseLabelUI.m_strPromptPickCorridor);
 			entOpt.SetRejectMessage(CreateLandsUseLabelUI.m_strPromptRejMsg);
@@ -145,7 +145,7 @@ namespace BelriRio.ExportPavementTable
 				}
 			} 
 
-			this.Show();		
+			interaction.Dispose();		
 		}
 
 

@@ -200,7 +200,7 @@ namespace BelriRio.PlanDraftTools
                                     // The default output name is the corridor name plus
                                     // "_Plan.dwg". For example, corridor "C1" gives
                                     // "...\C1_Plan.dwg".
-                                    SaveFileNameBox.Text = DwgPath.Remove(DwgPath.LastIndexOf("\\")) + "\\" + CommonFunctions.corridor.Name + "_Plan.dwg";
+                                    SaveFileNameBox.Text = DwgPath + "\\" + CommonFunctions.corridor.Name + "_Plan.dwg";
                                     this.Text = string.Format(BelriRio.Properties.Resources.strCreateSinglePlanUITitle, CommonFunctions.corridor.Name);
                                     // The dialog is modal and runs while the transaction is still
                                     // open. The transaction is committed only after the dialog
@@ -283,14 +283,16 @@ namespace BelriRio.PlanDraftTools
         private void PickStartStationButton_Click(object sender, System.EventArgs e)
         {
             // The form is hidden so the user can pick a line in the drawing, then shown again
-            // below.
-            this.Hide();
-            acDbMgd.Line startline = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickStartStationLine);
+            // when the interaction ends.
+            acDbMgd.Line startline;
+            using (acEdMgd.EditorUserInteraction pickInteraction = acAppDbMgd.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this))
+            {
+                startline = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickStartStationLine);
+            }
             if (startline != null)
             {
                 StartStationTextBox.Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, CommonFunctions.LineToStation(startline));
             }
-            this.Show();
             // Setting Text from code clears Modified. It is set again so the picked value goes
             // through validation like typed input, then cleared afterwards.
             StartStationTextBox.Modified = true;
@@ -315,13 +317,15 @@ namespace BelriRio.PlanDraftTools
 
         private void PickEndStationButton_Click(object sender, System.EventArgs e)
         {
-            this.Hide();
-            acDbMgd.Line endline = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickEndStationLine);
+            acDbMgd.Line endline;
+            using (acEdMgd.EditorUserInteraction pickInteraction = acAppDbMgd.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this))
+            {
+                endline = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickEndStationLine);
+            }
             if (endline != null)
             {
                 EndStationTextBox.Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, CommonFunctions.LineToStation(endline));
             }
-            this.Show();
             EndStationTextBox.Modified = true;
             if (!CommonFunctions.ValidatingStationTextBox(ref EndStationTextBox, ref CommonFunctions.l2, StartStationTextBox, false))
             {

@@ -210,10 +210,14 @@ namespace Autodesk.AutoCAD.EditorInput
         }
     }
 
+    /// <summary>Stand-in: prompts are typed in the console, so a dialog stays as it is while they are asked.</summary>
+    public class EditorUserInteraction : DisposableWrapper { }
+
     public partial class Editor : DisposableWrapper
     {
         readonly Document document;
         internal Editor(Document document) { this.document = document; }
+        public EditorUserInteraction StartUserInteraction(System.Windows.Forms.Control modalForm) { return new EditorUserInteraction(); }
         Database Db { get { return document.Database; } }
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
