@@ -300,9 +300,12 @@ namespace BelriRio
 
                                 pv5 = sqx.PVIs[i - 1];
 
-                                // Unlike the curve branches, this straight is measured PVI to PVI
-                                // even when the previous PVI has a curve.
-                                qdcr = Utilities.fdouble(pv4.Station - pv5.Station);
+                                // As in the curve branches, this straight starts at the previous
+                                // curve's end when the previous PVI has a curve.
+                                if (i == 1 || !(pv5 is AeccProfilePVICurve))
+                                    qdcr = Utilities.fdouble(pv4.Station - pv5.Station);
+                                else
+                                    qdcr = Utilities.fdouble(pv4.Station - (pv5 as AeccProfilePVICurve).EndStation);
 
                                 Utilities.SetTableText((i) * 2 + 2, 12, Utilities.ToUnicode(qdcr));
                             }
