@@ -135,9 +135,8 @@ namespace BelriRio
                 // station equation table.
                 Utilities.InsertRows(3, 4, j);
 
-                // a to e are declared outside the loop. If GetSlope throws, the value from the
-                // previous station stays in place, and it is 0 only before any station has
-                // succeeded.
+                // a to e are declared outside the loop. b to e are reset to 0 for each station,
+                // so a slope that GetSlope cannot read is written as 0.
                 double a = 0, b = 0, c = 0, d = 0, e = 0;
                 //set superelevation slopes
                 for (short i = 0; i <= j - 1; i++)
@@ -146,6 +145,7 @@ namespace BelriRio
 
 
                     a = pv.Station;
+                    b = 0; c = 0; d = 0; e = 0;
 
                     // Each slope is read separately, so a missing segment type does not stop the
                     // other slopes or the rest of the rows.
@@ -194,9 +194,11 @@ namespace BelriRio
             }
             catch (Exception)
             {
-                trans.Abort();
+                if (trans != null) trans.Abort();
+                Utilities.CloseTable();
+                return;
             }
-            // CloseTable and Commit also run after the catch has already aborted the transaction.
+            // CloseTable and Commit run only when no exception was caught.
             Utilities.CloseTable();
             trans.Commit();
         }
