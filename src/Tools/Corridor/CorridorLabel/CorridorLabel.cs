@@ -254,6 +254,7 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
                 LabelComponent component = (LabelComponent)ComponentsList[i];
                 if (component.ComponentName == strComponentName)
                 {
+                    ComponentsDeleted.Add(component);
                     ComponentsList.RemoveAt(i);
                 }
             }
