@@ -388,9 +388,9 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
                 {
                     pt2Ret = new Point3d(0.0, 0.0, 0.0);
                 }
-                // The point is rotated about the offset anchor, which reproduces the block's
-                // rotation about that point, before the station transform is applied.
-                pt2Ret = pt2Ret.RotateBy(AngleToFeatureComp, Vector3d.ZAxis, ptCenter);
+                // The point is rotated about the block's placed insertion point, which reproduces
+                // the block's rotation about that point, before the station transform is applied.
+                pt2Ret = pt2Ret.RotateBy(AngleToFeatureComp, Vector3d.ZAxis, blkEnt.Position);
                 #endregion
                 #region Transfrom The Matrix
 
