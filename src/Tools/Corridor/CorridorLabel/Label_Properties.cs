@@ -229,7 +229,7 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
 				m_lcCurrComp.ParentLabel.GetComponent(anchorComp).CurrType == Common.ComponentType.Dimension)
 				return Common.AnchorPointType.Line;
 
-			if(m_lcCurrComp.ParentLabel.GetComponent(m_lcCurrComp.AnchorComponent).CurrType == Common.ComponentType.Block)
+			if(m_lcCurrComp.ParentLabel.GetComponent(anchorComp).CurrType == Common.ComponentType.Block)
 				return Common.AnchorPointType.Block;
 
 			return Common.AnchorPointType.Component;
