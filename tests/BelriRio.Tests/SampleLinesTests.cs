@@ -166,5 +166,23 @@ namespace BelriRio.Tests
                 Assert.Equal(group.AlignmentId, alignmentId);
             }
         }
+
+        [Fact]
+        public void ImportWithoutAFileNameSaysSoAndKeepsTheDialogOpen()
+        {
+            HostFixture.OpenCopy("samplelines.dwg");
+            using (var driver = new DialogDriver().On<GenerateTheSampleLinesUI>(f =>
+            {
+                SetProperty(Find<PropertyGrid>(f, "SampleLinesPropertyGrid"), "At Stations from Imported File", true);
+                Click(f, "OK");
+                Assert.True(f.Visible);
+                Click(f, "Cancel");
+            }))
+            {
+                HostFixture.Run("CHNSAMPLELINES");
+                Assert.True(driver.Done);
+                Assert.Equal(new[] { "Invalid file name." }, driver.Messages);
+            }
+        }
     }
 }
