@@ -83,6 +83,10 @@ namespace BelriRio.Tests
             Assert.Equal(new Point3d(1000, -200, 0), rebuilt.Position);
             Assert.Equal(new[] { "106.00", "1666.67", "50.00", "0.75", "K0+150.00" }, Row(rebuilt, 5, 2, 3, 5, 6, 7));
             Assert.Equal(new[] { "3.00", "150.00" }, Row(rebuilt, 4, 9, 12));
+
+            // a PVI without a curve after one with a curve: its straight starts at that curve's end
+            HostFixture.Run("EDIT 221 pvis=0,100;200,106,100;400,100;800,102");
+            Assert.Equal(new[] { "150.00" }, Row(Tagged("SQB", 0x221), 6, 12));
         }
 
         [Fact]
