@@ -128,5 +128,42 @@ namespace BelriRio.Tests
             // the row totals table carries no tag: the earlier one is left hidden
             Assert.Equal(2, drawing.Count(l => l.StartsWith("ACAD_TABLE ") && !l.Contains(" invisible=1")));
         }
+
+        /// <summary>The whole surface from the base point 0,0 with square cells of the spacing, by the formula.</summary>
+        static string[] WholeSurface(double space, int formula)
+        {
+            HostFixture.OpenCopy("earthwork.dwg");
+            EO_Setting edited = null;
+            try
+            {
+                return Run((form, control) =>
+                {
+                    ((RadioButton)control("radCenter")).Checked = true;
+                    Click(control, "cmdEarthWorkSetting");
+                    Click(control, "cmdOK");
+                }, s => { edited = s; s.XSpace = s.YSpace = space; s.NearArithmeticFlag = formula; }, "0,0");
+            }
+            finally
+            {
+                if (edited != null) { edited.XSpace = edited.YSpace = 10; edited.NearArithmeticFlag = 0; }
+            }
+        }
+
+        [Fact]
+        public void CellsOfAFractionalAreaGetTheirWholeVolumeByTheFourPrismFormula()
+        {
+            string[] drawing = WholeSurface(12.5, 0);
+            Assert.Contains(drawing, l => l.Contains(" layer=EW-CUT ") && l.Contains(" text=-683.59 position=6.25,6.25,0"));
+            Assert.Equal(8750, Sum(drawing, "EW-FILL"), tolerance: 0.1);
+        }
+
+        [Fact]
+        public void CellsWithAZeroCornerGetTheirVolumeByTheThreePrismFormula()
+        {
+            // the nodes on x = 50 have a cut/fill height of 0
+            string[] drawing = WholeSurface(10, 1);
+            Assert.Equal(8750, Sum(drawing, "EW-FILL"), tolerance: 0.1);
+            Assert.Equal(8750, Sum(drawing, "EW-CUT"), tolerance: 0.1);
+        }
     }
 }
