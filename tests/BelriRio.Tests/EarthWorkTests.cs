@@ -18,6 +18,47 @@ namespace BelriRio.Tests
     [Collection("host")]
     public class EarthWorkTests
     {
+        [Fact]
+        public void AnArcClosingTheBoundaryIsTakenAsTheSameArcElsewhereInIt()
+        {
+            // boundaries 104 and 105 are one region, 104 closed by its arc and 105 starting with it
+            Func<string, double> fill = boundary =>
+            {
+                HostFixture.OpenCopy("earthwork.dwg");
+                return Sum(Run((form, control) =>
+                {
+                    ((ComboBox)control("cbxLayerName")).SelectedItem = "EG@FG";
+                    Click(control, "cmdSetStatTableRange");
+                    ((RadioButton)control("radCenter")).Checked = true;
+                    Click(control, "cmdOK");
+                }, s => { }, boundary, "5,5"), "EW-FILL");
+            };
+            Assert.Equal(fill("105"), fill("104"), tolerance: 0.01);
+        }
+
+        [Fact]
+        public void TheSymbolTableHeadsEachColumnWithWhatItHolds()
+        {
+            HostFixture.OpenCopy("earthwork.dwg");
+            EO_Setting edited = null;
+            try
+            {
+                string[] drawing = Run((form, control) =>
+                {
+                    ((ComboBox)control("cbxLayerName")).SelectedItem = "EG@FG";
+                    Click(control, "cmdSetStatTableRange");
+                    Click(control, "cmdEarthWorkSetting");
+                    Click(control, "cmdOK");
+                }, s => { edited = s; s.LabelPointFlag = 1; }, "103");
+                Assert.Contains(drawing, l => l.StartsWith("ACAD_TABLE ") && l.Contains(" layer=EW-SYMBOL ")
+                    && l.Contains(";1:0:Symbol;1:1:Existing Elevation;1:2:Finished Elevation;1:3:Cut/Fill Height;"));
+            }
+            finally
+            {
+                if (edited != null) edited.LabelPointFlag = 0;
+            }
+        }
+
         /// <summary>
         /// Runs CHNEARTHWORK with the typed answers; once the dialog shows, fill sets it up and clicks
         /// its buttons, and the settings dialog, when it shows, gets settings applied and OK. Returns
@@ -125,8 +166,8 @@ namespace BelriRio.Tests
             Assert.Equal(3705.839, Sum(drawing, "EW-FILL"), tolerance: 0.1);
             Assert.Equal(61, drawing.Count(l => l.Contains(" layer=EW-EG ")));
             Assert.Equal(13, drawing.Count(l => l.Contains(" layer=EW-GRID ")));
-            // the row totals table carries no tag: the earlier one is left hidden
-            Assert.Equal(2, drawing.Count(l => l.StartsWith("ACAD_TABLE ") && !l.Contains(" invisible=1")));
+            // the totals tables drawn first are deleted
+            Assert.Equal(2, drawing.Count(l => l.StartsWith("ACAD_TABLE ")));
         }
 
         /// <summary>The whole surface from the base point 0,0 with square cells of the spacing, by the formula.</summary>
