@@ -38,10 +38,20 @@ namespace BelriRio.Tests
             return x.MinPoint.X > x0 - 1e-6 && x.MinPoint.Y > y0 - 1e-6 && x.MaxPoint.X < x1 + 1e-6 && x.MaxPoint.Y < y1 + 1e-6;
         }
 
-        /// <summary>Runs CHNSINGLEPLAN on plans.dwg's corridor and the frame, saving the plan to a new file; returns its name.</summary>
-        static string SinglePlan(string frame)
+        /// <summary>Opens a copy of plans.dwg, its text changed by edit, in a folder of its own; returns the copy's name.</summary>
+        static string OpenPlans(Func<string, string> edit)
         {
-            HostFixture.OpenCopy("plans.dwg");
+            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "plans.dwg");
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.WriteAllText(copy, edit(File.ReadAllText(Path.Combine(HostFixture.DataDir, "plans.dwg"))));
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(copy);
+            return copy;
+        }
+
+        /// <summary>Runs CHNSINGLEPLAN on plans.dwg's corridor (edited, if edit is given) and the frame, saving the plan to a new file; returns its name.</summary>
+        static string SinglePlan(string frame, Func<string, string> edit = null)
+        {
+            OpenPlans(edit ?? (s => s));
             string plan = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dwg");
             using (var driver = new DialogDriver()
                 .On<CreateSinglePlanUI>(f => Click(f, "SaveTo"))
@@ -93,6 +103,27 @@ namespace BelriRio.Tests
             Assert.Equal(-Math.Atan2(0.6, 0.8), farm.Rotation, 6);
         }
 
+        /// <summary>A polyline's arc segment across the frame's edge (offset 20) is kept, clipped.</summary>
+        [Fact]
+        public void SinglePlanKeepsTheClippedArcOfAPolyline()
+        {
+            string plan = SinglePlan("131", s => s + "LWPOLYLINE 150 layer=TOPO vertices=1096.8,1087.6;1082.4,1106.8 bulges=1;0\n");
+            Assert.Contains(Visible(Database.Open(plan)).OfType<Arc>(), a => a.Layer == "TOPO" && Math.Abs(a.Radius - 12) < 1e-6);
+        }
+
+        /// <summary>Without a chosen name, the plan is saved beside the drawing as Road_Plan.dwg.</summary>
+        [Fact]
+        public void SinglePlanIsSavedBesideTheDrawingByDefault()
+        {
+            string copy = OpenPlans(s => s);
+            using (var driver = new DialogDriver().On<CreateSinglePlanUI>(f => Click(f, "CreateButton")))
+            {
+                HostFixture.Run("CHNSINGLEPLAN", "120", "131");
+                Assert.True(driver.Done);
+            }
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(copy), "Road_Plan.dwg")));
+        }
+
         /// <summary>
         /// One file per checked row, named by the stations, each clipped to its own frame; with
         /// "rotate" cleared the frames keep their place.
@@ -130,6 +161,31 @@ namespace BelriRio.Tests
             Assert.Equal(new[] { "132" }, Visible(last).OfType<Polyline>().Select(p => p.Handle.ToString()));
             Assert.Contains(Visible(last).OfType<Line>(), l => l.Layer == "TOPO" && Joins(l, 1155, 1135, 1239, 1198));
             Assert.DoesNotContain(Visible(last), e => e is DBText || e is Circle);
+        }
+
+        /// <summary>Rows of the multiple plans dialog on plans.dwg changed by edit.</summary>
+        static int MultiplePlansRows(Func<string, string> edit)
+        {
+            OpenPlans(edit);
+            int rows = -1;
+            using (var driver = new DialogDriver().On<CreateMultiplePlansUI>(f => { rows = Find<ListView>(f, "PlanListView").Items.Count; f.Close(); }))
+                HostFixture.Run("CHNMULTIPLEPLANS", "120", "131");
+            return rows;
+        }
+
+        /// <summary>More than 50 frames on the layer: each gets a row (50 small squares on the alignment besides the three).</summary>
+        [Fact]
+        public void MultiplePlansListMoreThanFiftyFrames()
+        {
+            Assert.Equal(53, MultiplePlansRows(s => s + string.Concat(Enumerable.Range(0, 50).Select(i => string.Format(
+                "LWPOLYLINE {0:X} layer=VIEWFRAME vertices={1},{2};{3},{2};{3},{4};{1},{4} closed=1\n", 0x200 + i, 1003 + 4 * i, 1002 + 3 * i, 1005 + 4 * i, 1004 + 3 * i)))));
+        }
+
+        /// <summary>A 3D polyline on the frames' layer, ahead of them, leaves the three frames listed.</summary>
+        [Fact]
+        public void MultiplePlansSkipAPolylineOnTheFrameLayer()
+        {
+            Assert.Equal(3, MultiplePlansRows(s => s.Replace("LWPOLYLINE 130", "POLYLINE 12F layer=VIEWFRAME vertices=0,0,0;1,1,0\nLWPOLYLINE 130")));
         }
 
         /// <summary>A polyline that does not cross the corridor's alignment is refused and asked for again.</summary>
