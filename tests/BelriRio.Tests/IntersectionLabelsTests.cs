@@ -156,5 +156,19 @@ namespace BelriRio.Tests
                 NewName("Elevation"), StyleOf("Grid Point Elevation"));
             Assert.Equal(new[] { "@40,10", "9.700@-20,10" }, Texts("INTERSECTION-LABELS"));
         }
+
+        [Fact]
+        public void ALabelWhoseTextWasErasedBeforeSavingIsListedAndDrawnAgain()
+        {
+            string drawing = HostFixture.OpenCopy("labels.dwg");
+            Run(ui => { AddLabels(ui, 0); Click(ui, "button_OK"); }, new[] { "E", "111", "Q" },
+                NewName("Elevation"), StyleOf("Grid Point Elevation"));
+            Db.Objects.OfType<MText>().First(t => t.Contents == "9.700").ObjectId.GetObject(OpenMode.ForWrite).Erase();
+            HostFixture.Run("SAVE", "OPEN " + drawing);
+            int rows = 0;
+            Run(ui => { rows = ((ListView)Field(ui, "listView_Labels")).Items.Count; Click(ui, "button_OK"); }, new string[0]);
+            Assert.Equal(1, rows);
+            Assert.Equal(new[] { "@40,10", "9.700@-20,10" }, Texts("INTERSECTION-LABELS"));
+        }
     }
 }
