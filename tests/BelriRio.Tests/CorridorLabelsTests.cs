@@ -112,6 +112,40 @@ namespace BelriRio.Tests
             }
             Assert.Equal(labelsA, LabelEntities());
         }
+
+        [Fact]
+        public void TextAnchoredToARotatedBlockSitsOnTheBlocksCorner()
+        {
+            HostFixture.OpenCopy("corridor.dwg");
+            using (var driver = new DialogDriver()
+                .On<CorridorLabelsUI>(f => { Click(f, "BtnNew"); Click(f, "BtnEdit"); })
+                .On<Label_Properties>(f =>
+                {
+                    var grid = Find<PropertyGrid>(f, "m_pgCompProp");
+                    var menu = (ContextMenuStrip)Field(f, "contextMenuStrip1");
+                    menu.Items[1].PerformClick();                         // block, 2 high, top left on the anchor, at 90 degrees
+                    SetProperty(grid, "BlockName", "MARK");
+                    SetProperty(grid, "BlockHeight", 2.0);
+                    SetProperty(grid, "Attachment", Common.AttachPosition_Block.Topleft);
+                    SetProperty(grid, "RotateAngle", 90.0);
+                    menu.Items[0].PerformClick();                         // text at the block's top left
+                    SetProperty(grid, "AnchorComponent", "Block:1");
+                    Click(f, "m_btnOk");
+                })
+                .On<CorridorLabelsUI>(f => Click(f, "BtnOk")))
+            {
+                HostFixture.Run("CHNCORRIDORLABELS", "120");
+                Assert.True(driver.Done);
+                Assert.Empty(driver.Messages);
+            }
+
+            // The block (a circle 2 across) turns about its insertion point, so its top left
+            // corner, where the text goes, is 1 left of and 1 below that point.
+            var drawn = Db.ModelSpace().Where(e => e.Layer == "ROAD-LABELS").ToList();
+            Assert.Equal(6, drawn.OfType<MText>().Count());
+            Assert.All(drawn.OfType<MText>(), t => Assert.Contains(drawn.OfType<BlockReference>(),
+                b => new Point2d(b.Position.X - 1, b.Position.Y - 1).IsEqualTo(new Point2d(t.Location.X, t.Location.Y))));
+        }
     }
 
     [Collection("host")]
