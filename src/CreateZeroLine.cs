@@ -225,12 +225,12 @@ namespace BelriRio
         /// </summary>
         private bool CheckSurfaceName()
         {
-            string text = this.ExistSurface.Text;
-            string text2 = this.FinishedSurface.Text;
+            string existingName = this.ExistSurface.Text;
+            string finishedName = this.FinishedSurface.Text;
             bool result;
-            if (text != "" && text2 != "")
+            if (existingName != "" && finishedName != "")
             {
-                if (text == text2)
+                if (existingName == finishedName)
                 {
                     C13NApplication.MessageBox(BelriRio.Properties.Resources.str_CreateZeroLine_SameSurface);
                     result = false;
