@@ -260,7 +260,7 @@ namespace BelriRio
         /// </returns>
         private static int GetCount(double orign, double space, ref double min, ref double max)
         {
-            int num = 0;
+            int count = 0;
             // Example: origin 0, min -7 and space 3 give cMinInt 2, which becomes 3 because -6 is
             // not -7, so min snaps to -9 and the range is widened outward to a grid line.
             int cMinInt = (int)(Math.Abs(orign - min) / space);
@@ -281,13 +281,13 @@ namespace BelriRio
 
             max = orign + (cMaxInt * space);
             // With max snapped the same way, for example to 6, the result is (6 - -9)/3 = 5.
-            num = (int)(Math.Abs(max - min) / space);
-            if (!GeometryUtility.FuzzyEqual(max, min + (num * space)))
+            count = (int)(Math.Abs(max - min) / space);
+            if (!GeometryUtility.FuzzyEqual(max, min + (count * space)))
             {
-                num += 1;
+                count += 1;
             }
 
-            return num;
+            return count;
         }
         #endregion Method
     }
