@@ -160,7 +160,7 @@ namespace BelriRio
                     // Filter on DXF entity name and on the layer of the picked entity. SelectAll
                     // ignores the pick and scans the whole drawing.
                     TypedValue[] flLines =
-                        new TypedValue[] { new TypedValue((int)DxfCode.Start, (object)("LINE")),
+                        new TypedValue[] { new TypedValue((int)DxfCode.Start, "LINE"),
                                        new TypedValue((int)DxfCode.LayerName, entity.Layer.ToString())};
                     PromptSelectionResult loSelLines = C13NApplication.ActiveAcadEditor.SelectAll(new SelectionFilter(flLines));
 
@@ -184,7 +184,7 @@ namespace BelriRio
                     #region GATHER SELECTED ARCS
 
                     TypedValue[] flArcs =
-                       new TypedValue[] { new TypedValue((int)DxfCode.Start, (object)("ARC")),
+                       new TypedValue[] { new TypedValue((int)DxfCode.Start, "ARC"),
                                        new TypedValue((int)DxfCode.LayerName, entity.Layer.ToString())};
                     PromptSelectionResult loSelArcs = C13NApplication.ActiveAcadEditor.SelectAll(new SelectionFilter(flArcs));
 
@@ -205,7 +205,7 @@ namespace BelriRio
                     #region GATHER SELECTED POLYLINES
 
                     TypedValue[] flPolylines =
-                        new TypedValue[] { new TypedValue((int)DxfCode.Start, (object)("LWPOLYLINE")),
+                        new TypedValue[] { new TypedValue((int)DxfCode.Start, "LWPOLYLINE"),
                                        new TypedValue((int)DxfCode.LayerName, entity.Layer.ToString())};
                     PromptSelectionResult loSelPolylines = C13NApplication.ActiveAcadEditor.SelectAll(new SelectionFilter(flPolylines));
 
