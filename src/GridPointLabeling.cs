@@ -48,7 +48,7 @@ namespace BelriRio
             extDataEnumerator.MoveNext();
             // Labels are read back in the order they were written, each consuming its own fields
             // from the shared enumerator.
-            int labelsCount = GeneralUtility.Int16TypedValueToint((object) extDataEnumerator.Current.Value);
+            int labelsCount = GeneralUtility.Int16TypedValueToint(extDataEnumerator.Current.Value);
             for (int i = 0; i < labelsCount; i++)
             {
                 var label = new GridPointLabel();
