@@ -18,15 +18,15 @@ namespace BelriRio
         /// </summary>
         public static void Create()
         {
-            object obj = null;
-            Utilities.GetAlignment(ref obj);
-            if (obj == null)
+            object alignment = null;
+            Utilities.GetAlignment(ref alignment);
+            if (alignment == null)
                 return;
             AcadTable table = Utilities.InsertTemplateTable("zqbt", "ZQB", BelriRio.Properties.Resources.str_AlignmentTable_InsertPoint);
             if (table == null)
                 return;
-            aTable = new AlignmentTable { choseAlignment = (AcadObject)obj };
-            new Utility_Function().createdltable((AeccAlignment)obj, table);
+            aTable = new AlignmentTable { choseAlignment = (AcadObject)alignment };
+            new Utility_Function().createdltable((AeccAlignment)alignment, table);
             aTable.choseAlignment.Modified -= choseAlignment_Modified;
             aTable.choseAlignment.Modified += choseAlignment_Modified;
         }

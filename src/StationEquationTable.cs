@@ -40,15 +40,15 @@ namespace BelriRio
         /// </summary>
         public static void Create()
         {
-            object obj = null;
-            Utilities.GetAlignment(ref obj);
-            if (obj == null)
+            object alignment = null;
+            Utilities.GetAlignment(ref alignment);
+            if (alignment == null)
                 return;
             AcadTable table = Utilities.InsertTemplateTable("dlbt", "DLB", Resources.str_StationEquationTable_InsertPoint);
             if (table == null)
                 return;
-            se = new StationEquationTable { choseAlignment = (AcadObject)obj };
-            se.createdltable((Autodesk.AECC.Interop.Land.AeccAlignment)obj, table);
+            se = new StationEquationTable { choseAlignment = (AcadObject)alignment };
+            se.createdltable((Autodesk.AECC.Interop.Land.AeccAlignment)alignment, table);
             se.choseAlignment.Modified -= choseAlignment_Modified;
             se.choseAlignment.Modified += choseAlignment_Modified;
         }

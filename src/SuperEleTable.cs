@@ -33,15 +33,15 @@ namespace BelriRio
         /// </summary>
         public static void Create()
         {
-            object obj = null;
-            Utilities.GetAlignment(ref obj);
-            if (obj == null)
+            object alignment = null;
+            Utilities.GetAlignment(ref alignment);
+            if (alignment == null)
                 return;
             AcadTable table = Utilities.InsertTemplateTable("cgbt", "CGB", Resources.str_SuperEleTable_InsertPoint);
             if (table == null)
                 return;
-            se = new SuperEleTable { choseAlignment = (AcadObject)obj };
-            se.createdltable((Autodesk.AECC.Interop.Land.AeccAlignment)obj, table);
+            se = new SuperEleTable { choseAlignment = (AcadObject)alignment };
+            se.createdltable((Autodesk.AECC.Interop.Land.AeccAlignment)alignment, table);
             se.choseAlignment.Modified -= choseAlignment_Modified;
             se.choseAlignment.Modified += choseAlignment_Modified;
         }
