@@ -2571,7 +2571,7 @@ namespace BelriRio
         public static AcadTable gettable(string ss, int id)
         {
             AcadTable tt = null;
-            AcadSelectionSet s1;
+            AcadSelectionSet sSet;
             for (int i = 0; i < C13NApplication.AeccXDocument.SelectionSets.Count; i++)
             {
                 AcadSelectionSet s = C13NApplication.AeccXDocument.SelectionSets.Item(i);
@@ -2579,12 +2579,12 @@ namespace BelriRio
                 // is already in use.
                 if (s.Name == "Example" && !Microsoft.VisualBasic.Information.IsDBNull(s))
                 {
-                    s1 = C13NApplication.AeccXDocument.SelectionSets.Item("Example");
-                    s1.Delete();
+                    sSet = C13NApplication.AeccXDocument.SelectionSets.Item("Example");
+                    sSet.Delete();
                 }
             }
 
-            s1 = C13NApplication.AeccXDocument.SelectionSets.Add("Example");
+            sSet = C13NApplication.AeccXDocument.SelectionSets.Add("Example");
 
             short[] iGC = new short[2];
             object[] varXData = new object[2];
@@ -2597,11 +2597,11 @@ namespace BelriRio
 
             // Selecting all with the xdata pair as the filter finds the tables tagged by setdata.
             // Item(0) expects at least one match.
-            s1.Select(AcSelect.acSelectionSetAll, null, null, iGC, varXData);
-            tt = (AcadTable)s1.Item(0);
+            sSet.Select(AcSelect.acSelectionSetAll, null, null, iGC, varXData);
+            tt = (AcadTable)sSet.Item(0);
             // The temporary set is deleted so that the next call can add it again. The table
             // object stays valid.
-            s1.Delete();
+            sSet.Delete();
             return tt;
         }
 
@@ -2624,17 +2624,17 @@ namespace BelriRio
 
         public static AcadSelectionSet getsset(string ss, long id)
         {
-            AcadSelectionSet s1;
+            AcadSelectionSet sSet;
             for (int i = 0; i < C13NApplication.AeccXDocument.SelectionSets.Count; i++)
             {
-                s1 = C13NApplication.AeccXDocument.SelectionSets.Item(i);
-                if (s1.Name == "Example1")
+                sSet = C13NApplication.AeccXDocument.SelectionSets.Item(i);
+                if (sSet.Name == "Example1")
                 {
-                    s1.Delete();
+                    sSet.Delete();
                 }
             }
 
-            s1 = C13NApplication.AeccXDocument.SelectionSets.Add("Example1");
+            sSet = C13NApplication.AeccXDocument.SelectionSets.Add("Example1");
             short[] iGC = new short[2];
             object[] varXData = new object[2];
 
@@ -2644,11 +2644,11 @@ namespace BelriRio
             iGC[1] = 1000;
             varXData[1] = id;
 
-            s1.Select(AcSelect.acSelectionSetAll, null, null, iGC, varXData);
-            return s1;
+            sSet.Select(AcSelect.acSelectionSetAll, null, null, iGC, varXData);
+            return sSet;
         }
 
-        public static void GetAlignment(ref object obj)
+        public static void GetAlignment(ref object alignment)
         {
             ObjectId objid;
             if (BelriRio.Lib.PromptEntity.GetAlignment(out objid) == PromptStatus.OK)
@@ -2656,7 +2656,7 @@ namespace BelriRio
                 // The COM document looks objects up by the old 64-bit id, not by the managed
                 // ObjectId.
                 Int64 id = objid.OldIdPtr.ToInt64();
-                obj = C13NApplication.AeccXDocument.ObjectIdToObject(id);
+                alignment = C13NApplication.AeccXDocument.ObjectIdToObject(id);
             }
 
 
