@@ -82,15 +82,15 @@ namespace BelriRio
 						// choose a finished ground profile
 						if (oProfile.Type == AeccProfileType.AeccProfileFG)
 						{
-							ListViewItem item1 = new ListViewItem();
-							item1.SubItems.Add(oProfile.Name);
-							item1.SubItems.Add(oProfile.Description);
-							item1.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.StartingStation));
-							item1.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.EndingStation));
-							item1.SubItems.Add(oProfile.Alignment.Name);
+							ListViewItem oItem = new ListViewItem();
+							oItem.SubItems.Add(oProfile.Name);
+							oItem.SubItems.Add(oProfile.Description);
+							oItem.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.StartingStation));
+							oItem.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.EndingStation));
+							oItem.SubItems.Add(oProfile.Alignment.Name);
 							// Every finished-ground profile starts out included.
-							item1.Checked = true;
-							ListView.Items.Add(item1);						
+							oItem.Checked = true;
+							ListView.Items.Add(oItem);						
 							g_profileArr.Add(oProfile);
 							nCheckedCount++;
 						}
@@ -112,14 +112,14 @@ namespace BelriRio
 							// choose a finished ground profile
 							if (oProfile.Type == AeccProfileType.AeccProfileFG)
 							{
-								ListViewItem item1 = new ListViewItem();
-								item1.SubItems.Add(oProfile.Name);
-								item1.SubItems.Add(oProfile.Description);
-								item1.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.StartingStation));
-								item1.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.EndingStation));
-								item1.SubItems.Add(oProfile.Alignment.Name);
-								item1.Checked = true;
-								ListView.Items.Add(item1);
+								ListViewItem oItem = new ListViewItem();
+								oItem.SubItems.Add(oProfile.Name);
+								oItem.SubItems.Add(oProfile.Description);
+								oItem.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.StartingStation));
+								oItem.SubItems.Add(oAlignment.GetStationStringWithEquations(oProfile.EndingStation));
+								oItem.SubItems.Add(oProfile.Alignment.Name);
+								oItem.Checked = true;
+								ListView.Items.Add(oItem);
 								g_profileArr.Add(oProfile);
 								nCheckedCount++;
 							}
