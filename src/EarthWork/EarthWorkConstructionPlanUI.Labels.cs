@@ -152,7 +152,7 @@ public void LabelPoint(double nX, double nY, double nGrdElev, double nDgnElev, r
       oTextEnt.Alignment = (AcAlignment)nGrdAlign;
       // With a non-default alignment the text is positioned by TextAlignmentPoint, so it is set to
       // a copy of the insertion point.
-      oTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oGrdPt, (Array)new double[3]);
+      oTextEnt.TextAlignmentPoint = Utils.CopyArray(oGrdPt, new double[3]);
       // A stored colour of -1 means no custom colour, so the text follows the layer colour.
       if(Utilities.EarthWorkSetting.PointGrdTxtColor!=-1L){
          oTextEnt.TrueColor=oGrdTxtColor;
@@ -174,7 +174,7 @@ public void LabelPoint(double nX, double nY, double nGrdElev, double nDgnElev, r
       oTextEnt = (AcadText)oEnt;
       oTextEnt.Layer = sDgnLayerName;
       oTextEnt.Alignment = (AcAlignment)nDgnAlign;
-      oTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oDgnPt, (Array)new double[3]);
+      oTextEnt.TextAlignmentPoint = Utils.CopyArray(oDgnPt, new double[3]);
       if(Utilities.EarthWorkSetting.PointDgnTxtColor!=-1L){
          oTextEnt.TrueColor=oDgnTxtColor;
       }else{
@@ -194,7 +194,7 @@ public void LabelPoint(double nX, double nY, double nGrdElev, double nDgnElev, r
       oTextEnt = (AcadText)oEnt;
       oTextEnt.Layer = sNetLayerName;
       oTextEnt.Alignment = (AcAlignment)nNetAlign;
-      oTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oNetPt, (Array)new double[3]);
+      oTextEnt.TextAlignmentPoint = Utils.CopyArray(oNetPt, new double[3]);
       if(Utilities.EarthWorkSetting.PointNetTxtColor!=-1L){
          oTextEnt.TrueColor=oNetTxtColor;
       }else{
@@ -273,7 +273,7 @@ public void LabelPtSymbol(double nX, double nY, string sNumber, ref EO_Setting o
 	oTextEnt = (AcadText)oEnt;
 	oTextEnt.Layer = oSetting.PtSymbolLayerName;
 	oTextEnt.Alignment =AcAlignment.acAlignmentMiddleCenter;
-	oTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oInsPt, (Array)new double[3]);
+	oTextEnt.TextAlignmentPoint = Utils.CopyArray(oInsPt, new double[3]);
 	oTextEnt.TrueColor = oColor;
    oTextEnt.StyleName=oSetting.TextStyleName;
    if(rotation_angle_value!=0){
@@ -331,7 +331,7 @@ public void LabelPtSymbolTable(double nMaxX, double nMaxY, ref Collection PtSymb
 			oTable.SetRowHeight(i + 1, nSymbolTxtHeight);
 			// Only three-element rows (symbol, existing, finish) are written. Any other row keeps
 			// its height but stays blank. The cut/fill column is finish minus existing.
-			if (Information.UBound((Array)oRowData, 1) == 2)
+			if (Information.UBound(oRowData, 1) == 2)
 			{
 				oTable.SetText(i + 1, 0, oRowData[0].ToString());
 				oTable.SetText(i + 1, 1, EO_General.FormatDouble(Convert.ToDouble(oRowData[1]), nElevPrec));
@@ -420,7 +420,7 @@ public void LabelVolume(double[] oBoundingBox, double nFillVolume, double nCutVo
    bool bDrawRect;
    // The box must hold exactly four values in the order xmin, xmax, ymin, ymax. Any other length
    // draws nothing.
-   if (Information.UBound((Array)oBoundingBox, 1) == 3)
+   if (Information.UBound(oBoundingBox, 1) == 3)
    {
       nXMin = oBoundingBox[0];
       nXMax = oBoundingBox[1];
@@ -468,7 +468,7 @@ public void LabelVolume(double[] oBoundingBox, double nFillVolume, double nCutVo
             oTextEnt.TrueColor=oColor;
          }
          oTextEnt.Alignment = AcAlignment.acAlignmentMiddleCenter;
-         oTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oFillPt, (Array)new double[3]);
+         oTextEnt.TextAlignmentPoint = Utils.CopyArray(oFillPt, new double[3]);
          oTextEnt.StyleName=oSetting.FillVolumeTextStyleName;
          if(rotation_angle_value!=0){
            oTextEnt.Rotate(Utilities.BasePoint,rotation_angle_value);
@@ -494,7 +494,7 @@ public void LabelVolume(double[] oBoundingBox, double nFillVolume, double nCutVo
             oTextEnt.TrueColor=oColor;
          }
          oTextEnt.Alignment = AcAlignment.acAlignmentMiddleCenter;
-         oTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oCutPt, (Array)new double[3]);
+         oTextEnt.TextAlignmentPoint = Utils.CopyArray(oCutPt, new double[3]);
          oTextEnt.StyleName=oSetting.CutVolumeTextStyleName;
          if(rotation_angle_value!=0){
             oTextEnt.Rotate(Utilities.BasePoint,rotation_angle_value);
@@ -536,9 +536,9 @@ public void LabelVolume(double[] oBoundingBox, double nFillVolume, double nCutVo
          }
 
          oFillTextEnt.Alignment = AcAlignment.acAlignmentBottomLeft;
-         oFillTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oFillPt, (Array)new double[3]);
+         oFillTextEnt.TextAlignmentPoint = Utils.CopyArray(oFillPt, new double[3]);
          oCutTextEnt.Alignment = AcAlignment.acAlignmentTopRight;
-         oCutTextEnt.TextAlignmentPoint = (object)Utils.CopyArray((Array)oCutPt, (Array)new double[3]);
+         oCutTextEnt.TextAlignmentPoint = Utils.CopyArray(oCutPt, new double[3]);
          
          oFillTextEnt.StyleName=oSetting.FillVolumeTextStyleName;
          oCutTextEnt.StyleName =oSetting.CutVolumeTextStyleName;
