@@ -1613,7 +1613,7 @@ namespace BelriRio.EarthWork
             bool bIsDrawed = false;
             if (oTinVolSurf != null)
             {
-                if (Information.UBound((Array)oPtObject, 1) >= 5)
+                if (Information.UBound(oPtObject, 1) >= 5)
                 {
                     int n;
                     string sSurfBoundName;
@@ -1731,7 +1731,7 @@ namespace BelriRio.EarthWork
             double[] arVertex = new double[3];
             if (oTinVolSurf != null)
             {
-                nUBound = Information.UBound((Array)oPtObject, 1);
+                nUBound = Information.UBound(oPtObject, 1);
                 if (nUBound >= 5)
                 {
                     AeccTinVolumeSurfaceStatistics oTinVolSurfStat = oTinVolSurf.Statistics;
@@ -2123,7 +2123,7 @@ namespace BelriRio.EarthWork
                     oGridLineTable.SetRowHeight(i + 1, nTxtHeight);
                     // Each entry must be a 3-element string array. Any other entry leaves its row
                     // blank.
-                    if (Information.UBound((Array)arLinePts, 1) == 2)
+                    if (Information.UBound(arLinePts, 1) == 2)
                     {
                         oGridLineTable.SetText(i + 1, 0, arLinePts[0]);
                         oGridLineTable.SetText(i + 1, 1, EO_General.FormatDouble(System.Convert.ToDouble(arLinePts[1]), nFormatNumber));
@@ -2223,7 +2223,7 @@ namespace BelriRio.EarthWork
             bool bIsCutVol = EO_General.IsEqual(System.Convert.ToDouble(sTempCutVolume), 0.0);
             if (bIsFillVol & bIsCutVol)
                 return;
-            if (Information.UBound((Array)oBoundingBox, 1) == 3)
+            if (Information.UBound(oBoundingBox, 1) == 3)
             {
                 nMinX = oBoundingBox[0];
                 nMaxX = oBoundingBox[1];
@@ -2369,7 +2369,7 @@ namespace BelriRio.EarthWork
             oText.GetBoundingBox(out oBoundingMin, out oBoundingMax);
             var arLinePts = (double[])oBoundingMin;
             var arLinePts2 = (double[])oBoundingMax;
-            if (Information.UBound((Array)arLinePts, 1) == 2 & Information.UBound((Array)arLinePts2, 1) == 2)
+            if (Information.UBound(arLinePts, 1) == 2 & Information.UBound(arLinePts2, 1) == 2)
             {
                 double nOffsetX;
                 double nOffsetY;
@@ -2399,7 +2399,7 @@ namespace BelriRio.EarthWork
         /// </summary>
         public void LabelStat(double[] arBounding, double[,] arVerVolume, double[,] arHorVolume, ref EO_Setting oSetting, string sXDataName, ref ProgressBar CurProgressBar, ref ProgressBar TotalProgressBar)
         {
-            if (Information.UBound((Array)arBounding, 1) != 3)
+            if (Information.UBound(arBounding, 1) != 3)
                 return;
             // These are upper bounds (count - 1), but the dimension loop below runs up to and
             // including them, so it still draws one dimension per cell.

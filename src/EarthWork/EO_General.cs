@@ -161,7 +161,7 @@ namespace BelriRio.EarthWork
 			// Each call reallocates and copies the whole array, so adding n values costs O(n²).
 			// nCount must equal the current length on entry.
 			nCount = nCount + 1;
-			arDblArray = (double[]) Microsoft.VisualBasic.CompilerServices.Utils.CopyArray((Array) arDblArray, new double[nCount]);
+			arDblArray = (double[]) Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(arDblArray, new double[nCount]);
 			arDblArray[nCount - 1] = newDbl;
 		}
 		
@@ -177,7 +177,7 @@ namespace BelriRio.EarthWork
 			// nCount counts doubles, not points, and grows by 2 for each point. Example: 3 points
 			// give nCount 6.
 			nCount = nCount + 2;
-			arPoint = (double[]) Microsoft.VisualBasic.CompilerServices.Utils.CopyArray((Array) arPoint, new double[nCount]);
+			arPoint = (double[]) Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(arPoint, new double[nCount]);
 			arPoint[nCount - 2] = nX;
 			arPoint[nCount - 1] = nY;
 		}
@@ -247,7 +247,7 @@ namespace BelriRio.EarthWork
 			// Only the first two XData values are read, so the entity must carry at least two.
 			sArrayValue[0] = ((object[]) aArrayValue)[0].ToString();
 			sArrayValue[1] = ((object[]) aArrayValue)[1].ToString();
-			nValUBnd = Microsoft.VisualBasic.Information.UBound((Array) sArrayValue, 1);
+			nValUBnd = Microsoft.VisualBasic.Information.UBound(sArrayValue, 1);
 			nCodeUBnd = Microsoft.VisualBasic.Information.UBound(sArrayCode, 1);
 			
 			if (nValUBnd == nCodeUBnd && nValUBnd >= 1)

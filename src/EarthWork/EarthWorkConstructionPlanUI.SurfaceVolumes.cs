@@ -544,7 +544,7 @@ namespace BelriRio.EarthWork
 
             if (oTinVolSurf != null)
             {
-                if (Information.UBound((Array)oPtObject, 1) >= 5)
+                if (Information.UBound(oPtObject, 1) >= 5)
                 {
                     oEarthVolStat = oTinVolSurf.Statistics;
                     if (oEarthVolStat != null)//サーフェイスでない場合 null
@@ -689,7 +689,7 @@ namespace BelriRio.EarthWork
 
             if (oTinVolSurf != null)
             {
-                ubound_size = Information.UBound((Array)oPtObject, 1);
+                ubound_size = Information.UBound(oPtObject, 1);
                 if (ubound_size >= 5)
                 {
                     oEarthVolStat = oTinVolSurf.Statistics;

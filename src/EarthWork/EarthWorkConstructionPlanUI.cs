@@ -209,7 +209,7 @@ namespace BelriRio.EarthWork
                                     // The array grows by one, and the entries from nIndex onward
                                     // shift up. After this, slots nIndex and nIndex + 1 both hold
                                     // the vertex's y.
-                                    dArrIntPtY = (double[])Microsoft.VisualBasic.CompilerServices.Utils.CopyArray((Array)dArrIntPtY, new double[nCount + 1]);
+                                    dArrIntPtY = (double[])Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(dArrIntPtY, new double[nCount + 1]);
                                     for (int k = nCount; k >= nIndex + 1; k -= 1)
                                     {
                                         dArrIntPtY[k] = dArrIntPtY[k - 1];
@@ -312,7 +312,7 @@ namespace BelriRio.EarthWork
                                 }
                                 if (nIndex >= 0)
                                 {
-                                    dArrIntPtX = (double[])Microsoft.VisualBasic.CompilerServices.Utils.CopyArray((Array)dArrIntPtX, new double[nCount + 1]);
+                                    dArrIntPtX = (double[])Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(dArrIntPtX, new double[nCount + 1]);
                                     for (int k = nCount; k >= nIndex + 1; k -= 1)
                                     {
                                         dArrIntPtX[k] = dArrIntPtX[k - 1];
