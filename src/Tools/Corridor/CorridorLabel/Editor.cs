@@ -72,8 +72,8 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
             {
               // If no table entry matches, execution continues to the switch below rather than
               // returning here.
-              object obj = value = sym.Name;
-              return obj;
+              value = sym.Name;
+              return value;
             }
           }
         }
