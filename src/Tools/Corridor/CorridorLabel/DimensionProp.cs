@@ -160,14 +160,14 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
             }
             set
             {
-                bool flag = true;
+                bool bValid = true;
                 // The three feature line names are always accepted. Only real component names are
                 // checked against the dimension.
                 if (value != Resources.NameFeatureLine1 && value != Resources.NameFeatureLine2 && value != Resources.NameFeatureLinesMid)
                 {
-                    flag = _comp.IsValid(value);
+                    bValid = _comp.IsValid(value);
                 }
-                if (flag)
+                if (bValid)
                 {
                     string oldvalue = _comp.AnchorComponent;
                     _comp.AnchorComponent = value;
@@ -272,12 +272,12 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
             // (AnchorPointDimensionEnd) instead.
             set
             {
-                bool flag = true;
+                bool bValid = true;
                 if (value != Resources.NameFeatureLine1 && value != Resources.NameFeatureLine2 && value != Resources.NameFeatureLinesMid)
                 {
-                    flag = _comp.IsValid(value);
+                    bValid = _comp.IsValid(value);
                 }
-                if (flag)
+                if (bValid)
                 {
                     string oldvalue = _comp.EndPointAnchorComponent;
                     _comp.EndPointAnchorComponent = value;
