@@ -121,18 +121,18 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
                 return;
             }
             string tmpLabelName = edit.Text;
-            bool flag = false;
+            bool isDuplicate = false;
             // Names must be unique across the labels of the same main instance. The current label
             // is skipped so it can keep its own name.
             foreach (CorridorLabel corLabel in m_clInst.MainInst.LabelList)
             {
                 if (corLabel != m_clInst && tmpLabelName == corLabel.LabelName)
                 {
-                    flag = true;
+                    isDuplicate = true;
                     break;
                 }
             }
-            if (flag)
+            if (isDuplicate)
             {
                 C13NApplication.MessageBox(Resources.ErrorDupLabName);
             }
