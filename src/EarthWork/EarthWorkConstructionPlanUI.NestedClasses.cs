@@ -360,20 +360,20 @@ namespace BelriRio.EarthWork
 				nNumType = Microsoft.VisualBasic.Information.UBound(nTypeArry, 1);
 
 				if ((nNumData == nNumType) & nNumData >= 1) {
-					bool b0 = (nTypeArry[0] == 1001);
-					bool b1 = (nTypeArry[1] == 1000);
-					bool f0 = (varDataArry[0] == sFlag0);
-					bool f1;
+					bool bCode0 = (nTypeArry[0] == 1001);
+					bool bCode1 = (nTypeArry[1] == 1000);
+					bool bXData0 = (varDataArry[0] == sFlag0);
+					bool bXData1;
 
 					// When bAll is set, only the fixed prefix is matched, case-insensitively and
 					// at position 1, so sEntName is ignored.
 					if (bAll) {
-						f1 = (Microsoft.VisualBasic.Strings.InStr(varDataArry[1], sFlag1, Microsoft.VisualBasic.CompareMethod.Text) == 1);
+						bXData1 = (Microsoft.VisualBasic.Strings.InStr(varDataArry[1], sFlag1, Microsoft.VisualBasic.CompareMethod.Text) == 1);
 					} else {
-						f1 = (varDataArry[1] == sFlag1 + sEntName);
+						bXData1 = (varDataArry[1] == sFlag1 + sEntName);
 					}
 
-					if (b0 & b1 & f0 & f1) {
+					if (bCode0 & bCode1 & bXData0 & bXData1) {
 						bEntName = true;
 					}
 				}
