@@ -2010,7 +2010,7 @@ namespace BelriRio.EarthWork
             }
             else if (nLabelSymbolFlag == 1)
             {
-                int i, i1;
+                int nQuotient, nRemainder;
                 int j;
                 if (bIsHoriz)
                 {
@@ -2025,20 +2025,20 @@ namespace BelriRio.EarthWork
                 {
                     nNumber = nNumber - 1;
                     // Splits the zero-based number into a letter position and a carry. Example: 27
-                    // gives i = 1 and i1 = 1, so the letters are Chr(j + 0) and then Chr(j + 1).
-                    i = Conversion.Int(nNumber / 26);
-                    i1 = nNumber - i * 26;
-                    strNumber = Strings.Chr(j + i1) + strNumber;
-                    if (i <= 26)
+                    // gives nQuotient = 1 and nRemainder = 1, so the letters are Chr(j + 0) and then Chr(j + 1).
+                    nQuotient = Conversion.Int(nNumber / 26);
+                    nRemainder = nNumber - nQuotient * 26;
+                    strNumber = Strings.Chr(j + nRemainder) + strNumber;
+                    if (nQuotient <= 26)
                     {
-                        if (i > 0)
+                        if (nQuotient > 0)
                         {
-                            strNumber = Strings.Chr(j + i - 1) + strNumber;
+                            strNumber = Strings.Chr(j + nQuotient - 1) + strNumber;
                         }
 
                         break;
                     }
-                    nNumber = i;
+                    nNumber = nQuotient;
                 }
 
                 if (bIsContourPt)
