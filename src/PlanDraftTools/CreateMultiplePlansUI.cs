@@ -165,15 +165,15 @@ namespace BelriRio.PlanDraftTools
 			try
 			{
 				CommonFunctions.corridor = (Corridor)transaction.GetObject(entityId, OpenMode.ForRead);
-				if (!((DisposableWrapper)(object)CommonFunctions.corridor == (DisposableWrapper)null))
+				if (CommonFunctions.corridor != null)
 				{
 					// Keeps prompting until a frame passes validation or the pick returns null. A
 					// rejected frame shows a message and prompts again.
-					while ((CommonFunctions.viewframe = Utilities.PickPolyLine(global::BelriRio.Properties.Resources.PromptFor + CommonFunctions.corridor.Name + global::BelriRio.Properties.Resources.PromptPickViewframe)) != null)
+					while ((CommonFunctions.viewframe = Utilities.PickPolyLine(BelriRio.Properties.Resources.PromptFor + CommonFunctions.corridor.Name + BelriRio.Properties.Resources.PromptPickViewframe)) != null)
 					{
 						if (CommonFunctions.ValidateCorridorAndViewframe())
 						{
-							if (!((DisposableWrapper)(object)CommonFunctions.viewframe != (DisposableWrapper)null))
+							if (CommonFunctions.viewframe == null)
 							{
 								break;
 							}
@@ -187,14 +187,14 @@ namespace BelriRio.PlanDraftTools
 							string path = C13NApplication.AeccXDocument.Path;
 							PlanfolderBrowserDialog.SelectedPath = path;
 							SaveFileNameBox.Text = path;
-							Text = string.Format(global::BelriRio.Properties.Resources.strCreateMultiplePlanUITitle, CommonFunctions.corridor.Name);
+							Text = string.Format(BelriRio.Properties.Resources.strCreateMultiplePlanUITitle, CommonFunctions.corridor.Name);
 							CorridorNameTextBox.Text = CommonFunctions.corridor.Name;
 							// The dialog is modal, so the transaction stays open until the dialog
 							// closes and is committed after that.
 							ShowDialog();
 							break;
 						}
-						C13NApplication.MessageBox(global::BelriRio.Properties.Resources.PromptWrongViewframe, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+						C13NApplication.MessageBox(BelriRio.Properties.Resources.PromptWrongViewframe, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
 				}
 				transaction.Commit();
@@ -204,7 +204,7 @@ namespace BelriRio.PlanDraftTools
 			}
 			finally
 			{
-				((DisposableWrapper)transaction).Dispose();
+				transaction.Dispose();
 			}
 		}
 
@@ -216,12 +216,12 @@ namespace BelriRio.PlanDraftTools
 		{
 			buttons = new Button[CommonFunctions.viewframe_line_pairs.Count * 2];
 			text_boxex = new TextBox[CommonFunctions.viewframe_line_pairs.Count * 2];
-			int num = 0;
+			int row = 0;
 			for (int i = 0; i < CommonFunctions.viewframe_line_pairs.Count; i++)
 			{
-				CommonFunctions.viewframe_l1_l2_station1_station2 viewframe_l1_l2_station1_station = (CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[i];
-				ListViewItem listViewItem = new ListViewItem(global::BelriRio.Properties.Resources.NameViewframe + "-(" + Convert.ToString(i + 1) + ")");
-				listViewItem.Checked = viewframe_l1_l2_station1_station.Selected;
+				CommonFunctions.viewframe_l1_l2_station1_station2 linePair = (CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[i];
+				ListViewItem listViewItem = new ListViewItem(BelriRio.Properties.Resources.NameViewframe + "-(" + Convert.ToString(i + 1) + ")");
+				listViewItem.Checked = linePair.Selected;
 				// Placeholder subitems make SubItems[1] and [3] exist, so Listview_AddControls can
 				// read their bounds.
 				listViewItem.SubItems.Add(" ");
@@ -232,8 +232,8 @@ namespace BelriRio.PlanDraftTools
 				PlanListView.Items.Add(listViewItem);
 				// Must come after the item is added, because Listview_AddControls reads
 				// Items[row].
-				Listview_AddControls(num);
-				num++;
+				Listview_AddControls(row);
+				row++;
 			}
 		}
 
@@ -254,15 +254,15 @@ namespace BelriRio.PlanDraftTools
 			// The form is hidden so the user can pick in the drawing. It is shown again even if
 			// the pick is cancelled.
 			EditorUserInteraction editorUserInteraction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this);
-			int num = FindButtonRow((Button)sender);
-			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(global::BelriRio.Properties.Resources.PromptPickStartStationLine);
+			int row = FindButtonRow((Button)sender);
+			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickStartStationLine);
 			// A cancelled pick leaves the stored line, handle and station unchanged.
-			if ((DisposableWrapper)(object)line != (DisposableWrapper)null)
+			if (line != null)
 			{
-				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).L1 = line;
-				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).L1_Handle = line.Handle;
-				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station1 = CommonFunctions.LineToStation(line);
-				text_boxex[num * 2].Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, ((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station1);
+				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).L1 = line;
+				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).L1_Handle = line.Handle;
+				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).Station1 = CommonFunctions.LineToStation(line);
+				text_boxex[row * 2].Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, ((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).Station1);
 			}
 			editorUserInteraction.Dispose();
 		}
@@ -270,14 +270,14 @@ namespace BelriRio.PlanDraftTools
 		private void button_pickendstation_Click(object sender, EventArgs e)
 		{
 			EditorUserInteraction editorUserInteraction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this);
-			int num = FindButtonRow((Button)sender);
-			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(global::BelriRio.Properties.Resources.PromptPickEndStationLine);
-			if ((DisposableWrapper)(object)line != (DisposableWrapper)null)
+			int row = FindButtonRow((Button)sender);
+			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickEndStationLine);
+			if (line != null)
 			{
-				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).L2 = line;
-				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).L2_Handle = line.Handle;
-				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station2 = CommonFunctions.LineToStation(line);
-				text_boxex[num * 2 + 1].Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, ((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[num]).Station2);
+				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).L2 = line;
+				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).L2_Handle = line.Handle;
+				((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).Station2 = CommonFunctions.LineToStation(line);
+				text_boxex[row * 2 + 1].Text = Utilities.DoubleToStationString(CommonFunctions.station_settings, ((CommonFunctions.viewframe_l1_l2_station1_station2)CommonFunctions.viewframe_line_pairs[row]).Station2);
 			}
 			editorUserInteraction.Dispose();
 		}
@@ -295,7 +295,7 @@ namespace BelriRio.PlanDraftTools
 			PlanListView.AddEmbeddedControl(text_boxex[row * 2], 1, row);
 			buttons[row * 2] = new Button();
 			buttons[row * 2].ImageAlign = ContentAlignment.MiddleCenter;
-			buttons[row * 2].Image = global::BelriRio.Properties.Resources.AeccBasePickPopup;
+			buttons[row * 2].Image = BelriRio.Properties.Resources.AeccBasePickPopup;
 			buttons[row * 2].Click += button_pickstartstation_Click;
 			buttons[row * 2].TabIndex = row * 4 + 2;
 			PlanListView.AddEmbeddedControl(buttons[row * 2], 2, row);
@@ -309,7 +309,7 @@ namespace BelriRio.PlanDraftTools
 			PlanListView.AddEmbeddedControl(text_boxex[row * 2 + 1], 3, row);
 			buttons[row * 2 + 1] = new Button();
 			buttons[row * 2 + 1].ImageAlign = ContentAlignment.MiddleCenter;
-			buttons[row * 2 + 1].Image = global::BelriRio.Properties.Resources.AeccBasePickPopup;
+			buttons[row * 2 + 1].Image = BelriRio.Properties.Resources.AeccBasePickPopup;
 			buttons[row * 2 + 1].Click += button_pickendstation_Click;
 			buttons[row * 2 + 1].TabIndex = row * 4 + 4;
 			PlanListView.AddEmbeddedControl(buttons[row * 2 + 1], 4, row);
@@ -343,23 +343,23 @@ namespace BelriRio.PlanDraftTools
 			Transaction transaction = workingDatabase.TransactionManager.StartTransaction();
 			// DXF group 0 filters by entity type and 8 by layer, so every lightweight polyline on
 			// the picked frame's layer is collected.
-			Autodesk.AutoCAD.DatabaseServices.TypedValue[] value = new Autodesk.AutoCAD.DatabaseServices.TypedValue[2]
+			Autodesk.AutoCAD.DatabaseServices.TypedValue[] filterValues = new Autodesk.AutoCAD.DatabaseServices.TypedValue[2]
 			{
 				new Autodesk.AutoCAD.DatabaseServices.TypedValue(0, "LWPOLYLINE"),
 				new Autodesk.AutoCAD.DatabaseServices.TypedValue(8, CommonFunctions.viewframe.Layer)
 			};
 			try
 			{
-				SelectionFilter filter = new SelectionFilter(value);
+				SelectionFilter filter = new SelectionFilter(filterValues);
 				PromptSelectionResult promptSelectionResult = mdiActiveEditor.SelectAll(filter);
-				SelectionSet value2 = promptSelectionResult.Value;
+				SelectionSet selectionSet = promptSelectionResult.Value;
 				// Cleared before the search, so an empty or failed selection leaves an empty list.
 				CommonFunctions.viewframe_line_pairs.Clear();
-				if (value2 != null)
+				if (selectionSet != null)
 				{
-					for (int i = 0; i < value2.Count; i++)
+					for (int i = 0; i < selectionSet.Count; i++)
 					{
-						CommonFunctions.viewframe = (Autodesk.AutoCAD.DatabaseServices.Polyline)transaction.GetObject(value2[i].ObjectId, OpenMode.ForWrite);
+						CommonFunctions.viewframe = (Autodesk.AutoCAD.DatabaseServices.Polyline)transaction.GetObject(selectionSet[i].ObjectId, OpenMode.ForWrite);
 						// Polylines that fail validation get no row.
 						if (CommonFunctions.ValidateCorridorAndViewframe())
 						{
@@ -373,8 +373,8 @@ namespace BelriRio.PlanDraftTools
 							// from the l1 and l2 that exist after it.
 							CommonFunctions.SetStationValueForL1AndL2(ref checkBox);
 							// Handle(-1) marks a frame with no start or end line.
-							CommonFunctions.viewframe_l1_l2_station1_station2 value3 = new CommonFunctions.viewframe_l1_l2_station1_station2(CommonFunctions.viewframe, CommonFunctions.viewframe.Handle, CommonFunctions.l1, CommonFunctions.l2, (CommonFunctions.l1 == null) ? new Handle(-1L) : CommonFunctions.l1.Handle, (CommonFunctions.l2 == null) ? new Handle(-1L) : CommonFunctions.l2.Handle, CommonFunctions.station1, CommonFunctions.station2, i, true, CommonFunctions.viewframe_rotationangle, CommonFunctions.p, CommonFunctions.rotated_viewframe_MinX, CommonFunctions.rotated_viewframe_MinY, CommonFunctions.rotated_viewframe_MaxX, CommonFunctions.rotated_viewframe_MaxY, CommonFunctions.BasePoint, CommonFunctions.bStartPointOfCurrentAlignmentInViewframe);
-							CommonFunctions.viewframe_line_pairs.Add(value3);
+							CommonFunctions.viewframe_l1_l2_station1_station2 linePair = new CommonFunctions.viewframe_l1_l2_station1_station2(CommonFunctions.viewframe, CommonFunctions.viewframe.Handle, CommonFunctions.l1, CommonFunctions.l2, (CommonFunctions.l1 == null) ? new Handle(-1L) : CommonFunctions.l1.Handle, (CommonFunctions.l2 == null) ? new Handle(-1L) : CommonFunctions.l2.Handle, CommonFunctions.station1, CommonFunctions.station2, i, true, CommonFunctions.viewframe_rotationangle, CommonFunctions.p, CommonFunctions.rotated_viewframe_MinX, CommonFunctions.rotated_viewframe_MinY, CommonFunctions.rotated_viewframe_MaxX, CommonFunctions.rotated_viewframe_MaxY, CommonFunctions.BasePoint, CommonFunctions.bStartPointOfCurrentAlignmentInViewframe);
+							CommonFunctions.viewframe_line_pairs.Add(linePair);
 						}
 					}
 				}
@@ -386,7 +386,7 @@ namespace BelriRio.PlanDraftTools
 			}
 			finally
 			{
-				((DisposableWrapper)transaction).Dispose();
+				transaction.Dispose();
 			}
 			// Runs even after an exception, listing whatever pairs were added before it.
 			AddItemToListview();
@@ -401,7 +401,7 @@ namespace BelriRio.PlanDraftTools
 		{
 			CreatingProgressBar.Show();
 			// Built before any copy is saved. Every iteration reopens this same source file.
-			string text = C13NApplication.AeccXDocument.Path + "\\" + C13NApplication.AeccXDocument.Name;
+			string sourcePath = C13NApplication.AeccXDocument.Path + "\\" + C13NApplication.AeccXDocument.Name;
 			if (!C13NApplication.AeccXDocument.Saved)
 			{
 				// Unsaved edits are saved first, so every reopened copy includes them.
@@ -414,7 +414,7 @@ namespace BelriRio.PlanDraftTools
 			{
 				if (PlanListView.Items[i].Checked)
 				{
-					IAeccDocument aeccDocument = (AeccDocument)C13NApplication.AeccXDocuments.Open(text, false, null);
+					IAeccDocument aeccDocument = (AeccDocument)C13NApplication.AeccXDocuments.Open(sourcePath, false, null);
 					// The copy is named folder\<name><start>-<end>.dwg. There is no separator
 					// between the name and the start station, so two rows with the same stations
 					// write to the same file.
@@ -484,7 +484,7 @@ namespace BelriRio.PlanDraftTools
 				}
 				catch (System.Exception)
 				{
-					C13NApplication.MessageBox(global::BelriRio.Properties.Resources.ErrorInvalidFileName);
+					C13NApplication.MessageBox(BelriRio.Properties.Resources.ErrorInvalidFileName);
 					CorridorNameTextBox.Text = CommonFunctions.corridor.Name;
 				}
 			}
