@@ -72,11 +72,11 @@ namespace BelriRio
 
 		private void SetDefaultPath()
 		{
-			var environmentVariable = Interaction.Environ("temp");
-			var text = environmentVariable + "\\civilreport.html";
-			SaveFileNameBox.Text = text;
-			strSaveFileName = text;
-			SaveReportToDialog.InitialDirectory = environmentVariable;
+			var tempFolder = Interaction.Environ("temp");
+			var reportPath = tempFolder + "\\civilreport.html";
+			SaveFileNameBox.Text = reportPath;
+			strSaveFileName = reportPath;
+			SaveReportToDialog.InitialDirectory = tempFolder;
 		}
 
 		private void ReadAlignmentSiteless()
@@ -136,13 +136,13 @@ namespace BelriRio
 		{
 			try
 			{
-				var num = (int)double.Parse(RowNumberTextBox.Text);
-				if (num <= 0)
+				var rowCount = (int)double.Parse(RowNumberTextBox.Text);
+				if (rowCount <= 0)
 				{
 					throw new SystemException();
 				}
 
-				row_number = (uint)num;
+				row_number = (uint)rowCount;
 				return true;
 			}
 			catch (SystemException)
@@ -195,40 +195,40 @@ namespace BelriRio
 
 		private void GenerateHTMLFile()
 		{
-			var num = 0;
-			var num2 = 0;
-			var num3 = 0;
-			var num4 = 0;
+			var sampleLineCount = 0;
+			var firstIndex = 0;
+			var lastIndex = 0;
+			var paddingCount = 0;
 			for (var i = 0; i < current_samplelinegroup.SampleLines.Count; i++)
 			{
 				var aeccSampleLine = current_samplelinegroup.SampleLines.Item(i);
 				if (aeccSampleLine.Station >= StartStation && aeccSampleLine.Station <= EndStation)
 				{
-					if (num == 0)
+					if (sampleLineCount == 0)
 					{
-						num2 = i;
+						firstIndex = i;
 					}
 
-					num++;
+					sampleLineCount++;
 				}
 			}
 
 			CreatingReportProgressBar.Value = 0;
-			if (num != 0)
+			if (sampleLineCount != 0)
 			{
-				CreatingReportProgressBar.Step = (CreatingReportProgressBar.Maximum - CreatingReportProgressBar.Minimum) / num + 1;
+				CreatingReportProgressBar.Step = (CreatingReportProgressBar.Maximum - CreatingReportProgressBar.Minimum) / sampleLineCount + 1;
 			}
 
-			num3 = num2 + num - 1;
-			if (num % row_number == 0)
+			lastIndex = firstIndex + sampleLineCount - 1;
+			if (sampleLineCount % row_number == 0)
 			{
-				column_group_number = (uint)(num / (long)row_number);
-				num4 = 0;
+				column_group_number = (uint)(sampleLineCount / (long)row_number);
+				paddingCount = 0;
 			}
 			else
 			{
-				column_group_number = (uint)(num / (long)row_number + 1);
-				num4 = (int)((long)(column_group_number * row_number) - num);
+				column_group_number = (uint)(sampleLineCount / (long)row_number + 1);
+				paddingCount = (int)((long)(column_group_number * row_number) - sampleLineCount);
 			}
 
 			if (File.Exists(strSaveFileName))
@@ -237,8 +237,8 @@ namespace BelriRio
 			}
 
 			var streamReader = new StreamWriter(strSaveFileName, true);
-			var text = "<meta http-equiv=\"Content-Type\" content=\"text/html\" charset=\"utf-8\" />";
-			streamReader.Write("<HTML>" + text + "<Body><H1 align=center><U>" + Properties.Resources.NameStationCoordinatesTable + "</U></H1><br><table border=1 width=100% id=table1>");
+			var metaTag = "<meta http-equiv=\"Content-Type\" content=\"text/html\" charset=\"utf-8\" />";
+			streamReader.Write("<HTML>" + metaTag + "<Body><H1 align=center><U>" + Properties.Resources.NameStationCoordinatesTable + "</U></H1><br><table border=1 width=100% id=table1>");
 			streamReader.WriteLine("<b><tr>");
 			for (var j = 0; j < column_group_number; j++)
 			{
@@ -255,25 +255,25 @@ namespace BelriRio
 			streamReader.WriteLine("</tr></b>");
 			streamReader.WriteLine("<b><tr>");
 			var settings = C13NApplication.AeccXDocument.Settings;
-			var value = settings.SampleLineSettings.AmbientSettings.CoordinateSettings.Precision;
-			for (var l = num2; l < row_number + (long)num2; l++)
+			var precision = settings.SampleLineSettings.AmbientSettings.CoordinateSettings.Precision;
+			for (var l = firstIndex; l < row_number + (long)firstIndex; l++)
 			{
 				for (var m = 0; m < column_group_number; m++)
 				{
-					var num5 = (int)(l + m * (long)row_number);
-					if (num5 <= num3)
+					var index = (int)(l + m * (long)row_number);
+					if (index <= lastIndex)
 					{
-						current_sampleline = current_samplelinegroup.SampleLines.Item(num5);
+						current_sampleline = current_samplelinegroup.SampleLines.Item(index);
 						current_station = current_sampleline.Station;
-						var text2 = current_alignment.GetStationStringWithEquations(current_station);
+						var stationString = current_alignment.GetStationStringWithEquations(current_station);
 						current_alignment.PointLocation(current_station, 0.0, out easting, out northing);
-						streamReader.WriteLine("<td>K" + text2 + "</td>");
-						var decimal2 = new decimal(easting);
-						var decimal3 = new decimal(northing);
-						var decimal4 = decimal.Round(decimal3, value.Value);
-						streamReader.WriteLine("<td>" + decimal4 + "'</td>");
-						decimal4 = decimal.Round(decimal2, value.Value);
-						streamReader.WriteLine("<td>" + decimal4 + "'</td>");
+						streamReader.WriteLine("<td>K" + stationString + "</td>");
+						var eastingValue = new decimal(easting);
+						var northingValue = new decimal(northing);
+						var roundedValue = decimal.Round(northingValue, precision.Value);
+						streamReader.WriteLine("<td>" + roundedValue + "'</td>");
+						roundedValue = decimal.Round(eastingValue, precision.Value);
+						streamReader.WriteLine("<td>" + roundedValue + "'</td>");
 						if (m == column_group_number - 1)
 						{
 							streamReader.WriteLine("</tr></b><b><tr>");
@@ -305,38 +305,38 @@ namespace BelriRio
 
 		private void AlignmentComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			var str = AlignmentComboBox.Text;
+			var alignmentName = AlignmentComboBox.Text;
 			SampleLineGroupComboBox.Items.Clear();
-			GetSelectedAlignment(str);
+			GetSelectedAlignment(alignmentName);
 			if (current_alignment.SampleLineGroups.Count <= 0)
 			{
 				CreateButton.Enabled = false;
 			}
 		}
 
-		private void GetSelectedAlignment(string str)
+		private void GetSelectedAlignment(string alignmentName)
 		{
-			int num;
-			for (num = 0; num < alignment_array.Count; num++)
+			int index;
+			for (index = 0; index < alignment_array.Count; index++)
 			{
-				if (((AeccAlignment)alignment_array[num]).DisplayName.ToString() == str)
+				if (((AeccAlignment)alignment_array[index]).DisplayName.ToString() == alignmentName)
 				{
 					break;
 				}
 			}
 
-			current_alignment = (AeccAlignment)alignment_array[num];
+			current_alignment = (AeccAlignment)alignment_array[index];
 			StartStationTextBox.Text = current_alignment.GetStationStringWithEquations(current_alignment.StartingStation);
 			StartStation = current_alignment.StartingStation;
 			EndStationTextBox.Text = current_alignment.GetStationStringWithEquations(current_alignment.EndingStation);
 			EndStation = current_alignment.EndingStation;
-			if (((AeccAlignment)alignment_array[num]).SampleLineGroups.Count > 0)
+			if (((AeccAlignment)alignment_array[index]).SampleLineGroups.Count > 0)
 			{
 				SampleLineGroupComboBox.Items.Clear();
 				SampleLineGroupComboBox.BeginUpdate();
-				for (var i = 0; i < ((AeccAlignment)alignment_array[num]).SampleLineGroups.Count; i++)
+				for (var i = 0; i < ((AeccAlignment)alignment_array[index]).SampleLineGroups.Count; i++)
 				{
-					var aeccSampleLineGroup = ((AeccAlignment)alignment_array[num]).SampleLineGroups.Item(i);
+					var aeccSampleLineGroup = ((AeccAlignment)alignment_array[index]).SampleLineGroups.Item(i);
 					SampleLineGroupComboBox.Items.Add(aeccSampleLineGroup.DisplayName.ToString());
 				}
 
@@ -345,7 +345,7 @@ namespace BelriRio
 
 			if (SampleLineGroupComboBox.Items.Count > 0)
 			{
-				SampleLineGroupComboBox.Text = ((AeccAlignment)alignment_array[num]).SampleLineGroups.Item(0).DisplayName.ToString();
+				SampleLineGroupComboBox.Text = ((AeccAlignment)alignment_array[index]).SampleLineGroups.Item(0).DisplayName.ToString();
 			}
 		}
 
@@ -434,7 +434,7 @@ namespace BelriRio
 		private void SaveFileNameBox_Validating(object sender, CancelEventArgs e)
 		{
 			strSaveFileName = SaveFileNameBox.Text;
-			var flag = false;
+			var invalidPath = false;
 			try
 			{
 				if (File.Exists(strSaveFileName))
@@ -449,22 +449,22 @@ namespace BelriRio
 			{
 				C13NApplication.MessageBox(Properties.Resources.ErrorInvalidFilePath);
 				SetDefaultPath();
-				flag = true;
+				invalidPath = true;
 			}
 			catch (ArgumentException)
 			{
 				C13NApplication.MessageBox(Properties.Resources.ErrorInvalidFilePath);
 				SetDefaultPath();
-				flag = true;
+				invalidPath = true;
 			}
 			catch (IOException)
 			{
 				C13NApplication.MessageBox("An IO exception has been thrown!\n");
 				SetDefaultPath();
-				flag = true;
+				invalidPath = true;
 			}
 
-			if (!flag)
+			if (!invalidPath)
 			{
 				strSaveFileName = Utilities.CheckForHTMLFileName(strSaveFileName);
 			}
