@@ -251,13 +251,10 @@ namespace BelriRio.EarthWork
 						} else if (nIntFlag == 1 | bIsOnLine) {
 							nB = (nBy * nR1 + nCy) / nR;
 							nA = (nAx * nR1 + nCx) / nR;
-							double nAngle = Atan2(nB, nA);
+							double nAngle = Math.Atan2(nB, nA);
 							if (Math.Abs(nAngle) > nGeZero) {
 								// Atan2 gives -pi..pi; adding 2*PI for negatives maps the angle
 								// into 0..2*PI for IsAngleInArc.
-								if (nAngle > 0 & nB < 0 & nA < 0 | nAngle < 0 & nB > 0 & nA < 0) {
-									nAngle = nAngle + PI;
-								}
 								if (nAngle < 0) {
 									nAngle = nAngle + 2 * PI;
 								}
@@ -288,11 +285,8 @@ namespace BelriRio.EarthWork
 							if (nIntFlag == 1 | bIsOnLine1) {
 								nB = (nBy * nR1 + nCy) / nR;
 								nA = (nAx * nR1 + nCx) / nR;
-								double nAngle = Atan2(nB, nA);
+								double nAngle = Math.Atan2(nB, nA);
 								if (Math.Abs(nAngle) > nGeZero) {
-									if (nAngle > 0 & nB < 0 & nA < 0 | nAngle < 0 & nB > 0 & nA < 0) {
-										nAngle = nAngle + PI;
-									}
 									if (nAngle < 0) {
 										nAngle = nAngle + 2 * PI;
 									}
@@ -307,11 +301,8 @@ namespace BelriRio.EarthWork
 							if (nIntFlag == 1 | bIsOnLine2) {
 								nB = (nBy * nR2 + nCy) / nR;
 								nA = (nAx * nR2 + nCx) / nR;
-								double nAngle = Atan2(nB, nA);
+								double nAngle = Math.Atan2(nB, nA);
 								if (Math.Abs(nAngle) > nGeZero) {
-									if (nAngle > 0 & nB < 0 & nA < 0 | nAngle < 0 & nB > 0 & nA < 0) {
-										nAngle = nAngle + PI;
-									}
 									if (nAngle < 0) {
 										nAngle = nAngle + 2 * PI;
 									}
@@ -335,14 +326,6 @@ namespace BelriRio.EarthWork
 			}
 
 			return nIntNo;
-		}
-
-		private double Atan2(double nY, double nX)
-		{
-			double nAngle = 0;
-			nAngle = Math.Atan2(nY, nX);
-
-			return nAngle;
 		}
 	}
 }
