@@ -476,9 +476,9 @@ namespace BelriRio.EarthWork
             oHorTable.HeaderSuppressed = true;
             oHorTable.UnmergeCells(0, 0, 0, 1);
 
-            AcadEntity horEntity = (AcadEntity)oHorTable;
-            EO_General.SetXData(ref horEntity, sXDataName);
-            oHorTable = (IAcadTable)horEntity;
+            entity = (AcadEntity)oHorTable;
+            EO_General.SetXData(ref entity, sXDataName);
+            oHorTable = (IAcadTable)entity;
             oHorTable.SetRowHeight(nLenHor + 1, TxtHeight * 2.0);
             oHorTable.Layer = sLayerName;
             oHorTable.StyleName = sStatTableStyle;
