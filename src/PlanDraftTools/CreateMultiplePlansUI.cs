@@ -253,7 +253,7 @@ namespace BelriRio.PlanDraftTools
 		{
 			// The form is hidden so the user can pick in the drawing. It is shown again even if
 			// the pick is cancelled.
-			EditorUserInteraction editorUserInteraction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this);
+			EditorUserInteraction editorUserInteraction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this);
 			int row = FindButtonRow((Button)sender);
 			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickStartStationLine);
 			// A cancelled pick leaves the stored line, handle and station unchanged.
@@ -269,7 +269,7 @@ namespace BelriRio.PlanDraftTools
 
 		private void button_pickendstation_Click(object sender, EventArgs e)
 		{
-			EditorUserInteraction editorUserInteraction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this);
+			EditorUserInteraction editorUserInteraction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this);
 			int row = FindButtonRow((Button)sender);
 			Autodesk.AutoCAD.DatabaseServices.Line line = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickEndStationLine);
 			if (line != null)

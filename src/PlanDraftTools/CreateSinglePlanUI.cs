@@ -285,7 +285,7 @@ namespace BelriRio.PlanDraftTools
             // The form is hidden so the user can pick a line in the drawing, then shown again
             // when the interaction ends.
             acDbMgd.Line startline;
-            using (acEdMgd.EditorUserInteraction pickInteraction = acAppDbMgd.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this))
+            using (acEdMgd.EditorUserInteraction pickInteraction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this))
             {
                 startline = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickStartStationLine);
             }
@@ -318,7 +318,7 @@ namespace BelriRio.PlanDraftTools
         private void PickEndStationButton_Click(object sender, System.EventArgs e)
         {
             acDbMgd.Line endline;
-            using (acEdMgd.EditorUserInteraction pickInteraction = acAppDbMgd.Application.DocumentManager.MdiActiveDocument.Editor.StartUserInteraction(this))
+            using (acEdMgd.EditorUserInteraction pickInteraction = C13NApplication.ActiveAcadEditor.StartUserInteraction(this))
             {
                 endline = Utilities.PickLine(BelriRio.Properties.Resources.PromptPickEndStationLine);
             }
