@@ -362,10 +362,13 @@ namespace BelriRio
                         Autodesk.AECC.Interop.Land.AeccCoordinateUnitType aeccUnit = C13NApplication.AeccXDocument.Settings.
                             AlignmentSettings.AmbientSettings.DistanceSettings.Unit.Value;
                         bool IsCheckLen = CreateAlignmentUI.CheckLen;
-                        // The user minimum length is scaled by meters per drawing unit (for
-                        // example 3 in feet gives 0.9144). Unknown units scale by 0, so every
-                        // piece passes the length check.
+                        // The user minimum length, in the distance unit, is scaled to meters (for
+                        // example 3 in feet gives 0.9144) and then to the drawing unit that the
+                        // piece lengths are in. Unknown units scale by 0, so every piece passes the
+                        // length check.
                         double dMinLen = CreateAlignmentUI.LineMinLen * TransformUnitToMeter(aeccUnit);
+                        if (C13NApplication.AeccXDocument.Settings.DrawingSettings.UnitZoneSettings.DrawingUnits == Autodesk.AECC.Interop.Land.AeccDrawingUnitType.aecc13DwgUnitFeet)
+                            dMinLen /= TransformUnitToMeter(Autodesk.AECC.Interop.Land.AeccCoordinateUnitType.eCoordinateUnitFeet);
 
                         #region CREATE HORIZONTAL ALIGNMENT GEOMETRY
 

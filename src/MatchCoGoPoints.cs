@@ -384,8 +384,10 @@ namespace BelriRio
         {
             using (Transaction trans = C13NApplication.ActiveAcadDatabase.TransactionManager.StartTransaction())
             {
-                // The text maps are not cleared here; texts are read only once, while the point
-                // data is rebuilt on every re-match.
+                // Texts are read only once, so the text map is kept; the point data is rebuilt on
+                // every re-match, and each text's point index from the last match is dropped.
+                foreach (IntPtr textPtr in new List<IntPtr>(m_textPositions.Keys))
+                    m_textPositions[textPtr] = -1;
                 m_positionArray.Clear();
                 m_positionTexts.Clear();
                 m_positionNearestDis.Clear();

@@ -943,7 +943,7 @@ namespace BelriRio
             double result;
             if ((g_oProfile == null || ListView.SelectedItems == null))
             {
-                textBox1.Text = "";
+                textBox2.Text = "";
                 return;
             }
             try
@@ -1105,7 +1105,7 @@ namespace BelriRio
             this.ListView.FullRowSelect = true;
             this.ListView.GridLines = true;
             this.ListView.Name = "ListView";
-            this.ListView.Sorting = System.Windows.Forms.SortOrder.Ascending;
+            this.ListView.Sorting = System.Windows.Forms.SortOrder.None;
             this.ListView.UseCompatibleStateImageBehavior = false;
             this.ListView.View = System.Windows.Forms.View.Details;
             this.ListView.SelectedIndexChanged += new System.EventHandler(this.ListView1_SelectedIndexChanged);

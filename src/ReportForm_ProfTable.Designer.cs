@@ -122,7 +122,7 @@ namespace BelriRio
             ListView.FullRowSelect = true;
             ListView.GridLines = true;
             ListView.Name = "ListView";
-            ListView.Sorting = System.Windows.Forms.SortOrder.Ascending;
+            ListView.Sorting = System.Windows.Forms.SortOrder.None;
             ListView.UseCompatibleStateImageBehavior = false;
             ListView.View = System.Windows.Forms.View.Details;
             //

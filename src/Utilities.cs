@@ -262,7 +262,7 @@ namespace BelriRio
                     ids = new ObjectIdCollection(SSet.GetObjectIds());
                 }
                 //是否还需要排除隐藏层
-                if ((excludeInvisibleLayer = (ids.Count > 0)) == true)
+                if (excludeInvisibleLayer && ids.Count > 0)
                 {
                     //检验对象所在图层是否隐藏、关闭、冻结
                     for (int count = 0; count < ids.Count; count++)
@@ -818,12 +818,15 @@ namespace BelriRio
                         station_string = station_string + "00000000";
                         // The string is cut just after Precision decimals: index_dot + Precision +
                         // 1 characters remain.
+                        bool bDigitsCut = station_string.Substring(index_dot + station_settings.Precision.Value + 1).Trim('0').Length > 0;
                         station_string = station_string.Remove(index_dot + station_settings.Precision.Value + 1);
 
                         // Appending a 9 past the last kept decimal makes the following Math.Round
                         // go up. For example, 2.341 at precision 2 is cut to "2.34", becomes
-                        // "2.349", and rounds to 2.35.
-                        station_string = station_string + '9';
+                        // "2.349", and rounds to 2.35. A value whose cut decimals are all zeros,
+                        // such as 2.34, stays as it is.
+                        if (bDigitsCut)
+                            station_string = station_string + '9';
                         station_value = Convert.ToDouble(station_string);
                         station_value = Math.Round(station_value, station_settings.Precision.Value);
                         break;

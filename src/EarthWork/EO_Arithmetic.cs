@@ -72,9 +72,15 @@ namespace BelriRio.EarthWork
                         }
                     }
                     // All four still 0 means no adjacent pair matched. The non-negative corners
-                    // are then 1 and 4, which are adjacent through the wrap-around.
+                    // are then 1 and 4, which are adjacent through the wrap-around, or a diagonal
+                    // pair, whose square is taken as two triangular prisms split either way.
                     if (nH3 == nH2 && nH2 == nH4 && nH4 == nH1 && nH1 == 0)
                     {
+                        if (arElev[4] < 0 | arElev[1] < 0)
+                        {
+                            ThreePrismNearArithmetic(System.Math.Sqrt(nArea), arElev, 3, ref nFillVolume, ref nCutVolume);
+                            break;
+                        }
                         nH4 = arElev[4];
                         nH1 = arElev[1];
                         nH2 = System.Math.Abs(arElev[3]);

@@ -512,9 +512,14 @@ namespace BelriRio.EarthWork
 							}
 						}
 
-						// If no adjacent pair matched, all four stay zero and the wrap-around pair
-						// of corners 4 and 1 is used instead.
+						// If no adjacent pair matched, all four stay zero: the fill corners are
+						// either the wrap-around pair 4 and 1, or a diagonal pair, whose square is
+						// taken as two triangular prisms split either way (three-prism formula 3).
 						if ((nH4 == nH2) & nH2 == nH3 & nH3 == nTempElev & nTempElev == 0) {
+							if (arElev[4] < 0 | arElev[1] < 0) {
+								ThreePrismNearArithmetic(Math.Sqrt(nArea), arElev, 3, ref nFillVolume, ref nCutVolume);
+								break;
+							}
 							nH3 = arElev[4];
 							nTempElev = arElev[1];
 							nH2 = Math.Abs(arElev[3]);

@@ -572,7 +572,7 @@ namespace BelriRio.EarthWork
                             layerName == oSetting.StatTableLayerName | layerName == oSetting.VolumeCutLayerName |
                             layerName == oSetting.VolumeFillLayerName)
                         {
-                            if(layerName == oSetting.StatAxisLayerName | layerName == oSetting.StatTableLayerName)
+                            if((layerName == oSetting.StatAxisLayerName | layerName == oSetting.StatTableLayerName) && EO_General.IsThisEntity(ref oItem, sXDataName, bDelAll))
                             {
                                 oItem.Visible = false;
                             }

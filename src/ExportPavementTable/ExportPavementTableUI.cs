@@ -553,6 +553,9 @@ namespace BelriRio.ExportPavementTable
 			}
 			
 			System.IO.StreamWriter srHTML = new System.IO.StreamWriter(m_strSaveFileName, true);
+			// The writer is closed however the method ends, so what was written reaches the file.
+			try
+			{
 
 					string charset="<meta http-equiv=\"Content-Type\" content=\"text/html\" charset=\"utf-8\" />";
 			srHTML.Write("<HTML>"+charset+"<Body><H1 align=center><U>" + m_strNameTable + "</U></H1>");
@@ -798,13 +801,15 @@ namespace BelriRio.ExportPavementTable
 										List<string> listRightW = new List<string>(vecRight.Count);
 										List<string> listLeftE = new List<string>(vecLeft.Count);
 										List<string> listRightE = new List<string>(vecRight.Count);
-										for (int i = 0;i < vecLeft.Count; i++)
+										// A side with no part chosen still fills the one column its
+										// header gives it.
+										for (int i = 0;i < leftNum; i++)
 										{
 											listLeftW.Add("");
 											listLeftE.Add("");
 										}
 
-										for (int i = 0;i < vecRight.Count; i++)
+										for (int i = 0;i < rightNum; i++)
 										{
 											listRightW.Add("");
 											listRightE.Add("");
@@ -904,7 +909,11 @@ namespace BelriRio.ExportPavementTable
 			CreatingReportProgressBar.Value = 1;
 
             srHTML.Write("</Body></HTML>");
-            srHTML.Close();
+			}
+			finally
+			{
+				srHTML.Close();
+			}
 		}
 
 		private void SaveTo_Click(object sender, System.EventArgs e)
@@ -945,14 +954,9 @@ namespace BelriRio.ExportPavementTable
 			bool needFixPath = false;
 			try
 			{
-				if (System.IO.File.Exists(m_strSaveFileName))
-				{
-					// If file already exist, the delete the old ones
-					System.IO.File.Delete(m_strSaveFileName);
-				}
-			
-				// The typed path is checked by deleting and creating the file. A missing
-				// directory, a malformed path or an IO failure reverts to the default TEMP path.
+				// The typed path is checked by opening the file for appending, which keeps an
+				// existing file as it is. A missing directory, a malformed path or an IO failure
+				// reverts to the default TEMP path.
 				System.IO.StreamWriter srHTML = new System.IO.StreamWriter(m_strSaveFileName, true);
 				srHTML.Close();		
 			}

@@ -45,8 +45,6 @@ namespace BelriRio.UiClasses
         /// </summary>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-
             LineProp mat = (LineProp)context.Instance;
             var pdc = mat.Properties;
             // If the Name resource is not among the properties, IndexOf returns -1 and the indexer
@@ -67,7 +65,9 @@ namespace BelriRio.UiClasses
                 }
             }
 
-            // Without the editor service no drop-down is shown and the incoming value is kept.
+            // Fetched after the refill, whose clearing can raise the selection handler. Without
+            // the editor service no drop-down is shown and the incoming value is kept.
+            service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             if (service != null)
             {
                 // Drop the listbox down

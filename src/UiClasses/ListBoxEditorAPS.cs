@@ -44,8 +44,6 @@ namespace BelriRio.UiClasses
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-
             // Refilling on each edit picks up the current contents of the global list.
             listBox.Items.Clear();
             listBox.BeginUpdate();
@@ -55,7 +53,9 @@ namespace BelriRio.UiClasses
             }
             listBox.EndUpdate();
 
-            // Without the editor service no drop-down is shown and the incoming value is kept.
+            // Fetched after the refill, whose clearing can raise the selection handler. Without
+            // the editor service no drop-down is shown and the incoming value is kept.
+            service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             if (service != null)
             {
                 // Drop the listbox down

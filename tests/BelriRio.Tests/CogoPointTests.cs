@@ -30,9 +30,11 @@ namespace BelriRio.Tests
         }
 
         /// <summary>Runs CHNDOCOVPOINTS as the menu does; the command it sends reads the answers as typed input.</summary>
-        static void CovPoints(params string[] answers)
+        static void CovPoints(params string[] answers) { CovPointsOn("survey.dwg", answers); }
+
+        static void CovPointsOn(string drawing, params string[] answers)
         {
-            HostFixture.OpenCopy("survey.dwg");
+            HostFixture.OpenCopy(drawing);
             HostConsole.In = new StringReader(string.Join("\n", answers) + "\n");
             try { HostFixture.Run("CHNDOCOVPOINTS"); }
             finally { HostConsole.In = Console.In; }
@@ -46,6 +48,15 @@ namespace BelriRio.Tests
             Assert.Equal(new[] { new Point3d(10, 10, 101.25), new Point3d(40, 10, 102.5), new Point3d(70, 10, 103.75), new Point3d(100, 10, 104) }, Points.Select(p => p.Location));
             Assert.Equal(new uint[] { 1, 2, 3, 4 }, Db.Objects.OfType<PointGroup>().Single(g => g.Name == "SURVEY").PointNumbers);
             Assert.Empty(Db.Objects.OfType<Polyline>());
+        }
+
+        [Fact]
+        public void CovPointsMatchedAgainForgetsWhichPointEachTextWasGivenBefore()
+        {
+            // At radius 1 only the second point finds a text; at 4 both are searched again and each
+            // keeps its nearest text.
+            CovPointsOn("survey-rematch.dwg", "100", "1", "N", "4", "Y", "");
+            Assert.Equal(new[] { 7.0, 8.0 }, Points.Select(p => p.Location.Z));
         }
 
         [Fact]

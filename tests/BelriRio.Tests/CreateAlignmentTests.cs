@@ -87,5 +87,16 @@ namespace BelriRio.Tests
             // the sources stay when erase is not ticked
             Assert.Equal(7, Db.Objects.OfType<Curve>().Count(x => !(x is Alignment)));
         }
+
+        [Fact]
+        public void InADrawingInFeetTheMinimumLengthIsTakenInFeet()
+        {
+            HostFixture.OpenCopy("alignment.dwg");
+            Db.CivilSettings.DrawingUnits = Autodesk.AECC.Interop.Land.AeccDrawingUnitType.aecc13DwgUnitFeet;
+            Db.CivilSettings.Unit.Value = Autodesk.AECC.Interop.Land.AeccCoordinateUnitType.aecc13CoordUnitFeet;
+            Run("112", c => { ((CheckBox)c("CheckLen")).Checked = true; c("MinLen").Text = "90"; }, "OK");
+            // the lines are 100 feet long, the arcs 78.5
+            Assert.Equal(3, Db.Objects.OfType<Alignment>().Single().Elements.Count);
+        }
     }
 }

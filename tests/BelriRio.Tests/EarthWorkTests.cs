@@ -159,6 +159,20 @@ namespace BelriRio.Tests
         }
 
         [Fact]
+        public void DrawingAnotherPairLeavesTheFirstPairsDimensionsAndTablesShown()
+        {
+            string[] first = Boundary(control => Click(control, "cmdOK"));
+            string[] drawing = Run((form, control) =>
+            {
+                ((ComboBox)control("cbxLayerName")).SelectedItem = "FG@EG";
+                Click(control, "cmdSetStatTableRange");
+                Click(control, "cmdOK");
+            }, s => { }, "103");
+            Func<string[], int> shown = lines => lines.Count(l => l.Contains("|1000:EarthWork:EG@FG ") && !l.Contains(" invisible="));
+            Assert.Equal(shown(first), shown(drawing));
+        }
+
+        [Fact]
         public void DrawingAgainReplacesWhatWasDrawnForThePair()
         {
             // Grid lines draws and keeps the dialog; OK draws again and closes
@@ -171,9 +185,9 @@ namespace BelriRio.Tests
         }
 
         /// <summary>The whole surface from the base point 0,0 with square cells of the spacing, by the formula.</summary>
-        static string[] WholeSurface(double space, int formula)
+        static string[] WholeSurface(double space, int formula, string drawing = "earthwork.dwg")
         {
-            HostFixture.OpenCopy("earthwork.dwg");
+            HostFixture.OpenCopy(drawing);
             EO_Setting edited = null;
             try
             {
@@ -196,6 +210,15 @@ namespace BelriRio.Tests
             string[] drawing = WholeSurface(12.5, 0);
             Assert.Contains(drawing, l => l.Contains(" layer=EW-CUT ") && l.Contains(" text=-683.59 position=6.25,6.25,0"));
             Assert.Equal(8750, Sum(drawing, "EW-FILL"), tolerance: 0.1);
+        }
+
+        [Fact]
+        public void ACellFilledAtTwoOppositeCornersGetsItsFillAndCutByTheFourPrismFormula()
+        {
+            // split either way into two triangles, the square's fill and cut are 25 each
+            string[] drawing = WholeSurface(10, 0, "earthwork-saddle.dwg");
+            Assert.Equal(25, Sum(drawing, "EW-FILL"), tolerance: 0.01);
+            Assert.Equal(25, Sum(drawing, "EW-CUT"), tolerance: 0.01);
         }
 
         [Fact]

@@ -46,8 +46,7 @@ namespace BelriRio.Tests
                     end.Focus();
                     // Windows clears Modified when code sets Text; Mono keeps it
                     start.Modified = false;
-                    // the default file: read before closing, as Mono checks the file name box then
-                    // and that check empties the file
+                    // the default file
                     Click(f, "CreateButton");
                     html = File.ReadAllText(report).Replace("\r", "");
                     Click(f, "DoneButton");
@@ -58,6 +57,8 @@ namespace BelriRio.Tests
                 Assert.Single(driver.Messages);
                 Assert.Contains("Station out of range.", driver.Messages[0]);
             }
+            // checking the file name box again, as Mono does on closing, keeps the report
+            Assert.Equal(html, File.ReadAllText(report).Replace("\r", ""));
             // station 200 lies past the second region
             Assert.Contains("0+200.00: the station is not inside any corridor region and was skipped.", output);
             Assert.Contains("<table border=1 width=100% id=table1>", html);
@@ -102,6 +103,47 @@ namespace BelriRio.Tests
             Assert.Contains(Row("0+125.00", "11.500", "11.250", "0.250", "&nbsp", "0.500", "3.500", "3.500", "0.500", "-0.080", "-0.070", "-0.070", "-0.080"), html);
             // Rural's ditch, verge and gravel on the left, its gravel on the right
             Assert.True(html.IndexOf(Row("0+175.00", "12.500", "11.750", "0.750", "&nbsp", "2.000", "1.000", "3.000", "3.000", "-0.630", "-0.130", "-0.090", "-0.090")) > html.IndexOf("id=table3>"));
+        }
+
+        /// <summary>Creates the report on pavement.dwg, its text changed by edit, after choose has set up the dialog; returns the report.</summary>
+        static string Create(Func<string, string> edit, Action<ExportPavementTableUI> choose)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dwg");
+            File.WriteAllText(copy, edit(File.ReadAllText(Path.Combine(HostFixture.DataDir, "pavement.dwg"))));
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(copy);
+            File.Delete(report);
+            string html = null;
+            using (var driver = new DialogDriver().On<ExportPavementTableUI>(f =>
+            {
+                choose(f);
+                Click(f, "CreateButton");
+                html = File.ReadAllText(report).Replace("\r", "");
+                Click(f, "DoneButton");
+            }))
+            {
+                HostFixture.Run("CHNPAVEMENTTABLE");
+                Assert.True(driver.Done);
+            }
+            return html;
+        }
+
+        [Fact]
+        public void WithNoPartChosenOnTheLeftItsColumnsStayEmpty()
+        {
+            string html = Create(s => s, f =>
+            {
+                var grid = Find<PropertyGrid>(f, "PavementPropertyGrid");
+                SetProperty(grid, "Lane L", "");
+                SetProperty(grid, "Shoulder L", "");
+            });
+            Assert.Contains(Row("0+025.00", "9.500", "10.250", "&nbsp", "0.750", "", "3.500", "1.500", "", "-0.070", "-0.130"), html);
+        }
+
+        [Fact]
+        public void WithoutAProfileOtherThanTheCorridorsTheReportKeepsItsHeadings()
+        {
+            string html = Create(s => s.Replace("PROFILE 112 ", "# PROFILE 112 "), f => { });
+            Assert.Contains("<H2 align=left>Corridor:   Road</H2>", html);
         }
     }
 }

@@ -200,5 +200,23 @@ namespace BelriRio.Tests
             }
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is CreateSinglePlanUI);
         }
+
+        [Fact]
+        public void StationsRoundedAboveKeepAStationWithNoMoreDecimalsThanThePrecision()
+        {
+            OpenPlans(s => s.Replace("startstation=0 ", "startstation=0.5 "));
+            Db.CivilSettings.Rounding.Value = Autodesk.AECC.Interop.Land.AeccRoundingType.aecc13RndTAbove;
+            string[] stations = null;
+            using (var driver = new DialogDriver().On<CreateSinglePlanUI>(f =>
+            {
+                stations = new[] { Find<TextBox>(f, "StartStationTextBox").Text, Find<TextBox>(f, "EndStationTextBox").Text };
+                Click(f, "btnCancel");
+            }))
+            {
+                HostFixture.Run("CHNSINGLEPLAN", "120", "131");
+                Assert.True(driver.Done);
+            }
+            Assert.Equal(new[] { "0+105.5", "0+205.5" }, stations);
+        }
     }
 }

@@ -172,10 +172,6 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
 
     public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
     {
-      // Stored in a field so the selection handler can close the drop-down. The handler clears it
-      // afterwards, so a later index change caused by refilling the list does nothing.
-      service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-
       // Assumes the edited object is a LineProp that has a property under the resource name Name.
       // If it is any other type, the cast throws.
       LineProp aprop = (LineProp)context.Instance;
@@ -186,6 +182,9 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
         if(defName!=item)
           listBox.Items.Add(item);
       }
+      // Stored in a field so the selection handler can close the drop-down, and fetched only after
+      // the refill: clearing a list with a selection raises the handler, which clears the field.
+      service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
       if (service != null)
       {
         // Blocks until the drop-down closes. Selecting an item closes it through
@@ -248,8 +247,6 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
 
     public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
     {
-      service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-
       listBox.Items.Clear();
       listBox.BeginUpdate();
       foreach (string item in LP_GlobalVars._ListOfAnchorPointLineStart)
@@ -258,6 +255,8 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
       }
 
       listBox.EndUpdate();
+      // Fetched after the refill, whose clearing can raise the selection handler.
+      service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
       if (service != null)
       {
         service.DropDownControl(listBox); // Drops this ListBox into its own carrier!
@@ -316,8 +315,6 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
 
     public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
     {
-      service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-
       listBox.Items.Clear();
       listBox.BeginUpdate();
       foreach (string item in LP_GlobalVars._ListOfAnchorPointLineEnd)
@@ -326,6 +323,8 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
       }
 
       listBox.EndUpdate();
+      // Fetched after the refill, whose clearing can raise the selection handler.
+      service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
       if (service != null)
       {
         service.DropDownControl(listBox); // Drops this ListBox into its own carrier!

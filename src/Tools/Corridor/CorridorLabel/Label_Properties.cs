@@ -311,14 +311,15 @@ namespace BelriRio.Tools.Corridor.CorridorLabel
 					m_intBLCount++;
 					break;
 				case Common.ComponentType.Line:
+					LP_GlobalVars.UpdateItems(al,Common.VarType.AnchorPointLineStart);
+					LP_GlobalVars.UpdateItems(al,Common.VarType.AnchorPointLineEnd);
 					lc = new LabelLine(defaultName);
 					m_lpCurrLineProp.SetObject((LabelLine)lc,m_pgCompProp);
 					m_pgCompProp.SelectedObject = (LineProp)m_lpCurrLineProp;
 					m_intLICount++;
 					break;
 				case Common.ComponentType.ReferenceText:
-					LP_GlobalVars.UpdateItems(al,Common.VarType.AnchorPointLineStart);
-					LP_GlobalVars.UpdateItems(al,Common.VarType.AnchorPointLineEnd);
+					LP_GlobalVars.UpdateItems(al,Common.VarType.AnchorPointReferenceText);
 					lc = new LabelReferenceText(defaultName);
 					m_rtpCurrRTProp.SetObject((LabelReferenceText)lc);
 					m_pgCompProp.SelectedObject = (RTextProp)m_rtpCurrRTProp;
