@@ -845,13 +845,15 @@ namespace BelriRio.PlanDraftTools
                         }
                         if (contains == false)
                         {
-                           // A new entry has only one side filled. The other side is
-                           // Point3d.Origin with offset 0 until a point on that side is found. If
-                           // none is found, the origin ends up as a boundary vertex.
+                           // A new entry has only one side filled. The other side is the
+                           // alignment's point at the station, with offset 0, until a point on
+                           // that side is found; with none, the boundary runs along the alignment.
+                           double x, y;
+                           current_alignment.PointLocation(temp, 0, out x, out y);
                            list.Add(new Station_MinOffset_MaxOffset_MinPoint3d_MaxPoint3d(temp, (offset > 0) ? 0 : offset, 
 																										(offset > 0) ? offset : 0, 
-																										(offset > 0) ? (Point3d.Origin) : (new Point3d(cf.FeatureLinePoints[n].XYZ.X, cf.FeatureLinePoints[n].XYZ.Y, 0)),
-																										(offset > 0) ? (new Point3d(cf.FeatureLinePoints[n].XYZ.X, cf.FeatureLinePoints[n].XYZ.Y, 0)) : (Point3d.Origin)));
+																										(offset > 0) ? (new Point3d(x, y, 0)) : (new Point3d(cf.FeatureLinePoints[n].XYZ.X, cf.FeatureLinePoints[n].XYZ.Y, 0)),
+																										(offset > 0) ? (new Point3d(cf.FeatureLinePoints[n].XYZ.X, cf.FeatureLinePoints[n].XYZ.Y, 0)) : (new Point3d(x, y, 0))));
                            break;
                         }
                      }

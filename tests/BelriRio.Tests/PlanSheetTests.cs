@@ -218,5 +218,21 @@ namespace BelriRio.Tests
             }
             Assert.Equal(new[] { "0+105.5", "0+205.5" }, stations);
         }
+
+        [Fact]
+        public void SinglePlanOfACorridorWithFeatureLinesOnOneSideBoundsItAtTheAlignment()
+        {
+            // only the first edge of travel and daylight line
+            string plan = SinglePlan("131", s =>
+            {
+                string lines = System.Text.RegularExpressions.Regex.Match(s, "b0.featurelines=\"([^\"]*)\"").Groups[1].Value;
+                return s.Replace(lines, string.Join(";", lines.Split(';').Where((l, i) => i % 2 == 0)));
+            });
+            HostFixture.Run("OPEN " + plan);
+            var lines = Visible(Db).OfType<Line>().ToArray();
+            Assert.Contains(lines, l => l.Layer == "C-ROAD" && Joins(l, 1096, 1070.5, 1141, 1070.5));
+            // the culvert is under the corridor from the alignment to the daylight line
+            Assert.Contains(lines, l => l.Layer == "UnderCorridor" && Joins(l, 1141, 1067, 1141, 1075));
+        }
     }
 }
