@@ -572,12 +572,13 @@ namespace BelriRio.EarthWork
                             layerName == oSetting.StatTableLayerName | layerName == oSetting.VolumeCutLayerName |
                             layerName == oSetting.VolumeFillLayerName)
                         {
-                            if((layerName == oSetting.StatAxisLayerName | layerName == oSetting.StatTableLayerName) && EO_General.IsThisEntity(ref oItem, sXDataName, bDelAll))
+                            bool bThisEntity = EO_General.IsThisEntity(ref oItem, sXDataName, bDelAll);
+                            if((layerName == oSetting.StatAxisLayerName | layerName == oSetting.StatTableLayerName) && bThisEntity)
                             {
                                 oItem.Visible = false;
                             }
 
-                            if (EO_General.IsThisEntity(ref oItem, sXDataName, bDelAll))
+                            if (bThisEntity)
                                 rmItems.Add(oItem);
                         }
                     }
