@@ -41,6 +41,16 @@ namespace BelriRio.Tests
             return copy;
         }
 
+        /// <summary>Opens a copy of a test drawing, its text changed by edit, in a folder of its own; returns the copy's name.</summary>
+        public static string OpenEdited(string name, Func<string, string> edit)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), name);
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.WriteAllText(copy, edit(File.ReadAllText(Path.Combine(DataDir, name))));
+            Application.DocumentManager.Open(copy);
+            return copy;
+        }
+
         /// <summary>Runs typed lines (a command and its answers) and returns what the command line printed.</summary>
         public static string Run(params string[] lines)
         {

@@ -108,9 +108,7 @@ namespace BelriRio.Tests
         /// <summary>Creates the report on pavement.dwg, its text changed by edit, after choose has set up the dialog; returns the report.</summary>
         static string Create(Func<string, string> edit, Action<ExportPavementTableUI> choose)
         {
-            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dwg");
-            File.WriteAllText(copy, edit(File.ReadAllText(Path.Combine(HostFixture.DataDir, "pavement.dwg"))));
-            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(copy);
+            HostFixture.OpenEdited("pavement.dwg", edit);
             File.Delete(report);
             string html = null;
             using (var driver = new DialogDriver().On<ExportPavementTableUI>(f =>

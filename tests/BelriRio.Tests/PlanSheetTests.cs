@@ -41,11 +41,7 @@ namespace BelriRio.Tests
         /// <summary>Opens a copy of plans.dwg, its text changed by edit, in a folder of its own; returns the copy's name.</summary>
         static string OpenPlans(Func<string, string> edit)
         {
-            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "plans.dwg");
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.WriteAllText(copy, edit(File.ReadAllText(Path.Combine(HostFixture.DataDir, "plans.dwg"))));
-            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(copy);
-            return copy;
+            return HostFixture.OpenEdited("plans.dwg", edit);
         }
 
         /// <summary>Runs CHNSINGLEPLAN on plans.dwg's corridor (edited, if edit is given) and the frame, saving the plan to a new file; returns its name.</summary>
